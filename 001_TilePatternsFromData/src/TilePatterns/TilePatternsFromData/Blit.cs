@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+
+namespace TilePatternsFromData
+{
+    public class Blit
+    {
+        public Blit(string szBlitName, string szBackgroundColour, List<TilePatternsFromData.Blits.BlitDraw> nUseBlits, bool bCacheBlit)
+        {
+            this.Name = szBlitName;
+            this.BackgroundColour = new ExpressionEvaluator.ExpressionEvalColour(szBackgroundColour, false);
+            this.BlitDrawings = nUseBlits;
+            this.CacheBlitForAllDestinationRegions = bCacheBlit;
+            this.CachedBlit = null;
+        }
+        public bool CacheBlitForAllDestinationRegions { get; set; }
+        public Bitmap CachedBlit { get; set; }
+        public string Name { get; set; }
+        private TilePatternsFromData.ExpressionEvaluator.ExpressionEvalColour BackgroundColour { get; set; }
+        public List<TilePatternsFromData.Blits.BlitDraw> BlitDrawings { get; set; }
+        public List<BlitDrawUseBlit> UseBlits { get; set; }
+        public BlitSourceMap SourceMaps { get; set; }
+        private void ClearBlits()
+        {
+            if (this.UseBlits == null)
+            {
+                this.UseBlits = new List<BlitDrawUseBlit>();
+            }
+            else
+            {
+                this.UseBlits.Clear();
+            }
+        }
+        public void EvaluateExpressions(UserParameterSet userParameterSet)
+        {
+            foreach(TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+            {
+                if (blitDraw.RegionTagMatch.Length==0 || (blitDraw.RegionTagMatch.Length>0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
+                {
+                    blitDraw.EvaluateExpressions(userParameterSet);
+                }
+            }
+        }
+        public void DestroyResources()
+        {
+            if (this.CachedBlit != null)
+            {
+                this.CachedBlit.Dispose();
+                this.CachedBlit = null;
+            }
+        }
+        public void EvaluateExpressionIsDirty(UserParameterSet userParameterSet)
+        {
+            this.DestroyResources();
+            foreach (TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+            {
+                if (blitDraw.RegionTagMatch.Length == 0 || (blitDraw.RegionTagMatch.Length > 0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
+                {
+                    blitDraw.EvaluateExpressionIsDirty(userParameterSet);
+                }
+            }
+        }
+        public void DoBlit(Graphics parentGraphics, UserParameterSet userParameterSet, int nWidth, int nHeight)
+        {
+            if (this.CacheBlitForAllDestinationRegions)
+            {
+                if (this.CachedBlit == null)
+                {
+                    this.CachedBlit = new Bitmap(nWidth, nHeight);
+                    using (Graphics g = Graphics.FromImage(this.CachedBlit))
+                    {
+                        foreach (TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+                        {
+                            if (blitDraw.RegionTagMatch.Length == 0 || (blitDraw.RegionTagMatch.Length > 0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
+                            {
+                                blitDraw.DoBlit(g, userParameterSet, nWidth, nHeight);
+                            }
+                        }
+                    }
+                }
+                parentGraphics.DrawImage(this.CachedBlit, 0, 0);
+            }
+            else
+            {
+                foreach (TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+                {
+                    if (blitDraw.RegionTagMatch.Length == 0 || (blitDraw.RegionTagMatch.Length > 0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
+                    {
+                        blitDraw.DoBlit(parentGraphics, userParameterSet, nWidth, nHeight);
+                    }
+                }
+            }
+        }
+    }
+}

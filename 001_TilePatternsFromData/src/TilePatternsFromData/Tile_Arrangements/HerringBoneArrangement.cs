@@ -1,0 +1,117 @@
+using System;
+using System.Windows;
+
+using TilePatternsFromData.ExpressionEvaluator;
+
+namespace TilePatternsFromData.Tile_Arrangements
+{
+    public class HerringBoneArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    {
+
+        public HerringBoneArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+            base(tileArrangementParameterSet)
+		{
+		}
+		
+        protected override string DefaultBlit
+        {
+            get { return "normal"; }
+        }
+
+        private int GetGroutLeftSide(int nGroutThickness)
+        {
+            int nGroutLeftSide = ((nGroutThickness - (nGroutThickness % 2)) / 2); ;
+            return nGroutLeftSide;
+        }
+
+        protected override void DefineDestinationBitmapSize()
+        {
+            if (mUserParameters.m_nDestinationImagePixelsSizeX == 0)
+            {
+                mUserParameters.m_nDestinationImagePixelsSizeX = 1200;
+            }
+
+            if (mUserParameters.m_nDestinationImagePixelsSizeY == 0)
+            {
+                mUserParameters.m_nDestinationImagePixelsSizeY = 1200;
+            }
+
+            int nBrickSizeX = mUserParameters.m_nWorldBrickSizeX;
+            int nBrickSizeY = mUserParameters.m_nWorldBrickSizeY;
+            int nPatternMultiple = System.Math.Max(nBrickSizeX, nBrickSizeY) * 2;
+
+            float nCeiling = mUserParameters.m_nDestinationImagePixelsSizeX / (float)nPatternMultiple;
+            mUserParameters.m_nDestinationImagePixelsSizeX = mUserParameters.m_nDestinationImagePixelsSizeY = (int)(Math.Ceiling(nCeiling) * nPatternMultiple);
+        }
+
+        protected override void DefineDestinationMMSize()
+        {
+            mUserParameters.m_nDestinationImageMMSizeX = mUserParameters.m_nDestinationImagePixelsSizeX;
+            mUserParameters.m_nDestinationImageMMSizeY = mUserParameters.m_nDestinationImagePixelsSizeY;
+        }
+
+        protected override bool SetupDestinationRegions()
+        {
+            mUserParameters.ClearCachedBitmaps();      
+            int nBrickSizeX = mUserParameters.m_nWorldBrickSizeX;
+            int nBrickSizeY = mUserParameters.m_nWorldBrickSizeY;
+            int nCountWholeBricksX = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeX / (double)nBrickSizeX));
+            int nCountWholeBricksY = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeY / (double)nBrickSizeY));
+
+            Blit defaultHerringboneBlit = this.DefaultArrangementBlit;
+
+            int offsetX = 0;
+            int offsetY = 0;
+            // First pass, the 'horizontal' bricks
+            for (int nBrickRow = 0; nBrickRow < nCountWholeBricksY - 0; nBrickRow += 1)
+            {
+                for (int nBrickCol = 0; nBrickCol < nCountWholeBricksX - 0; nBrickCol += 1)
+                {
+                    bool nBrickColIsOdd = System.Convert.ToBoolean(nBrickCol % 2);
+
+                    if (!nBrickColIsOdd)
+                    {
+                        int nPosX = nBrickCol * nBrickSizeX + offsetX;
+                        int nPosY = nBrickRow * nBrickSizeY;
+                        DestinationRegion horizontalRegion1 = new DestinationRegion(new ExpressionEvalRegion(
+                            nPosX % mUserParameters.m_nDestinationImageMMSizeX, 
+                            nPosY % mUserParameters.m_nDestinationImageMMSizeY, 
+                            nBrickSizeX, nBrickSizeY), "horizontal");
+                        horizontalRegion1.AddBlit(defaultHerringboneBlit);
+                        this.DestinationRegions.Add(horizontalRegion1);
+                    }
+                }
+                offsetX += nBrickSizeY;
+            }
+
+            offsetY = nBrickSizeY;
+            offsetX = nBrickSizeX;
+
+            // Second pass, the 'vertical' bricks.
+            for (int nBrickRow = 0; nBrickRow < nCountWholeBricksY - 0; nBrickRow += 1)
+            {
+                for (int nBrickCol = 0; nBrickCol < nCountWholeBricksX - 0; nBrickCol += 1)
+                {
+                    bool nBrickColIsOdd = System.Convert.ToBoolean(nBrickCol % 2);
+
+                        if (nBrickColIsOdd)
+                        {
+                            int nPosX = nBrickRow * nBrickSizeY + offsetX;
+                            int nPosY = nBrickCol * nBrickSizeX + offsetY;
+                        if (nPosY >= 0)
+                        {
+                            DestinationRegion nVerticalRegion = new DestinationRegion(new ExpressionEvalRegion(
+                                nPosY % mUserParameters.m_nDestinationImageMMSizeY,
+                                nPosX % mUserParameters.m_nDestinationImageMMSizeX,
+                                nBrickSizeY, nBrickSizeX), "vertical");
+                            nVerticalRegion.AddBlit(defaultHerringboneBlit);
+                            this.DestinationRegions.Add(nVerticalRegion);
+                        }
+                    }
+                }
+                offsetY += nBrickSizeY;
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using TilePatternsFromData.ExpressionEvaluator;
+
+namespace TilePatternsFromData.Tile_Arrangements
+{
+    public class StaggeredSolidColourArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    {
+
+        public StaggeredSolidColourArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+            base(tileArrangementParameterSet)
+		{
+        }
+		
+        protected override string DefaultBlit
+        {
+            get { return "solidcolourbrick"; }
+        }
+		
+        protected override void DefineDestinationBitmapSize()
+		{
+            mUserParameters.m_nDestinationImagePixelsSizeX = mUserParameters.m_nWorldBrickSizeX + mUserParameters.m_nGroutThickness;
+            mUserParameters.m_nDestinationImagePixelsSizeY = (mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness) * 2;
+        }
+        protected override void DefineDestinationMMSize()
+		{
+            mUserParameters.m_nDestinationImageMMSizeX = mUserParameters.m_nWorldBrickSizeX + mUserParameters.m_nGroutThickness;
+            mUserParameters.m_nDestinationImageMMSizeY = (mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness) * 2;
+        }
+		
+        protected override bool SetupDestinationRegions()
+        {
+			int nBrickSizeX = mUserParameters.m_nWorldBrickSizeX + mUserParameters.m_nGroutThickness;
+			int nBrickSizeY = mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness;
+
+			Blit chosenBlit = null;
+			if(mUserParameters.BlitProfiles != null)
+			{
+				string chosenBlitName = this.DefaultBlit;
+				if (mUserParameters.m_szBlit1.Length > 0)
+				{
+					chosenBlitName = mUserParameters.m_szBlit1;
+				}
+
+				chosenBlit = mUserParameters.BlitProfiles.GetBlitProfileByName(chosenBlitName);
+				if(chosenBlit == null)
+				{
+					return false;
+				}
+			}
+
+			DestinationRegion staggeredBrickA = new DestinationRegion(new ExpressionEvalRegion(0, 0, nBrickSizeX, nBrickSizeY));
+            staggeredBrickA.AddBlit(chosenBlit);
+			
+			// Add in the normal spot A.
+			DestinationRegions.Add(staggeredBrickA);
+			
+			// Clone and adjust for the spot B.
+			DestinationRegion staggeredBrickB = new DestinationRegion(new ExpressionEvalRegion(nBrickSizeY, -mUserParameters.m_nStaggerOffset, nBrickSizeX, nBrickSizeY));
+            staggeredBrickB.AddBlit(chosenBlit);
+
+            // Drop it in the queue.
+            DestinationRegions.Add(staggeredBrickB);
+
+			return true;
+        }
+	}
+}

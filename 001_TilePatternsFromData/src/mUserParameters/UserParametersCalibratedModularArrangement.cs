@@ -1,0 +1,6 @@
+namespace TilePatternsFromData.Tile_Arrangements.CalibratedModular
+{
+    class UserParametersCalibratedModularArrangement
+    {
+    }
+}
