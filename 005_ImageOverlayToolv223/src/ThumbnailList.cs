@@ -23,7 +23,7 @@ namespace ChromaKeyTool
 
 			foreach(Thumbnail thumbnail in _Thumbnails)
 			{
-				imageList.Images.Add(thumbnail.Bitmap);
+				imageList.Images.Add(new Bitmap(thumbnail.Bitmap));
 			}
 			return imageList;
 		}

@@ -12,7 +12,7 @@ namespace ChromaKeyTool
 	{
 		public static Bitmap Create32bitAlphaImage(string bitmapFilename)
 		{
-			Bitmap bm = new Bitmap(bitmapFilename);
+			Bitmap bm = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(bitmapFilename)));
 
 			Bitmap colouredBitmap = new Bitmap(bm.Width, bm.Height,
 				System.Drawing.Imaging.PixelFormat.Format32bppArgb);				
@@ -57,7 +57,7 @@ namespace ChromaKeyTool
 
 		public static Bitmap ResizeBitmap( string bitmapToResize, int newWidth, int newHeight)
 		{
-			Bitmap originalBitmap = new Bitmap(bitmapToResize);
+			Bitmap originalBitmap = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(bitmapToResize)));
 
 			return ResizeBitmap(originalBitmap, newWidth, newHeight);
 		}

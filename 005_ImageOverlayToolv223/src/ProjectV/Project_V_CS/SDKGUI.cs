@@ -82,6 +82,7 @@ namespace ChromaKeyTool
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             this.exitToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
             this.exitToolStripMenuItem.Text = "Exit";
+            this.exitToolStripMenuItem.Click += new System.EventHandler(this.closerToolStripMenuItem_Click);
             // 
             // editToolStripMenuItem
             // 
@@ -360,7 +361,7 @@ namespace ChromaKeyTool
                 originalURL = Path.Combine(this.workingDirectory, originalURL);
             }
 
-            this.backgroundImage = new Bitmap(originalURL);
+            this.backgroundImage = new Bitmap(new MemoryStream(File.ReadAllBytes(originalURL)));
 
             this.userControl11.AddOverlay(@"Background", this.backgroundImage, 0);  //0 represents the level of the actual background image. (i.e. least depth)
 
@@ -551,11 +552,16 @@ namespace ChromaKeyTool
 
         private void closerToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            Close();
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-  
+            Bitmap thisImage = userControl11.GetCurrentBitmap();
+            if (thisImage != null)
+            {
+                Clipboard.SetImage(thisImage);
+            }
         }
 
         private void saveImageToolStripMenuItem_Click(object sender, EventArgs e)
