@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ChromaKeyTool;
 using Xunit;
@@ -75,15 +74,9 @@ public class ChromaKeyToolTests
         return form;
     }
 
-    static T Field<T>(object form, string name)
-    {
-        return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-    }
-
     static void Click(Form1 form, TreeNode node)
     {
-        typeof(Form1).GetMethod("treeView1_NodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(form, new object[] { null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
+        Private.Call(form, "treeView1_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
     }
 
     static TreeNode Node(TreeNodeCollection nodes, params string[] path)
@@ -94,7 +87,7 @@ public class ChromaKeyToolTests
 
     static int Pixel(Form1 form, int x)
     {
-        return Field<ImageOverlay.UserControl1>(form, "userControl11").GetCurrentBitmap().GetPixel(x, 5).ToArgb();
+        return Private.Get<ImageOverlay.UserControl1>(form, "userControl11").GetCurrentBitmap().GetPixel(x, 5).ToArgb();
     }
 
     [Fact]
@@ -103,7 +96,7 @@ public class ChromaKeyToolTests
         using (Dialogs dialogs = new Dialogs())
         {
             Form1 form = Start(Setup(), dialogs);
-            TreeNodeCollection tree = Field<TreeView>(form, "treeView1").Nodes;
+            TreeNodeCollection tree = Private.Get<TreeView>(form, "treeView1").Nodes;
             Assert.Empty(dialogs.Messages);
             Assert.Equal(new[] { "Room Elements", "Door Ranges", "Door Handles" }, tree.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { "Oak", "Black" }, Node(tree, "Room Elements", "Worktop").Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -136,9 +129,9 @@ public class ChromaKeyToolTests
             Assert.Empty(dialogs.Messages);
 
             Clipboard.Clear();
-            typeof(Form1).GetMethod("copyToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            Private.Click(form, "copyToolStripMenuItem_Click");
             Assert.True(Clipboard.ContainsImage());
-            typeof(Form1).GetMethod("closerToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            Private.Click(form, "closerToolStripMenuItem_Click");
             Assert.True(form.IsDisposed);
         }
     }
@@ -165,7 +158,7 @@ public class ChromaKeyToolTests
         {
             Form1 form = Start(setup, dialogs);
             Assert.Contains(dialogs.Messages, m => m.Contains("DoorRangePermutations.xml does not exist"));
-            Assert.Equal(new[] { "Room Elements", "Door Handles" }, Field<TreeView>(form, "treeView1").Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "Room Elements", "Door Handles" }, Private.Get<TreeView>(form, "treeView1").Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(Oak.ToArgb(), Pixel(form, 5));
             form.Close();
         }

@@ -13,7 +13,7 @@ public class TilePatternsTests
     // The example's profile folder (copied beside the tests), loaded as a host does.
     static UserParameterSet Load(string profileFolder = "profiles", string texture = "")
     {
-        string folder = Path.GetFullPath(profileFolder);
+        string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, profileFolder);
         ExtractBlitProfiles extract = new ExtractBlitProfiles(folder, folder);
         Assert.True(extract.Extract());
         UserParameterSet parameters = new UserParameterSet();

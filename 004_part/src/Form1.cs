@@ -658,7 +658,6 @@ namespace Material_Editor
                 ToolStripDropDownButton _button = new ToolStripDropDownButton("Fruit", null, null, "Fruit");
                 _toolStrip.Items.Add(_button);
                 _toolStrip.Dock = DockStyle.Top;
-                _button.DropDown = contextMenu;
 
                 // ToolStrip Menu
 
@@ -666,7 +665,6 @@ namespace Material_Editor
                 ToolStripMenuItem _menuItem = new ToolStripMenuItem("Fruit", null, null, "Fruit");
                 _menuStrip.Items.Add(_menuItem);
                 _menuStrip.Dock = DockStyle.Top;
-                _menuItem.DropDown = contextMenu;
             }
         }
   
@@ -1485,7 +1483,6 @@ namespace Material_Editor
             ToolStripDropDownButton _button = new ToolStripDropDownButton("Fruit", null, null, "Fruit");
             _toolStrip.Items.Add(_button);
             _toolStrip.Dock = DockStyle.Top;
-            _button.DropDown = colourcontextMenuStrip;
 
             // ToolStrip Menu
 
@@ -1493,7 +1490,6 @@ namespace Material_Editor
             ToolStripMenuItem _menuItem = new ToolStripMenuItem("Fruit", null, null, "Fruit");
             _menuStrip.Items.Add(_menuItem);
             _menuStrip.Dock = DockStyle.Top;
-            _menuItem.DropDown = colourcontextMenuStrip;
             
         }
         private void menuStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
@@ -1524,6 +1520,7 @@ namespace Material_Editor
         }
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            MessageBox.Show(this.Text, "About");
         }
 
         private void dataGridView1_MouseDown(object sender, MouseEventArgs e)
