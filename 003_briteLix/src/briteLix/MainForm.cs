@@ -48,7 +48,7 @@ namespace briteLix
         public void InsertPackagesIntoMenu()
         {
             string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-            string path2 = System.IO.Path.GetDirectoryName(path);
+            string path2 = System.IO.Path.GetDirectoryName(new Uri(path).LocalPath);
             string path3 = System.IO.Path.Combine(path2, "ZenbeRelRoomStyler/LayerPackages.xml");
             System.Xml.XPath.XPathDocument mrfDataDoc = new System.Xml.XPath.XPathDocument(path3);
 
@@ -1616,7 +1616,7 @@ namespace briteLix
 
             string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase; //prefixed with file:\\\
             string dir = Path.GetDirectoryName(path);
-            string rmdir = dir.Substring(6, dir.Length - 6);
+            string rmdir = Path.GetDirectoryName(new Uri(path).LocalPath);
             string path2 = Path.Combine(rmdir, Path.Combine("ZenbeRelRoomStyler", "html"));
             bool folderexists = System.IO.Directory.Exists(path2);
             if (folderexists == false)
@@ -2250,7 +2250,7 @@ namespace briteLix
             }
 
             string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-            string path2 = System.IO.Path.GetDirectoryName(path);
+            string path2 = System.IO.Path.GetDirectoryName(new Uri(path).LocalPath);
             string path3 = System.IO.Path.Combine(path2, "ZenbeRelRoomStyler/LayerPackages.xml");
             System.Xml.XPath.XPathDocument mrfDataDoc = new System.Xml.XPath.XPathDocument(path3);
 

@@ -213,7 +213,7 @@ namespace briteLix
                 _layer.AddPermutation(p);
             }
 
-            Close();
+            this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 
         private void dropdownColourList_SelectedIndexChanged(object sender, EventArgs e)
