@@ -1322,7 +1322,7 @@ namespace briteLix
 
                             if (p.ChromaPath != "")
                             {
-                                string outputDataImageName = permPath + "\\perm_" + permCounter + ".png";
+                                string outputDataImageName = (permPath + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar);
                                 if (!System.IO.File.Exists(@p.PermPath))
                                 {
                                     MessageBox.Show("In layer " + l._layerName + ", " + p.PermPath + " does not exist");
@@ -1366,12 +1366,12 @@ namespace briteLix
                                     if (jpegImage.Width != width || jpegImage.Height != height)
                                     {
                                         System.Drawing.Bitmap tempPNG = Scale(jpegImage, width, height);
-                                        tempPNG.Save(@path + "\\" + layerCount2 + "\\" + permCounter + "\\perm_" + permCounter + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                                        tempPNG.Save((@path + "\\" + layerCount2 + "\\" + permCounter + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
                                         tempPNG.Dispose();
                                     }
                                     else
                                     {
-                                        jpegImage.Save(@path + "\\" + layerCount2 + "\\" + permCounter + "\\perm_" + permCounter + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                                        jpegImage.Save((@path + "\\" + layerCount2 + "\\" + permCounter + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
                                     }
                                     jpegImage.Dispose();
                                 }
