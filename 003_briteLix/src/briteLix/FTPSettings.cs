@@ -89,9 +89,9 @@ namespace briteLix
             // 
             // textBoxName
             // 
-            this.textBoxName.Location = new System.Drawing.Point(150, 12);
+            this.textBoxName.Location = new System.Drawing.Point(170, 12);
             this.textBoxName.Name = "textBoxName";
-            this.textBoxName.Size = new System.Drawing.Size(240, 20);
+            this.textBoxName.Size = new System.Drawing.Size(220, 20);
             this.textBoxName.TabIndex = 0;
             // 
             // label2
@@ -102,9 +102,9 @@ namespace briteLix
             // 
             // textBoxServer
             // 
-            this.textBoxServer.Location = new System.Drawing.Point(150, 41);
+            this.textBoxServer.Location = new System.Drawing.Point(170, 41);
             this.textBoxServer.Name = "textBoxServer";
-            this.textBoxServer.Size = new System.Drawing.Size(240, 20);
+            this.textBoxServer.Size = new System.Drawing.Size(220, 20);
             this.textBoxServer.TabIndex = 1;
             // 
             // label3
@@ -115,9 +115,9 @@ namespace briteLix
             // 
             // textBoxUser
             // 
-            this.textBoxUser.Location = new System.Drawing.Point(150, 70);
+            this.textBoxUser.Location = new System.Drawing.Point(170, 70);
             this.textBoxUser.Name = "textBoxUser";
-            this.textBoxUser.Size = new System.Drawing.Size(240, 20);
+            this.textBoxUser.Size = new System.Drawing.Size(220, 20);
             this.textBoxUser.TabIndex = 2;
             // 
             // label4
@@ -128,9 +128,9 @@ namespace briteLix
             // 
             // textBoxPassword
             // 
-            this.textBoxPassword.Location = new System.Drawing.Point(150, 99);
+            this.textBoxPassword.Location = new System.Drawing.Point(170, 99);
             this.textBoxPassword.Name = "textBoxPassword";
-            this.textBoxPassword.Size = new System.Drawing.Size(240, 20);
+            this.textBoxPassword.Size = new System.Drawing.Size(220, 20);
             this.textBoxPassword.TabIndex = 3;
             this.textBoxPassword.UseSystemPasswordChar = true;
             // 
@@ -142,9 +142,9 @@ namespace briteLix
             // 
             // textBoxPort
             // 
-            this.textBoxPort.Location = new System.Drawing.Point(150, 128);
+            this.textBoxPort.Location = new System.Drawing.Point(170, 128);
             this.textBoxPort.Name = "textBoxPort";
-            this.textBoxPort.Size = new System.Drawing.Size(240, 20);
+            this.textBoxPort.Size = new System.Drawing.Size(220, 20);
             this.textBoxPort.TabIndex = 4;
             // 
             // label6
@@ -155,9 +155,9 @@ namespace briteLix
             // 
             // textBoxInitDirectory
             // 
-            this.textBoxInitDirectory.Location = new System.Drawing.Point(150, 157);
+            this.textBoxInitDirectory.Location = new System.Drawing.Point(170, 157);
             this.textBoxInitDirectory.Name = "textBoxInitDirectory";
-            this.textBoxInitDirectory.Size = new System.Drawing.Size(240, 20);
+            this.textBoxInitDirectory.Size = new System.Drawing.Size(220, 20);
             this.textBoxInitDirectory.TabIndex = 5;
             // 
             // label7
@@ -168,9 +168,9 @@ namespace briteLix
             // 
             // textBoxWWWRoot
             // 
-            this.textBoxWWWRoot.Location = new System.Drawing.Point(150, 186);
+            this.textBoxWWWRoot.Location = new System.Drawing.Point(170, 186);
             this.textBoxWWWRoot.Name = "textBoxWWWRoot";
-            this.textBoxWWWRoot.Size = new System.Drawing.Size(240, 20);
+            this.textBoxWWWRoot.Size = new System.Drawing.Size(220, 20);
             this.textBoxWWWRoot.TabIndex = 6;
             // 
             // buttonOK

@@ -79,9 +79,9 @@ namespace briteLix
             // 
             // textBoxDeploymentPath
             // 
-            this.textBoxDeploymentPath.Location = new System.Drawing.Point(150, 12);
+            this.textBoxDeploymentPath.Location = new System.Drawing.Point(170, 12);
             this.textBoxDeploymentPath.Name = "textBoxDeploymentPath";
-            this.textBoxDeploymentPath.Size = new System.Drawing.Size(240, 20);
+            this.textBoxDeploymentPath.Size = new System.Drawing.Size(220, 20);
             this.textBoxDeploymentPath.TabIndex = 0;
             // 
             // label2
@@ -92,9 +92,9 @@ namespace briteLix
             // 
             // textBoxGUID
             // 
-            this.textBoxGUID.Location = new System.Drawing.Point(150, 41);
+            this.textBoxGUID.Location = new System.Drawing.Point(170, 41);
             this.textBoxGUID.Name = "textBoxGUID";
-            this.textBoxGUID.Size = new System.Drawing.Size(240, 20);
+            this.textBoxGUID.Size = new System.Drawing.Size(220, 20);
             this.textBoxGUID.TabIndex = 1;
             // 
             // label3
@@ -105,9 +105,9 @@ namespace briteLix
             // 
             // textBoxRedirectURL
             // 
-            this.textBoxRedirectURL.Location = new System.Drawing.Point(150, 70);
+            this.textBoxRedirectURL.Location = new System.Drawing.Point(170, 70);
             this.textBoxRedirectURL.Name = "textBoxRedirectURL";
-            this.textBoxRedirectURL.Size = new System.Drawing.Size(240, 20);
+            this.textBoxRedirectURL.Size = new System.Drawing.Size(220, 20);
             this.textBoxRedirectURL.TabIndex = 2;
             // 
             // label4
@@ -118,9 +118,9 @@ namespace briteLix
             // 
             // textBoxEmailAddress
             // 
-            this.textBoxEmailAddress.Location = new System.Drawing.Point(150, 99);
+            this.textBoxEmailAddress.Location = new System.Drawing.Point(170, 99);
             this.textBoxEmailAddress.Name = "textBoxEmailAddress";
-            this.textBoxEmailAddress.Size = new System.Drawing.Size(240, 20);
+            this.textBoxEmailAddress.Size = new System.Drawing.Size(220, 20);
             this.textBoxEmailAddress.TabIndex = 3;
             // 
             // label5
@@ -131,9 +131,9 @@ namespace briteLix
             // 
             // widthUpDown
             // 
-            this.widthUpDown.Location = new System.Drawing.Point(150, 128);
+            this.widthUpDown.Location = new System.Drawing.Point(170, 128);
             this.widthUpDown.Name = "widthUpDown";
-            this.widthUpDown.Size = new System.Drawing.Size(240, 20);
+            this.widthUpDown.Size = new System.Drawing.Size(220, 20);
             this.widthUpDown.TabIndex = 4;
             this.widthUpDown.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             // 
