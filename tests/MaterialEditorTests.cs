@@ -137,7 +137,8 @@ public class MaterialEditorTests
             Assert.Contains(dialogs.Messages, m => m.Contains("Are you sure you want to clear"));
             Assert.Equal(0, Category(form, 0).Count + Category(form, 1).Count);
 
-            Private.Call(form, "LoadSetupFile", saved);
+            using (new Dialogs(dialog => FileDialogs.Choose(dialog, Path.GetFullPath(saved))))
+                Private.Click(form, "loadSetupToolStripMenuItem_Click");
             Assert.Equal(new[] { "oak.png", "walnut.png" }, Enumerable.Range(0, 2).Select(i => Path.GetFileName(Category(form, 0)[i].FullPath)).OrderBy(n => n));
             Assert.Equal(Color.Navy.ToArgb(), Category(form, 1)[0].MyColor.ToArgb());
             Assert.Equal(new object[] { "Worktops", 2 }, new[] { Private.Get<DataGridView>(form, "dataGridView1").Rows[0].Cells[0].Value, Private.Get<DataGridView>(form, "dataGridView1").Rows[0].Cells[1].Value });
