@@ -13,8 +13,7 @@ namespace System.Net.FtpClient
     public enum FtpFileSystemObjectType
     {
         File,
-        Directory,
-        Link
+        Directory
     }
 
     public class FtpListItem
@@ -68,8 +67,7 @@ namespace System.Net.FtpClient
             {
                 Name = item.Name,
                 Modified = item.Modified,
-                Type = item.Type == FluentFTP.FtpObjectType.Directory ? FtpFileSystemObjectType.Directory
-                    : item.Type == FluentFTP.FtpObjectType.Link ? FtpFileSystemObjectType.Link : FtpFileSystemObjectType.File
+                Type = item.Type == FluentFTP.FtpObjectType.Directory ? FtpFileSystemObjectType.Directory : FtpFileSystemObjectType.File
             }).ToArray();
         }
 
