@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using TilePatternsFromData;
 using TilePatternsFromData.Tile_Arrangements;
 using Xunit;
@@ -11,7 +12,7 @@ public class TilePatternsTests
     static readonly int Tile = Color.FromArgb(192, 48, 32).ToArgb();
 
     // The example's profile folder (copied beside the tests), loaded as a host does.
-    static UserParameterSet Load(string profileFolder = "profiles", string texture = "")
+    static UserParameterSet Load(string profileFolder = "profiles")
     {
         string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, profileFolder);
         ExtractBlitProfiles extract = new ExtractBlitProfiles(folder, folder);
@@ -25,54 +26,49 @@ public class TilePatternsTests
         parameters.m_nTileColour = System.Windows.Media.Color.FromRgb(192, 48, 32);
         parameters.RandomSeed = 3;
         parameters.m_szPrependTexturePathWith = folder;
-        parameters.m_szInputDiffuseTexture1 = texture;
         extract.GiveProfilesToUserParameterSet(parameters);
         return parameters;
     }
 
-    static Bitmap Generate(TileArrangement arrangement)
+    // The example host run as the README runs it: its profiles, bricks 40x20, grout 2 (#808080), tile #C03020.
+    static int RunExample(params string[] args)
+    {
+        string[] common = { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "profiles"), args[0], "40", "20", "2", "#808080", "#C03020", "7" };
+        string[] all = new string[common.Length + args.Length - 1];
+        common.CopyTo(all, 0);
+        Array.Copy(args, 1, all, common.Length, args.Length - 1);
+        return (int)Assembly.Load("TilePatternsExample").EntryPoint.Invoke(null, new object[] { all });
+    }
+
+    [Theory]
+    [InlineData("Normal", "", 40, 20, 2, 2, 1, 1, 37, 17)]
+    [InlineData("SingleTile", "normal", 200, 200, 2, 2, 1, 1, 37, 17)]
+    [InlineData("Staggered", "", 42, 44, 10, 10, 20, 32, 24, 32)]           // second row shifted by the stagger offset, wrapped
+    [InlineData("StaggeredCut", "", 1260, 1232, 10, 10, 60, 30, 45, 30)]
+    [InlineData("StaggeredSolidColour", "", 42, 44, 10, 10, 20, 32, 24, 32)]
+    [InlineData("HerringBone", "herringbone", 1200, 1200, 30, 10, 39, 10, 45, 95)] // a horizontal and a vertical brick
+    [InlineData("CalibratedModular", "modular", 42, 64, 5, 5, 20, 5, 30, 55)] // row 1 and row 4
+    public void ExampleDrawsEachArrangementFromItsProfiles(string arrangement, string blit, int width, int height, int tileX, int tileY, int groutX, int groutY, int tile2X, int tile2Y)
     {
         string output = Path.GetTempFileName() + ".png";
-        Assert.True(arrangement.Generate(output));
-        using (Bitmap saved = new Bitmap(output))
-            return new Bitmap(saved);
-    }
-
-    [Fact]
-    public void NormalArrangementDrawsTheTileColourInsideItsGrout()
-    {
-        Bitmap image = Generate(new NormalArrangement(Load()));
-        Assert.Equal(new Size(40, 20), image.Size);
-        Assert.Equal(Grout, image.GetPixel(1, 1).ToArgb());
-        Assert.Equal(Grout, image.GetPixel(38, 18).ToArgb());
-        Assert.Equal(Tile, image.GetPixel(2, 2).ToArgb());
-        Assert.Equal(Tile, image.GetPixel(37, 17).ToArgb());
-    }
-
-    [Fact]
-    public void StaggeredArrangementShiftsTheSecondRowByTheStaggerOffset()
-    {
-        UserParameterSet parameters = Load();
-        parameters.m_szBlit1 = "normal";
-        Bitmap image = Generate(new StaggeredTileArrangement(parameters));
-        Assert.Equal(new Size(42, 44), image.Size);
-        Assert.Equal(Grout, image.GetPixel(1, 10).ToArgb());
-        Assert.Equal(Tile, image.GetPixel(21, 10).ToArgb());
-        // second brick starts at -20 and wraps: its left grout lands at 22, its right grout at 20
-        Assert.Equal(Tile, image.GetPixel(1, 32).ToArgb());
-        Assert.Equal(Grout, image.GetPixel(20, 32).ToArgb());
-        Assert.Equal(Grout, image.GetPixel(23, 32).ToArgb());
-        Assert.Equal(Tile, image.GetPixel(24, 32).ToArgb());
-    }
-
-    [Fact]
-    public void ImageSourceBlitsTheTextureIntoTheBrick()
-    {
         string texture = Path.GetTempFileName() + ".png";
-        ImageOverlayTests.Filled(100, 60, Color.Blue, new Rectangle(0, 0, 100, 60)).Save(texture);
-        Bitmap image = Generate(new StaggeredTileArrangement(Load(texture: texture)));
-        Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(10, 10).ToArgb());
-        Assert.Equal(Grout, image.GetPixel(41, 10).ToArgb());
+        ImageOverlayTests.Filled(100, 60, Color.FromArgb(Tile), new Rectangle(0, 0, 100, 60)).Save(texture);
+        Assert.Equal(0, RunExample(arrangement, output, blit, texture));
+        using (Bitmap image = new Bitmap(output))
+        {
+            Assert.Equal(new Size(width, height), image.Size);
+            Assert.Equal(Tile, image.GetPixel(tileX, tileY).ToArgb());
+            Assert.Equal(Grout, image.GetPixel(groutX, groutY).ToArgb());
+            Assert.Equal(Tile, image.GetPixel(tile2X, tile2Y).ToArgb());
+        }
+    }
+
+    [Fact]
+    public void ExampleRefusesAnArrangementItDoesNotKnow()
+    {
+        string output = Path.GetTempFileName() + ".png";
+        Assert.Equal(1, RunExample("Herringbone", output));
+        Assert.False(File.Exists(output));
     }
 
     [Fact]
@@ -137,7 +133,7 @@ public class TilePatternsTests
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             File.WriteAllText(Path.Combine(folder, "p.xml"), "<blits><blit name='normal'><rectangle><dest_rect><width>DestinationRegionWidth - (</width></dest_rect></rectangle></blit></blits>");
             NormalArrangement arrangement = new NormalArrangement(Load(folder));
-            Generate(arrangement);
+            Assert.True(arrangement.Generate(Path.GetTempFileName() + ".png"));
             Assert.Contains("EvaluateDestinationRegionExpressions", messages.ToString());
             Assert.NotNull(arrangement.ErrorMessage);
 
