@@ -154,6 +154,32 @@ public class BriteLixTests
     }
 
     [Fact]
+    public void AddPermutationGoesToTheHighlightedLayerAfterNewAndAfterARename()
+    {
+        MainForm form = Start(NewFolder("britelix-"));
+        AddPermutation(form, "Sky");
+        Assert.Equal("Sky", form._appdata.GetLayer("Background").permutations.Single().Name);
+
+        DataGridView layers = Private.Get<DataGridView>(form, "layerViews");
+        layers.CurrentCell = layers.Rows[1].Cells[1];
+        layers.BeginEdit(true);
+        layers.EditingControl.Text = "Walls";
+        layers.EndEdit();
+        AddPermutation(form, "Brick");
+        Assert.Equal("Brick", form._appdata.GetLayer("Walls").permutations.Single().Name);
+        Close(form);
+    }
+
+    // A mouse click in the middle of a grid cell, as the grid receives it.
+    internal static void ClickCell(DataGridView grid, int column, int row)
+    {
+        Rectangle cell = grid.GetCellDisplayRectangle(column, row, false);
+        MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+        foreach (string handler in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+            Private.Call(grid, handler, click);
+    }
+
+    [Fact]
     public void SinglePermutationImportGoesIntoTheLayersItNames()
     {
         string folder = NewFolder("britelix-");

@@ -67,6 +67,11 @@ public class DeploymentTests
             Private.Click(dialog, "buttonOK_Click");
         }))
             Private.Click(form, "smallDeploymentToolStripMenuItem_Click");
+        // Visible of Background clicked off, then Floor's off and on again
+        DataGridView layers = Private.Get<DataGridView>(form, "layerViews");
+        foreach (int row in new[] { 0, 2, 2 })
+            BriteLixTests.ClickCell(layers, 0, row);
+        Assert.Equal(new[] { false, true }, new[] { form._appdata.GetLayer("Background").bEnabled, form._appdata.GetLayer("Floor").bEnabled });
         using (Dialogs dialogs = new Dialogs())
         {
             CreateDeployment(form, dialogs);
@@ -84,8 +89,10 @@ public class DeploymentTests
         Assert.False(Directory.Exists(Path.Combine(data, "1/2")));
         Assert.True(File.Exists(Path.Combine(data, "ovengroups.JSON")));
 
-        Dictionary<string, object> wall = ((object[])((Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(File.ReadAllText(Path.Combine(data, "layers.json"))))["layers"])
-            .Cast<Dictionary<string, object>>().Single(l => (string)l["layername"] == "Wall");
+        Dictionary<string, object>[] layerData = ((object[])((Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(File.ReadAllText(Path.Combine(data, "layers.json"))))["layers"])
+            .Cast<Dictionary<string, object>>().ToArray();
+        Assert.Equal(new object[] { 0, 1 }, layerData.Take(2).Select(l => l["enabled"]));
+        Dictionary<string, object> wall = layerData.Single(l => (string)l["layername"] == "Wall");
         Dictionary<string, object> mask = (Dictionary<string, object>)((object[])wall["maskdata"])[0];
         Assert.Equal(new object[] { 0, 2, 1, 3, 0, 2, 1, "X" }, (object[])mask["data"]);
         Assert.Equal(2, ((object[])wall["maskdata"]).Length);

@@ -99,7 +99,13 @@ public class ManageDeploymentsTests
 
                 remote.ClearSelection();
                 remote.Rows[0].Selected = true;
-                Private.Call(manage, "remoteDataGridView_UserDeletingRow", remote, new DataGridViewRowCancelEventArgs(remote.Rows[0]));
+                dialogs.Answer = DialogResult.No;
+                Private.Call(remote, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(1, remote.Rows.Count);
+                Assert.True(Directory.Exists(Path.Combine(server.Root, "styler/show")));
+                dialogs.Answer = DialogResult.Yes;
+                Private.Call(remote, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(0, remote.Rows.Count);
                 Assert.False(Directory.Exists(Path.Combine(server.Root, "styler/show")));
                 Assert.Contains(dialogs.Messages, m => m.StartsWith("Are you sure you want to delete this deployment"));
                 manage.Close();

@@ -212,6 +212,7 @@ namespace briteLix
             this.lastmodifiedColumn.HeaderText = "Last Modified";
             this.lastmodifiedColumn.Name = "lastmodifiedColumn";
             this.remoteDataGridView.AllowUserToAddRows = false;
+            this.remoteDataGridView.AllowUserToDeleteRows = false;
             this.remoteDataGridView.AllowUserToResizeColumns = false;
             this.remoteDataGridView.AllowUserToResizeRows = false;
             style2.Alignment = DataGridViewContentAlignment.MiddleLeft;
@@ -251,6 +252,7 @@ namespace briteLix
             this.remoteDataGridView.TabIndex = 0;
             this.remoteDataGridView.SelectionChanged += new EventHandler(this.remoteDataGridView_SelectionChanged);
             this.remoteDataGridView.UserDeletingRow += new DataGridViewRowCancelEventHandler(this.remoteDataGridView_UserDeletingRow);
+            this.remoteDataGridView.KeyDown += new KeyEventHandler(this.remoteDataGridView_KeyDown);
             this.dataGridViewTextBoxColumn1.HeaderText = "";
             this.dataGridViewTextBoxColumn1.Name = "dataGridViewTextBoxColumn1";
             this.dataGridViewTextBoxColumn1.ReadOnly = true;
@@ -435,6 +437,20 @@ namespace briteLix
                     string str2 = mWwwrootdirectory + "/" + row.Cells[1].Value + "/mrf.html";
                     this.copyurlTextBox.Text = "http://" + str2;
                     this.publishButton.Enabled = false;
+                }
+            }
+        }
+
+        // Mono's DataGridView deletes rows on the Delete key without raising UserDeletingRow, so the grid leaves the key to this handler.
+        private void remoteDataGridView_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete && this.remoteDataGridView.SelectedRows.Count != 0)
+            {
+                DataGridViewRowCancelEventArgs args = new DataGridViewRowCancelEventArgs(this.remoteDataGridView.SelectedRows[0]);
+                this.remoteDataGridView_UserDeletingRow(sender, args);
+                while (!args.Cancel && this.remoteDataGridView.SelectedRows.Count != 0)
+                {
+                    this.remoteDataGridView.Rows.Remove(this.remoteDataGridView.SelectedRows[0]);
                 }
             }
         }

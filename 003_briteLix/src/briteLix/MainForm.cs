@@ -150,9 +150,11 @@ namespace briteLix
             layerViews.Rows.Clear();
             foreach (Layer l in _appdata.layers)
             {
-                string[] rows = new string[] { l.bEnabled.ToString(), l._layerName, l.permutations.Count.ToString(), l._zIndex.ToString() };
+                object[] rows = new object[] { l.bEnabled, l._layerName, l.permutations.Count.ToString(), l._zIndex.ToString() };
                 layerViews.Rows.Add(rows);
             }
+            layerViews.CancelEdit();
+            layerViews_SelectionChanged(layerViews, EventArgs.Empty);
         }
 
         private void button2_Click(object sender, EventArgs e)
@@ -2039,7 +2041,7 @@ namespace briteLix
                     MessageBox.Show("Cannot find corresponding layer");
                     return;
                 }
-                string enabledSte = dg.Rows[e.RowIndex].Cells[e.ColumnIndex].Value as string;
+                string enabledSte = Convert.ToString(dg.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
                 if (enabledSte != null)
                 {
                     l.bEnabled = bool.Parse(enabledSte);
@@ -2068,6 +2070,7 @@ namespace briteLix
                 string oldlayername = l._layerName;
                 l._layerName = dg.Rows[e.RowIndex].Cells[1].Value as string;
                 this.UpdatePartnerPermutations(oldlayername, l._layerName);
+                currentLayer = l._layerName;
             }
         }
 
