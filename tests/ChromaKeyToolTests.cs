@@ -93,7 +93,8 @@ public class ChromaKeyToolTests
     [Fact]
     public void SetupLoadsTheTreeAndEachClickSwapsItsLayer()
     {
-        using (Dialogs dialogs = new Dialogs())
+        string saveAs = null;
+        using (Dialogs dialogs = new Dialogs(dialog => FileDialogs.Choose(dialog, saveAs)))
         {
             Form1 form = Start(Setup(), dialogs);
             TreeNodeCollection tree = Private.Get<TreeView>(form, "treeView1").Nodes;
@@ -131,7 +132,23 @@ public class ChromaKeyToolTests
             Clipboard.Clear();
             Private.Click(form, "copyToolStripMenuItem_Click");
             Assert.True(Clipboard.ContainsImage());
-            Private.Click(form, "closerToolStripMenuItem_Click");
+
+            // File > Save Image: a .png holds the composite; an extension the code does not know is refused
+            string folder = BriteLixTests.NewFolder("image-");
+            int[] points = { 5, 15, 22, 27, 32, 37 };
+            saveAs = Path.Combine(folder, "room.png");
+            Private.Get<ToolStripMenuItem>(form, "saveImageToolStripMenuItem").PerformClick();
+            using (Bitmap saved = new Bitmap(saveAs))
+            {
+                Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, saved.RawFormat.Guid);
+                Assert.Equal(points.Select(x => Pixel(form, x)), points.Select(x => saved.GetPixel(x, 5).ToArgb()));
+            }
+            saveAs = Path.Combine(folder, "room.xyz");
+            Private.Get<ToolStripMenuItem>(form, "saveImageToolStripMenuItem").PerformClick();
+            Assert.Equal("Could not Save " + saveAs + " because the extension could not be recognised", dialogs.Messages.Single());
+            Assert.False(File.Exists(saveAs));
+
+            Private.Get<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick();
             Assert.True(form.IsDisposed);
         }
     }
