@@ -122,6 +122,40 @@ public class MaterialEditorTests
     }
 
     [Fact]
+    public void TheMaterialListSetsReflectorAndCustomNameAndRemovesMaterials()
+    {
+        string folder = NewFolder();
+        // the list of a category, as its double-click opens it: oak gets a reflector and a custom name, walnut is removed
+        using (Dialogs dialogs = new Dialogs(dialog =>
+        {
+            DataGridView list = Private.Get<DataGridView>(dialog, "dataGridView1");
+            DataGridViewRow oak = list.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "oak");
+            oak.Cells[2].Value = "High Gloss";
+            oak.Cells[3].Value = "Oak Special";
+            list.ClearSelection();
+            list.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "walnut").Selected = true;
+            Private.Get<Button>(dialog, "removeButton").PerformClick();
+            Private.Get<Button>(dialog, "closeButton").PerformClick();
+        }))
+        {
+            Form1 form = Start(folder, dialogs);
+            AddTextures(form, 0, 0, 1);
+            Private.Call(Private.Get<DataGridView>(form, "dataGridView1"), "OnCellMouseDoubleClick", new DataGridViewCellMouseEventArgs(0, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0)));
+            Assert.Equal(new object[] { "Worktops", 1 }, new[] { Private.Get<DataGridView>(form, "dataGridView1").Rows[0].Cells[0].Value, Private.Get<DataGridView>(form, "dataGridView1").Rows[0].Cells[1].Value });
+
+            Private.Click(form, "exportMaterialsToolStripMenuItem_Click");
+            string output = Path.Combine(folder, "Material Files");
+            Assert.Contains("  PR_reflectance = high gloss", File.ReadAllLines(Path.Combine(output, "Worktop/Worktop0.mat")));
+            Assert.False(File.Exists(Path.Combine(output, "Worktop/Worktop1.mat")));
+            XmlDocument export = new XmlDocument();
+            export.Load(Path.Combine(output, "ChromaKeyMaterials.xml"));
+            XmlNode material = export.SelectNodes("//Worktops/Materials/Material").Cast<XmlNode>().Single();
+            Assert.Equal(new[] { "oak", "Oak Special" }, new[] { material.Attributes["Name"].Value, material.Attributes["CustomName"].Value });
+            form.Dispose();
+        }
+    }
+
+    [Fact]
     public void SavedChoicesComeBackAfterClearing()
     {
         using (Dialogs dialogs = new Dialogs())
