@@ -30,5 +30,11 @@ public class ImageOverlayTests
         composite = overlay.GetCurrentBitmap();
         Assert.Equal(Color.Blue.ToArgb(), composite.GetPixel(5, 15).ToArgb());
         Assert.Equal(Color.Yellow.ToArgb(), composite.GetPixel(15, 15).ToArgb());
+
+        // the base layer replaced by name stays the base, under the others
+        overlay.ReplaceOverlay("background", Filled(20, 20, Color.White, new Rectangle(0, 0, 20, 20)), true);
+        composite = overlay.GetCurrentBitmap();
+        Assert.Equal(Color.Blue.ToArgb(), composite.GetPixel(5, 15).ToArgb());
+        Assert.Equal(Color.Yellow.ToArgb(), composite.GetPixel(15, 15).ToArgb());
     }
 }

@@ -66,7 +66,7 @@ namespace ImageOverlay
                 if (bo._Name != null && bo._Name.CompareTo(bitmapName) == 0) {
                     bitmapOverlays.Remove(bo);
                     bo.layerBitmap = bitmap;
-                    bitmapOverlays.Add(bo);
+                    bitmapOverlays.Insert(k, bo);
                     break;
                 }
             }
@@ -98,6 +98,7 @@ namespace ImageOverlay
             // Create a graphic from the image and render the overall image
             System.Drawing.Graphics masterGraphics = System.Drawing.Graphics.FromImage(newBitmap);
             PaintScene(masterGraphics, bitmap.Width, bitmap.Height);
+            masterGraphics.Dispose();
 
             // Return the new bitmap
             return newBitmap;
@@ -160,6 +161,8 @@ namespace ImageOverlay
 			//finally, resize to the image to fit the client graphics
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			graphics.DrawImage( a, 0, 0, width, height);
+			backgroundLayer.Dispose();
+			a.Dispose();
 		}
 
 		private void UserControl1_Paint(object sender, System.Windows.Forms.PaintEventArgs e) {
