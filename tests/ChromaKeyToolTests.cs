@@ -164,17 +164,25 @@ public class ChromaKeyToolTests
         Assert.Equal(new[] { 0, 255, 128 }, Enumerable.Range(0, 3).Select(x => (int)map.GetPixel(x, 0).A));
         BitmapConversion.MergeChromaTransparency(chroma, map, DoorKey, null);
         Assert.Equal(0, map.GetPixel(2, 0).A);
+
+        // in-memory bitmaps: a different one gets its own wrapper, the same one its first
+        BitmapLoader loader = new BitmapLoader();
+        BitmapWrapper first = loader.AddBitmap(chroma);
+        Assert.Equal(Color.Red.ToArgb(), loader.AddBitmap(map).Bitmap.GetPixel(1, 0).ToArgb());
+        Assert.Same(first, loader.AddBitmap(chroma));
     }
 
     [Fact]
     public void AMissingSetupFileIsReportedAndTheRestLoads()
     {
-        string setup = Setup();
+        string setup = Setup(), keys = Path.Combine(setup, "Material Override Settings/ChromaKeys.xml");
         File.Delete(Path.Combine(setup, "Renderings/Door Ranges/DoorRangePermutations.xml"));
+        File.WriteAllText(keys, File.ReadAllText(keys).Replace("RoomElement='Floor'", "RoomElement='Wall'"));
         using (Dialogs dialogs = new Dialogs())
         {
             Form1 form = Start(setup, dialogs);
             Assert.Contains(dialogs.Messages, m => m.Contains("DoorRangePermutations.xml does not exist"));
+            Assert.Contains("Could not find chroma colour for 'Floor' in ChromaKeys.xml", dialogs.Messages);
             Assert.Equal(new[] { "Room Elements", "Door Handles" }, Private.Get<TreeView>(form, "treeView1").Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(Oak.ToArgb(), Pixel(form, 5));
             form.Close();

@@ -71,6 +71,10 @@ namespace ChromaKeyTool
 		{
 			foreach(RoomElementNode roomElementNode in _roomElementsCategory.RoomElements)
 			{
+				if(roomElementNode.TexturePermutations.Count == 0)
+				{
+					continue;
+				}
 				TexturePermutation texturePermutation = (TexturePermutation) roomElementNode.TexturePermutations[0];
 				// Don't update image overlay while we're creating the defaults
 				_imageOverlayControl.ReplaceOverlay(roomElementNode.RoomElementName, texturePermutation.Bitmap, false);

@@ -18,7 +18,7 @@ namespace ChromaKeyTool
 		public BitmapWrapper AddBitmap(Bitmap bitmapToAdd)
 		{
 			// Check that bitmap has not already been added.
-			BitmapWrapper foundBitmap = FindBitmap(bitmapToAdd.ToString());
+			BitmapWrapper foundBitmap = FindBitmap(bitmapToAdd.GetHashCode().ToString());
 			if ( foundBitmap != null )
 			{
 				return foundBitmap;
@@ -74,7 +74,7 @@ namespace ChromaKeyTool
 		public BitmapWrapper(Bitmap bitmapToAdd)
 		{
 			Bitmap = BitmapConversion.Create32bitAlphaImage(bitmapToAdd);
-			_bitmapName = Bitmap.ToString();
+			_bitmapName = bitmapToAdd.GetHashCode().ToString();
 		}
 
 		public BitmapWrapper(string bitmap)
