@@ -74,15 +74,30 @@ public class TilePatternsTests
     [Fact]
     public void GetPositionAndSizeSnapsToTheStaggeredBrickUnderAPoint()
     {
-        foreach (TileArrangement arrangement in new TileArrangement[] { new CalibratedModularArrangement(Load()), new StaggeredCutTileArrangement(Load()) })
+        // CalibratedModular draws its first row staggered, StaggeredCut its second (odd) row
+        foreach ((TileArrangement arrangement, int row0X, int row1X) in new (TileArrangement, int, int)[] { (new CalibratedModularArrangement(Load()), -21, 43), (new StaggeredCutTileArrangement(Load()), 1, 21) })
         {
             BrickBounds evenRow = arrangement.GetPositionAndSize(5, 5, 0, 0);
-            Assert.Equal(new[] { -21, 2, 40, 20 }, new[] { evenRow.nLocationX, evenRow.nLocationY, evenRow.nSizeX, evenRow.nSizeY });
+            Assert.Equal(new[] { row0X, 2, 40, 20 }, new[] { evenRow.nLocationX, evenRow.nLocationY, evenRow.nSizeX, evenRow.nSizeY });
             BrickBounds oddRow = arrangement.GetPositionAndSize(50, 30, 0, 0);
-            Assert.Equal(new[] { 43, 24 }, new[] { oddRow.nLocationX, oddRow.nLocationY });
+            Assert.Equal(new[] { row1X, 24 }, new[] { oddRow.nLocationX, oddRow.nLocationY });
             BrickBounds translated = arrangement.GetPositionAndSize(50, 30, 10, 0);
-            Assert.Equal(33, translated.nLocationX);
+            Assert.Equal(row1X - 10, translated.nLocationX);
         }
+    }
+
+    [Fact]
+    public void ARotatedImageSourceDrawsItsSourceRegion()
+    {
+        string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        ImageOverlayTests.Filled(40, 40, Color.Blue, new Rectangle(20, 0, 20, 40)).Save(Path.Combine(folder, "half.png"));
+        File.WriteAllText(Path.Combine(folder, "p.xml"), "<blits><blit name='normal'><rectangle><dest_rect><top>0</top><left>0</left><width>DestinationRegionWidth</width>" +
+            "<height>DestinationRegionHeight</height></dest_rect><sourcemap><blitsourceimage name='half' rotation='90'><path>'half.png'</path>" +
+            "<src_rect><top>0</top><left>20</left><width>20</width><height>40</height></src_rect></blitsourceimage></sourcemap></rectangle></blit></blits>");
+        string output = Path.Combine(folder, "out.png");
+        Assert.True(new NormalArrangement(Load(folder)).Generate(output));
+        using (Bitmap image = new Bitmap(output))
+            Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(5, 5).ToArgb());
     }
 
     [Fact]
@@ -94,6 +109,12 @@ public class TilePatternsTests
         parameters.ClearDestinationRegionParameters();
         parameters.AddDestinationRegionParameter("DestinationRegionWidth", "42");
         Assert.Equal(38, parameters.EvaluateIntegerExpression("DestinationRegionWidth - 2 * BrickInset"));
+
+        // sets whose textures are unset compare; a prepend path unset on one side differs
+        UserParameterSet other = Load();
+        Assert.True(parameters.ParameterSetIsEquivalent(other));
+        other.m_szPrependTexturePathWith = null;
+        Assert.False(parameters.ParameterSetIsEquivalent(other));
     }
 
     [Fact]

@@ -137,7 +137,7 @@ namespace TilePatternsFromData.ImageMaps
                     Bitmap finalImage = userParameterSet.CreateTemporaryBitmap(sourceRect.Width, sourceRect.Height);
                     using (Graphics g = Graphics.FromImage(finalImage))
                     {
-                        g.DrawImageUnscaled(ImageResource, sourceRect);
+                        g.DrawImage(ImageResource, new Rectangle(0, 0, sourceRect.Width, sourceRect.Height), sourceRect, GraphicsUnit.Pixel);
                         finalImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
                     }
                     graphics.DrawImage(finalImage, destinationRect);

@@ -46,7 +46,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 
             int nRow = (int)((float)(nDistanceAcrossY + nTextureTranslateY) / ((float)mUserParameters.m_nWorldBrickSizeY + (float)mUserParameters.m_nGroutThickness));
             int nOffsetX = 0;
-            if (nRow % 2 == 0)
+            if (nRow % 2 != 0)
             {
                 // Stagger me!
                 nOffsetX = mUserParameters.m_nStaggerOffset;

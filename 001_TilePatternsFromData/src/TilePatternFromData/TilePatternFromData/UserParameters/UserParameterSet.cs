@@ -190,63 +190,63 @@ namespace TilePatternsFromData
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture1.Equals(m_szInputDiffuseTexture1) )
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture1, m_szInputDiffuseTexture1) )
             {
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture2.Equals(m_szInputDiffuseTexture2))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture2, m_szInputDiffuseTexture2))
             {
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture3.Equals(m_szInputDiffuseTexture3))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture3, m_szInputDiffuseTexture3))
             {
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture4.Equals(m_szInputDiffuseTexture4))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture4, m_szInputDiffuseTexture4))
             {
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture5.Equals(m_szInputDiffuseTexture5))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture5, m_szInputDiffuseTexture5))
             {
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture6.Equals(m_szInputDiffuseTexture6))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture6, m_szInputDiffuseTexture6))
             {
                 return false;
             }
             
-            if (!userParameter.m_szInputDiffuseTexture7.Equals(m_szInputDiffuseTexture7))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture7, m_szInputDiffuseTexture7))
             {
                 return false;
             }
 
 
-            if (!userParameter.m_szInputDiffuseTexture8.Equals(m_szInputDiffuseTexture8))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture8, m_szInputDiffuseTexture8))
             {
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture9.Equals(m_szInputDiffuseTexture9))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture9, m_szInputDiffuseTexture9))
             {
                 return false;
             }
 
-            if (!userParameter.m_szInputDiffuseTexture10.Equals(m_szInputDiffuseTexture10))
+            if (!string.Equals(userParameter.m_szInputDiffuseTexture10, m_szInputDiffuseTexture10))
             {
                 return false;
             }
 
-            if (!userParameter.m_szBlit1.Equals(m_szBlit1))
+            if (!string.Equals(userParameter.m_szBlit1, m_szBlit1))
             {
                 return false;
             }
 
-            if (!userParameter.m_szPrependTexturePathWith.Equals(m_szPrependTexturePathWith))
+            if (!string.Equals(userParameter.m_szPrependTexturePathWith, m_szPrependTexturePathWith))
             {
                 return false;
             }
