@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Material_Editor;
@@ -17,6 +19,16 @@ public class MaterialEditorTests
         Directory.SetCurrentDirectory(folder);
         string[] args = Environment.GetCommandLineArgs();
         Directory.CreateDirectory(args.Length > 1 ? args[1] : args[0]);
+        Setup(folder, extraCategory);
+        Form1 form = new Form1();
+        form.Show();
+        Application.DoEvents();
+        return form;
+    }
+
+    // Textures, the material file and the ini, in the folder the editor starts in.
+    static void Setup(string folder, string extraCategory = "")
+    {
         Directory.CreateDirectory(Path.Combine(folder, "Textures/Stone"));
         ImageOverlayTests.Filled(8, 8, Color.Peru, new Rectangle(0, 0, 8, 8)).Save(Path.Combine(folder, "Textures/oak.png"));
         ImageOverlayTests.Filled(8, 8, Color.Sienna, new Rectangle(0, 0, 8, 8)).Save(Path.Combine(folder, "Textures/walnut.png"));
@@ -29,10 +41,6 @@ public class MaterialEditorTests
             "<DefaultMaterialCategories><AttributeAssignCategory MaterialName='Worktop' DisplayName='Worktops' WriteXml='yes'/>" +
             "<AttributeAssignCategory DisplayName='Walls' WriteXml='no'><MaterialName Name='Wall'/><MaterialName Name='Splashback'/></AttributeAssignCategory>" +
             extraCategory + "</DefaultMaterialCategories></MaterialEditorIni>");
-        Form1 form = new Form1();
-        form.Show();
-        Application.DoEvents();
-        return form;
     }
 
     static string NewFolder()
@@ -116,6 +124,7 @@ public class MaterialEditorTests
             Assert.Equal(1, walls.SelectNodes("LightMasks/LightMaskEntry").Count);
             Assert.Equal(new[] { "0", "0" }, walls.SelectNodes("Materials/Material/@ConstantEntryID").Cast<XmlNode>().Select(n => n.Value));
             Assert.Equal(Path.Combine(folder, "Textures/oak.png"), export.SelectSingleNode("//Worktops/ConstantMaterials/ConstantEntry/@ThumbnailPath").Value);
+            Assert.Equal(Path.Combine(output, "Worktop/constant-Worktop0.mat"), export.SelectSingleNode("//Worktops/ConstantMaterials/ConstantEntry/@MaterialFilePath").Value);
             Assert.Equal("oak", export.SelectSingleNode("//Worktops/Materials/Material/@Name").Value);
             form.Dispose();
         }
@@ -176,7 +185,41 @@ public class MaterialEditorTests
             Assert.Equal(new[] { "oak.png", "walnut.png" }, Enumerable.Range(0, 2).Select(i => Path.GetFileName(Category(form, 0)[i].FullPath)).OrderBy(n => n));
             Assert.Equal(Color.Navy.ToArgb(), Category(form, 1)[0].MyColor.ToArgb());
             Assert.Equal(new object[] { "Worktops", 2 }, new[] { Private.Get<DataGridView>(form, "dataGridView1").Rows[0].Cells[0].Value, Private.Get<DataGridView>(form, "dataGridView1").Rows[0].Cells[1].Value });
+
+            // a file holding other types is refused and the choices stay
+            string foreign = Path.Combine(Path.GetDirectoryName(saved), "foreign.chs");
+            using (Stream stream = File.Create(foreign))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new ArrayList { new Hashtable() });
+            using (new Dialogs(dialog => FileDialogs.Choose(dialog, Path.GetFullPath(foreign))))
+                Private.Click(form, "loadSetupToolStripMenuItem_Click");
+            Assert.Contains("System.Collections.Hashtable is not part of a choices set", dialogs.Messages);
+            Assert.Equal(2, Category(form, 0).Count);
             form.Dispose();
+        }
+    }
+
+    [Fact]
+    public void StartedWithoutAnArgumentTheChoicesGoBesideTheProgram()
+    {
+        string folder = NewFolder(), saved = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "choicesset.chs");
+        Setup(folder);
+        File.Delete(saved);
+        ProcessStartInfo start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Material_Editor.exe") + "\"");
+        start.WorkingDirectory = folder;
+        start.UseShellExecute = false;
+        using (Process editor = Process.Start(start))
+        {
+            try
+            {
+                for (int i = 0; i < 150 && !File.Exists(saved); i++)
+                    Thread.Sleep(100);
+                Assert.True(File.Exists(saved));
+            }
+            finally
+            {
+                editor.Kill();
+                File.Delete(saved);
+            }
         }
     }
 

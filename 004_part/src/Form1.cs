@@ -433,7 +433,7 @@ namespace Material_Editor
                     }
                     catch
                     {
-                        _matOutputDirectory = System.IO.Path.Combine(contextLocations[0], "Material Files");
+                        _matOutputDirectory = System.IO.Path.Combine(executablePath, "Material Files");
                     }
                 
 
@@ -624,7 +624,7 @@ namespace Material_Editor
                 if (commandLineArgs.Length > 1)
                     _outputCHSPath = commandLineArgs[1];
                 else
-                    _outputCHSPath = commandLineArgs[0];
+                    _outputCHSPath = Path.GetDirectoryName(commandLineArgs[0]);
                 _savedPath = Path.Combine(_outputCHSPath, "choicesset.chs");
                 BuildColourContextMenu();
                 LoadInitialisationFile();
@@ -708,6 +708,7 @@ namespace Material_Editor
             _modifiedexport = true;
             Stream stream = File.Open(@file, FileMode.Open);
             BinaryFormatter bin = new BinaryFormatter();
+            bin.Binder = new SetupFileBinder();
             _roomElementList = (ArrayList)bin.Deserialize(stream);
             stream.Close();
             _modified = false;
@@ -723,7 +724,15 @@ namespace Material_Editor
 			dlg.Title = "Load Chroma Setup File";
 			if(dlg.ShowDialog() != DialogResult.OK)
 				return;
-            LoadSetupFile(dlg.FileName);
+            try
+            {
+                LoadSetupFile(dlg.FileName);
+            }
+            catch (System.Runtime.Serialization.SerializationException x)
+            {
+                MessageBox.Show(x.Message);
+                return;
+            }
             this.Modified();
 
 		}
@@ -792,7 +801,7 @@ namespace Material_Editor
                 string constantMaterialFileName = Path.Combine(materialPath, "constant-" + collectionToOutput.MaterialName + arr.ToString());
                 constantMaterialFileName = System.IO.Path.ChangeExtension(constantMaterialFileName, ".mat");
 
-                currentMaterial._constantmaterialFile = matfilename;
+                currentMaterial._constantmaterialFile = constantMaterialFileName;
                 currentMaterial._lightmaskMaterialFile = lightmaskMaterialFileName;
 				
 				StreamWriter sw = new StreamWriter(matfilename);
