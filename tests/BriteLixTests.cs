@@ -112,6 +112,13 @@ public class BriteLixTests
         // no default chosen: an enabled "Default" would be taken, else the first enabled permutation
         Assert.Equal(new[] { "Cream (Default)", "Default (Omit from deployment)", "Blue" }, Rows(form, "permutationGridView", 1));
 
+        // the colour choice cleared, as free text in the colour box clears it
+        using (PermutationForm colours = new PermutationForm(form, form._appdata, wall))
+        {
+            Private.Get<ComboBox>(colours, "dropdownColourList").SelectedIndex = 1;
+            Private.Get<ComboBox>(colours, "dropdownColourList").SelectedIndex = -1;
+        }
+
         // a second permutation of the same name on the layer is refused
         int tries = 0;
         using (Dialogs dialogs = new Dialogs(dialog =>
@@ -268,7 +275,16 @@ public class BriteLixTests
         Assert.Equal(new[] { "Bar", "Knob" }, data.GetLayer("Handles").permutations.Select(p => p.Name));
         Assert.Equal(folder + "\\knobchroma.png", data.GetLayer("Handles").permutations[1].ChromaPath);
         Assert.Equal(new[] { "0", "2", "2", "8", "12", "14" }, Rows(form, "layerViews", 3));
+        Assert.Equal(4, data.GetLayer("Doors")._chromaIndex);
         Close(form);
+
+        // into a fresh project the layers take their colours from the imported keys
+        MainForm fresh = new MainForm(new[] { folder });
+        fresh.Show();
+        using (new Dialogs(dialog => FileDialogs.Choose(dialog, export)))
+            Private.Click(fresh, "importChromaKeyMaterialsxmlToolStripMenuItem_Click");
+        Assert.Equal(new[] { "Doors", "Worktop", "Handles" }, fresh._appdata.layers.Skip(1).Select(l => fresh._appdata.chromaColourList[l._chromaIndex].name));
+        Close(fresh);
     }
 
     [Fact]
@@ -307,6 +323,29 @@ public class BriteLixTests
         Assert.Same(loaded._appdata.GetLayer("Wall"), oak._partners.Single()._layer);
         Assert.Equal("Cream", oak._partners.Single()._permutation.Name);
         Assert.Equal(new[] { "Background", "Wall", "Floor", "Worktop", "Doors", "Handles" }, Rows(loaded, "layerViews", 1));
+
+        // a file holding other types is refused through File > Open, and the project and its file name stay
+        string foreign = Path.Combine(folder, "foreign.ars");
+        using (Stream stream = File.Create(foreign))
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new System.Collections.Hashtable());
+        using (Dialogs dialogs = new Dialogs(dialog => FileDialogs.Choose(dialog, foreign)))
+        {
+            Private.Click(loaded, "loadToolStripMenuItem_Click");
+            Assert.Contains("Error loading file (" + foreign + "):System.Collections.Hashtable is not part of a project file", dialogs.Messages);
+            Assert.Contains("Could not load " + foreign, dialogs.Messages);
+        }
+        Assert.Null(loaded._filename);
+        Assert.Same(oak, loaded._appdata.GetLayer("Worktop").permutations.Single());
+
+        // resynchronising with no chroma materials file registered keeps the saved project
+        loaded._filename = saved;
+        using (Dialogs dialogs = new Dialogs())
+        {
+            Private.Click(loaded, "resynchronizeToolStripMenuItem_Click");
+            Assert.Contains(dialogs.Messages, m => m.StartsWith("There is currently no chroma key materials file name registered"));
+        }
+        Assert.True(File.Exists(saved));
+        Assert.Same(oak, loaded._appdata.GetLayer("Worktop").permutations.Single());
         Close(form);
         Close(loaded);
     }

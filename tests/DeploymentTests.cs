@@ -51,9 +51,11 @@ public class DeploymentTests
             Private.Click(dialog, "buttonOK_Click");
         }))
             Private.Click(form, "createDeploymentToolStripMenuItem_Click");
+        Assert.False(form.Enabled); // no edits while the deployment reads the project
         DateTime until = DateTime.Now.AddSeconds(60);
-        while (!dialogs.Messages.Any(m => m.StartsWith("Deployment Created") || m.Contains("non-existing permutation bitmap")) && DateTime.Now < until)
+        while (!(form.Enabled && dialogs.Messages.Any(m => m.StartsWith("Deployment Created") || m.Contains("non-existing permutation bitmap"))) && DateTime.Now < until)
             Application.DoEvents();
+        Assert.True(form.Enabled);
     }
 
     [Fact]

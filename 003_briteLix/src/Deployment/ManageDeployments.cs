@@ -521,7 +521,7 @@ namespace briteLix
                 {
                     return;
                 }
-                fileName = this.m_mrfdata.m_wwwrootdirectory + "/" + row.Cells[1].Value + "/mrf.html";
+                fileName = "http://" + this.m_mrfdata.m_wwwrootdirectory + "/" + row.Cells[1].Value + "/mrf.html";
             }
             else if (this.localDataGridView.SelectedRows.Count > 0)
             {

@@ -643,6 +643,8 @@ namespace briteLix
 
             Layer newDoorLayer = new Layer("Doors", _appdata.GetChromaColourIndexByName("Doors"), 10);
             int chromaIndexDoor = FindChromaColour(mrfData, "Doors");
+            if (newDoorLayer._chromaIndex == -1)
+                newDoorLayer._chromaIndex = chromaIndexDoor;
 
             foreach (DoorElement d in doorLayerList)
             {
@@ -666,7 +668,10 @@ namespace briteLix
             {
 
                 string elementName = iterElements.Current.Name;
+                // the layer keeps the project's colour; a colour new to the project takes its place in the imported keys
                 int ci = _appdata.GetChromaColourIndexByName(elementName);
+                if (ci == -1)
+                    ci = mrfData.GetChromaColourIndexByName(elementName);
 
                 Layer newLayer = new Layer(elementName, ci == -1 ? 0 : ci, layerZ);
 
@@ -1681,7 +1686,10 @@ namespace briteLix
             m_name = dlg.m_name;
 
             ThreadStart createDeploymentThread = new ThreadStart(CreateDeploymentVoid);
+            // the deployment reads the project while it runs: no edits until it is done
+            createDeploymentThread += delegate { BeginInvoke(new MethodInvoker(delegate { Enabled = true; })); };
             Thread t = new Thread(createDeploymentThread);
+            Enabled = false;
             t.Start();
         }
 
@@ -1765,6 +1773,7 @@ namespace briteLix
             {
                 Stream openFileStream = System.IO.File.Open(filename, FileMode.Open);
                 BinaryFormatter deserializer = new BinaryFormatter();
+                deserializer.Binder = new ArsFileBinder();
                 MRFData tmp = (MRFData)deserializer.Deserialize(openFileStream);
                 _appdata = tmp;
 
@@ -1779,6 +1788,7 @@ namespace briteLix
             catch (Exception ex)
             {
                 MessageBox.Show("Error loading file (" + filename + "):" + ex.Message);
+                return false;
             }
             return true;
         }
@@ -1809,6 +1819,7 @@ namespace briteLix
             if (LoadFile(dlg.FileName) == false)
             {
                 MessageBox.Show("Could not load " + dlg.FileName);
+                return;
             }
             this.Text = "ZenbeRel Room Styler Setup : " + dlg.FileName;
             _filename = dlg.FileName;
@@ -2000,6 +2011,11 @@ namespace briteLix
 
         private void Resync()
         {
+            if (_chromaKeysFilename == null)
+            {
+                MessageBox.Show("There is currently no chroma key materials file name registered to sync with, please use \"Import\" ChromaKeyMaterials.xml");
+                return;
+            }
 
             if (_filename != null)
                 System.IO.File.Delete(_filename);

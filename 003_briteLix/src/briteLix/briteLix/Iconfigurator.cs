@@ -219,6 +219,8 @@ namespace briteLix
         private void dropdownColourList_SelectedIndexChanged(object sender, EventArgs e)
         {
             int index = dropdownColourList.SelectedIndex;
+            if (index == -1)
+                return;
             colourSwab.BackColor = Color.FromArgb(_data.chromaColourList[index].Red, _data.chromaColourList[index].Green, _data.chromaColourList[index].Blue);
         }
 
