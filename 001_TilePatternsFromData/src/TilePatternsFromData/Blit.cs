@@ -1,24 +1,26 @@
 using System.Collections.Generic;
 using System.Drawing;
+using TilePatternsFromData.Blits;
+using TilePatternsFromData.ExpressionEvaluator;
 
 
 namespace TilePatternsFromData
 {
     public class Blit
     {
-        public Blit(string szBlitName, string szBackgroundColour, List<TilePatternsFromData.Blits.BlitDraw> nUseBlits, bool bCacheBlit)
+        public Blit(string szBlitName, string szBackgroundColour, List<BlitDraw> blitDrawings, bool bCacheBlit)
         {
             this.Name = szBlitName;
-            this.BackgroundColour = new ExpressionEvaluator.ExpressionEvalColour(szBackgroundColour, false);
-            this.BlitDrawings = nUseBlits;
+            this.BackgroundColour = new ExpressionEvalColour(szBackgroundColour, false);
+            this.BlitDrawings = blitDrawings;
             this.CacheBlitForAllDestinationRegions = bCacheBlit;
             this.CachedBlit = null;
         }
         public bool CacheBlitForAllDestinationRegions { get; set; }
         public Bitmap CachedBlit { get; set; }
         public string Name { get; set; }
-        private TilePatternsFromData.ExpressionEvaluator.ExpressionEvalColour BackgroundColour { get; set; }
-        public List<TilePatternsFromData.Blits.BlitDraw> BlitDrawings { get; set; }
+        private ExpressionEvalColour BackgroundColour { get; set; }
+        public List<BlitDraw> BlitDrawings { get; set; }
         public List<BlitDrawUseBlit> UseBlits { get; set; }
         public BlitSourceMap SourceMaps { get; set; }
         private void ClearBlits()
@@ -34,7 +36,7 @@ namespace TilePatternsFromData
         }
         public void EvaluateExpressions(UserParameterSet userParameterSet)
         {
-            foreach(TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+            foreach(BlitDraw blitDraw in this.BlitDrawings)
             {
                 if (blitDraw.RegionTagMatch.Length==0 || (blitDraw.RegionTagMatch.Length>0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
                 {
@@ -53,7 +55,7 @@ namespace TilePatternsFromData
         public void EvaluateExpressionIsDirty(UserParameterSet userParameterSet)
         {
             this.DestroyResources();
-            foreach (TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+            foreach (BlitDraw blitDraw in this.BlitDrawings)
             {
                 if (blitDraw.RegionTagMatch.Length == 0 || (blitDraw.RegionTagMatch.Length > 0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
                 {
@@ -70,7 +72,7 @@ namespace TilePatternsFromData
                     this.CachedBlit = new Bitmap(nWidth, nHeight);
                     using (Graphics g = Graphics.FromImage(this.CachedBlit))
                     {
-                        foreach (TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+                        foreach (BlitDraw blitDraw in this.BlitDrawings)
                         {
                             if (blitDraw.RegionTagMatch.Length == 0 || (blitDraw.RegionTagMatch.Length > 0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
                             {
@@ -83,7 +85,7 @@ namespace TilePatternsFromData
             }
             else
             {
-                foreach (TilePatternsFromData.Blits.BlitDraw blitDraw in this.BlitDrawings)
+                foreach (BlitDraw blitDraw in this.BlitDrawings)
                 {
                     if (blitDraw.RegionTagMatch.Length == 0 || (blitDraw.RegionTagMatch.Length > 0 && userParameterSet.CurrentRegionTag == blitDraw.RegionTagMatch))
                     {

@@ -7,7 +7,7 @@ namespace TilePatternsFromData
     public class DestinationRegion
     {
         private ExpressionEvalRegion mRegion;
-        private List<Blit> mBlitRegions;
+        private List<Blit> mBlits;
         private string m_szTag;
 
         public DestinationRegion()
@@ -34,7 +34,7 @@ namespace TilePatternsFromData
         }
         private void Initialise()
         {
-            this.mBlitRegions = new List<Blit>();
+            this.mBlits = new List<Blit>();
             this.mRegion = null;
         }
         public void AddBlit(Blit blit)
@@ -43,7 +43,7 @@ namespace TilePatternsFromData
             {
                 return;
             }
-            this.mBlitRegions.Add(blit);
+            this.mBlits.Add(blit);
         }
         public void ClearVariableExpressions(UserParameterSet userParameterSet)
         {
@@ -60,21 +60,21 @@ namespace TilePatternsFromData
             userParameterSet.CurrentRegionTag = this.m_szTag;
             this.mRegion.EvaluateExpressionIsDirty(userParameterSet);
             
-            foreach (Blit r in this.mBlitRegions)
+            foreach (Blit blit in this.mBlits)
             {
-                r.EvaluateExpressionIsDirty(userParameterSet);
+                blit.EvaluateExpressionIsDirty(userParameterSet);
             }
         }
         public void EvaluateExpressions(UserParameterSet userParameterSet)
         {
             userParameterSet.CurrentRegionTag = this.m_szTag;
-            foreach (Blit r in this.mBlitRegions)
+            foreach (Blit blit in this.mBlits)
             {
-                r.EvaluateExpressions(userParameterSet);
+                blit.EvaluateExpressions(userParameterSet);
             }
         }
 
-        public void BlitOntoDestinationRegion(Graphics graphics, UserParameterSet userParameters, bool WrapDestinationRegionX, bool WrapDestinationRegionY)
+        public void BlitOntoDestinationRegion(Graphics graphics, UserParameterSet userParameters, bool bWrapDestinationRegionX, bool bWrapDestinationRegionY)
         {
             userParameters.CurrentRegionTag = this.m_szTag;
             using (Bitmap region = userParameters.CreateTemporaryBitmap(this.mRegion.Width, this.mRegion.Height))
@@ -85,36 +85,36 @@ namespace TilePatternsFromData
                 }
                 using (Graphics regionGraphics = Graphics.FromImage(region))
                 {
-                    foreach (Blit blit in this.mBlitRegions)
+                    foreach (Blit blit in this.mBlits)
                     {
                         blit.DoBlit(regionGraphics, userParameters, this.mRegion.Width, this.mRegion.Height);
                     }
-                    int i = this.mRegion.Left;
-                    int j = this.mRegion.Top;
-                    int w = this.mRegion.Width;
-                    int h = this.mRegion.Height;
+                    int nLeft = this.mRegion.Left;
+                    int nTop = this.mRegion.Top;
+                    int nWidth = this.mRegion.Width;
+                    int nHeight = this.mRegion.Height;
 
-                    if (i < 0)
+                    if (nLeft < 0)
                     {
-                        i += w;
+                        nLeft += nWidth;
                     }
-                    int pa = i;
-                    int e = i + w;
-                    int ba = j;
-                    int f = j + h;
+                    int nRegionLeft = nLeft;
+                    int nRegionRight = nLeft + nWidth;
+                    int nRegionTop = nTop;
+                    int nRegionBottom = nTop + nHeight;
                     Rectangle floorSourceRect = new Rectangle(0, 0, region.Width, region.Height);
-                    Rectangle floorDestinationRect = new Rectangle(i, j, w, h);
+                    Rectangle floorDestinationRect = new Rectangle(nLeft, nTop, nWidth, nHeight);
 
                     Rectangle overlappingSourceRect = new Rectangle(0, 0, region.Width, region.Height);
-                    Rectangle overlappingDestinationRect = new Rectangle(i, j, w, h);
+                    Rectangle overlappingDestinationRect = new Rectangle(nLeft, nTop, nWidth, nHeight);
                     bool overlapping = false;
 
-                    if (pa >= 0 && pa <= userParameters.m_nDestinationImagePixelsSizeX && e > userParameters.m_nDestinationImagePixelsSizeX) // Horizontal overlap
+                    if (nRegionLeft >= 0 && nRegionLeft <= userParameters.m_nDestinationImagePixelsSizeX && nRegionRight > userParameters.m_nDestinationImagePixelsSizeX) // Horizontal overlap
                     {
-                        int nOverlap = e - userParameters.m_nDestinationImagePixelsSizeX;
+                        int nOverlap = nRegionRight - userParameters.m_nDestinationImagePixelsSizeX;
                         floorSourceRect.Width = floorSourceRect.Width - nOverlap;
                         floorDestinationRect.Width -= nOverlap;
-                        if (WrapDestinationRegionX == true)
+                        if (bWrapDestinationRegionX == true)
                         {
                             overlapping = true;
                             overlappingSourceRect.X = this.mRegion.Width - nOverlap;
@@ -123,39 +123,39 @@ namespace TilePatternsFromData
                             overlappingDestinationRect.Width = nOverlap;
                         }
                     }
-                    else if (pa < 0 && e > 0 && e < userParameters.m_nDestinationImagePixelsSizeX)
+                    else if (nRegionLeft < 0 && nRegionRight > 0 && nRegionRight < userParameters.m_nDestinationImagePixelsSizeX)
                     {
-                        floorSourceRect.X = -pa; // clip off the left
-                        floorSourceRect.Width = floorSourceRect.Width + pa;
-                        floorDestinationRect.Width += pa;
+                        floorSourceRect.X = -nRegionLeft; // clip off the left
+                        floorSourceRect.Width = floorSourceRect.Width + nRegionLeft;
+                        floorDestinationRect.Width += nRegionLeft;
                         floorDestinationRect.X = 0;
 
                     }
-                    else if (pa < 0 && e < 0)
+                    else if (nRegionLeft < 0 && nRegionRight < 0)
                     {
                         return;
                     }
-                    else if (pa > userParameters.m_nDestinationImagePixelsSizeX && e > userParameters.m_nDestinationImagePixelsSizeX)
+                    else if (nRegionLeft > userParameters.m_nDestinationImagePixelsSizeX && nRegionRight > userParameters.m_nDestinationImagePixelsSizeX)
                     {
                         // Right of the image
-                        pa = pa % userParameters.m_nDestinationImagePixelsSizeX;
-                        if (WrapDestinationRegionX == true)
+                        nRegionLeft = nRegionLeft % userParameters.m_nDestinationImagePixelsSizeX;
+                        if (bWrapDestinationRegionX == true)
                         {
                             overlapping = true;
                             overlappingSourceRect.X = 0;
                             overlappingSourceRect.Width = this.mRegion.Width;
-                            overlappingDestinationRect.X = pa;
+                            overlappingDestinationRect.X = nRegionLeft;
                             overlappingDestinationRect.Width = this.mRegion.Width;
                         }
 
                     }
 
-                    if (ba >= 0 && ba <= userParameters.m_nDestinationImagePixelsSizeY && f > userParameters.m_nDestinationImagePixelsSizeY) // Vertical overlap
+                    if (nRegionTop >= 0 && nRegionTop <= userParameters.m_nDestinationImagePixelsSizeY && nRegionBottom > userParameters.m_nDestinationImagePixelsSizeY) // Vertical overlap
                     {
-                        int nOverlap = f - userParameters.m_nDestinationImagePixelsSizeY;
+                        int nOverlap = nRegionBottom - userParameters.m_nDestinationImagePixelsSizeY;
                         floorSourceRect.Height = floorSourceRect.Height - nOverlap;
                         floorDestinationRect.Height -= nOverlap;
-                        if (WrapDestinationRegionY == true)
+                        if (bWrapDestinationRegionY == true)
                         {
                             overlapping = true;
                             overlappingSourceRect.Y = this.mRegion.Height - nOverlap;
@@ -164,27 +164,27 @@ namespace TilePatternsFromData
                             overlappingDestinationRect.Height = nOverlap;
                         }
                     }
-                    else if (ba < 0 && f > 0 && f < userParameters.m_nDestinationImagePixelsSizeY)
+                    else if (nRegionTop < 0 && nRegionBottom > 0 && nRegionBottom < userParameters.m_nDestinationImagePixelsSizeY)
                     {
-                        floorSourceRect.Y = -ba; // clip off the top
-                        floorSourceRect.Height = floorSourceRect.Height + ba;
-                        floorDestinationRect.Height += ba;
+                        floorSourceRect.Y = -nRegionTop; // clip off the top
+                        floorSourceRect.Height = floorSourceRect.Height + nRegionTop;
+                        floorDestinationRect.Height += nRegionTop;
                         floorDestinationRect.Y = 0;
                     }
-                    else if (ba < 0 && f < 0)
+                    else if (nRegionTop < 0 && nRegionBottom < 0)
                     {
                         return;
                     }
-                    else if (ba > userParameters.m_nDestinationImagePixelsSizeY && ba > userParameters.m_nDestinationImagePixelsSizeY)
+                    else if (nRegionTop > userParameters.m_nDestinationImagePixelsSizeY && nRegionTop > userParameters.m_nDestinationImagePixelsSizeY)
                     {
                         // lower than the image
-                        ba = ba % userParameters.m_nDestinationImagePixelsSizeY;
-                        if (WrapDestinationRegionY == true)
+                        nRegionTop = nRegionTop % userParameters.m_nDestinationImagePixelsSizeY;
+                        if (bWrapDestinationRegionY == true)
                         {
                             overlapping = true;
                             overlappingSourceRect.Y = 0;
                             overlappingSourceRect.Height = this.mRegion.Height;
-                            overlappingDestinationRect.Y = ba;
+                            overlappingDestinationRect.Y = nRegionTop;
                             overlappingDestinationRect.Height = this.mRegion.Height;
                         }
 

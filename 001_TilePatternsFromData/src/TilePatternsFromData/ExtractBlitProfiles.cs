@@ -80,7 +80,7 @@ namespace TilePatternsFromData
             return new TilePatternsFromData.ImageMaps.BlitSourceColour(szSourceColourName, nodeBlitSourceColour.InnerText, szTextureImageSourceSizeX, szTextureImageSourceSizeY, nWeighting);
         }
         
-        private TilePatternsFromData.SourceMap.ImageMaps.BlitSourceBlit ExtractBlitSourceBlit(XmlNode nodeBlitSourceBlit)
+        private TilePatternsFromData.ImageMaps.BlitSourceBlit ExtractBlitSourceBlit(XmlNode nodeBlitSourceBlit)
         {
             string szRotation = "";
             XmlNode nodeBlitSourceBlitRotation=nodeBlitSourceBlit.Attributes.GetNamedItem("rotation");
@@ -114,7 +114,7 @@ namespace TilePatternsFromData
             }
             string szBlitSourceImageSourceSizeX = nodeBlitSourceBlit.Attributes["sourceimagesizex"].Value;
             string szBlitSourceImageSourceSizeY = nodeBlitSourceBlit.Attributes["sourceimagesizey"].Value;
-            return new TilePatternsFromData.SourceMap.ImageMaps.BlitSourceBlit(szBlitSourceName, szTargetName, szRotation, nBlitSourceWeighting, sourceRegionDescription, szBlitSourceImageSourceSizeX, szBlitSourceImageSourceSizeY);
+            return new TilePatternsFromData.ImageMaps.BlitSourceBlit(szBlitSourceName, szTargetName, szRotation, nBlitSourceWeighting, sourceRegionDescription, szBlitSourceImageSourceSizeX, szBlitSourceImageSourceSizeY);
         }
         
         private TilePatternsFromData.ImageMaps.BlitSourceImage ExtractBlitSourceImage(XmlNode nodeBlitSourceImage)
@@ -144,11 +144,11 @@ namespace TilePatternsFromData
             {
                 if (nodeBlitSourceImage.Attributes.GetNamedItem("type") != null) 
                 { 
-                    szBlitSourceImageType = nodeBlitSourceImage.Attributes["type"].Value.ToString(); 
+                    szBlitSourceImageType = nodeBlitSourceImage.Attributes["type"].Value; 
                 }
                 if (nodeBlitSourceImage.Attributes.GetNamedItem("weighting") != null)
                 {
-                    int.TryParse(nodeBlitSourceImage.Attributes["weighting"].Value.ToString(), out nBlitSourceImageWeighting); 
+                    int.TryParse(nodeBlitSourceImage.Attributes["weighting"].Value, out nBlitSourceImageWeighting); 
                 }
                 ExpressionEvalRegion sourceRegionDescription = null;
                 XmlNode nodeSourceRegion = nodeBlitSourceImage.SelectSingleNode("src_rect");
@@ -195,11 +195,11 @@ namespace TilePatternsFromData
         private BlitSourceMap ExtractSourceMap(XmlNode parentNode)
         {
             BlitSourceMap sourceMap=null;
-            XmlNode nodeExtractSourceMap = parentNode.SelectSingleNode("sourcemap");
-            if (nodeExtractSourceMap!=null)
+            XmlNode nodeSourceMap = parentNode.SelectSingleNode("sourcemap");
+            if (nodeSourceMap!=null)
             {
                 string szSourceMapName = System.Guid.NewGuid().ToString();
-                XmlNode nodeSourceMapName = nodeExtractSourceMap.Attributes.GetNamedItem("name");
+                XmlNode nodeSourceMapName = nodeSourceMap.Attributes.GetNamedItem("name");
                 if (nodeSourceMapName != null) 
                 { 
                     szSourceMapName = nodeSourceMapName.Value; 
@@ -220,7 +220,7 @@ namespace TilePatternsFromData
                 }
 
 
-                foreach (XmlNode nodeBlitSourceColor in nodeExtractSourceMap.SelectNodes("blitsourcecolour"))
+                foreach (XmlNode nodeBlitSourceColor in nodeSourceMap.SelectNodes("blitsourcecolour"))
                 {
                     TilePatternsFromData.ImageMaps.BlitSourceColour blitSourceColour = this.ExtractBlitSourceColor(nodeBlitSourceColor);
                     string szSubSourceMapName = blitSourceColour.Name;
@@ -235,9 +235,9 @@ namespace TilePatternsFromData
                         sourceMap.BlitSources.Add(szSubSourceMapName, blitSourceColour);
                     }
                 }
-                foreach (XmlNode nodeBlitSourceBlit in nodeExtractSourceMap.SelectNodes("blitsourceblit"))
+                foreach (XmlNode nodeBlitSourceBlit in nodeSourceMap.SelectNodes("blitsourceblit"))
                 {
-                    TilePatternsFromData.SourceMap.ImageMaps.BlitSourceBlit blitSourceBlit = this.ExtractBlitSourceBlit(nodeBlitSourceBlit);
+                    TilePatternsFromData.ImageMaps.BlitSourceBlit blitSourceBlit = this.ExtractBlitSourceBlit(nodeBlitSourceBlit);
                     string szSubSourceMapName = blitSourceBlit.Name;
 
                     try
@@ -250,7 +250,7 @@ namespace TilePatternsFromData
                         sourceMap.BlitSources.Add(szSubSourceMapName, blitSourceBlit);
                     }
                 }
-                foreach (XmlNode nodeBlitSourceImage in nodeExtractSourceMap.SelectNodes("blitsourceimage"))
+                foreach (XmlNode nodeBlitSourceImage in nodeSourceMap.SelectNodes("blitsourceimage"))
                 {
                     TilePatternsFromData.ImageMaps.BlitSourceImage blitSourceImage = this.ExtractBlitSourceImage(nodeBlitSourceImage);
                     string szSubSourceMapName = blitSourceImage.Name;
@@ -328,7 +328,7 @@ namespace TilePatternsFromData
             XmlNode nodeAttributeName = parentNode.Attributes.GetNamedItem("name");
             if (nodeAttributeName != null)
             {
-                szName = nodeAttributeName.Value.ToString();
+                szName = nodeAttributeName.Value;
             }
             else
             {
@@ -341,7 +341,7 @@ namespace TilePatternsFromData
         private TilePatternsFromData.Blits.BlitDrawRectangle ExtractBlitDrawRectangle(XmlNode blitRectangleNode)
         {
            string szName = this.ExtractStringAttribute(blitRectangleNode, "name");
-            string szRegionTagMatch = this.ExtractStringAttribute2(blitRectangleNode, "regiontagmatch");
+            string szRegionTagMatch = this.ExtractOptionalStringAttribute(blitRectangleNode, "regiontagmatch");
 
             string top= null, left=null, width=null, height=null;
             string szRotation="none";
@@ -351,7 +351,7 @@ namespace TilePatternsFromData
             {
                 if (nodeDestinationRegion.Attributes.GetNamedItem("backgroundcolour") != null)
                 {
-                    szBackgroundColour = nodeDestinationRegion.Attributes["backgroundcolour"].Value.ToString();
+                    szBackgroundColour = nodeDestinationRegion.Attributes["backgroundcolour"].Value;
                 }
                 else
                 {
@@ -367,7 +367,7 @@ namespace TilePatternsFromData
             ExpressionEvalRegion destinationBlitRegion = new ExpressionEvalRegion(top, left, width, height, false, true, szRegionTagMatch);
             return new TilePatternsFromData.Blits.BlitDrawRectangle(szName, szBackgroundColour, rectangleSourceMap, destinationBlitRegion, szRotation, szRegionTagMatch);
         }
-        private string ExtractStringAttribute2(XmlNode node, string szKey)
+        private string ExtractOptionalStringAttribute(XmlNode node, string szKey)
         {
             string returnValue = "";
             XmlNode nodeRegionTagMatch = node.Attributes.GetNamedItem(szKey);
@@ -377,7 +377,7 @@ namespace TilePatternsFromData
             }
             else
             {
-                returnValue = nodeRegionTagMatch.Value.ToString();
+                returnValue = nodeRegionTagMatch.Value;
             }
             return returnValue;
         }
@@ -391,13 +391,13 @@ namespace TilePatternsFromData
             }
             else
             {
-                returnValue = nodeName.Value.ToString();
+                returnValue = nodeName.Value;
             }
             return returnValue;
         }
         private Blit ExtractBlit(XmlNode blitExtractNode)
         {
-            List<TilePatternsFromData.Blits.BlitDraw> blitsPath=new List<TilePatternsFromData.Blits.BlitDraw>();
+            List<TilePatternsFromData.Blits.BlitDraw> blitDraws=new List<TilePatternsFromData.Blits.BlitDraw>();
 
             
 
@@ -406,7 +406,7 @@ namespace TilePatternsFromData
                 TilePatternsFromData.Blits.BlitDraw blitDraw=this.ExtractBlitDrawRectangle(nodeRectangle);
                 if (blitDraw != null)
                 {
-                    blitsPath.Add(blitDraw);
+                    blitDraws.Add(blitDraw);
                 }
             }
             foreach (XmlNode nodeUseBlit in blitExtractNode.SelectNodes("use"))
@@ -414,13 +414,13 @@ namespace TilePatternsFromData
                 TilePatternsFromData.Blits.BlitDraw blitDrawUseBlit = this.ExtractBlitDrawUseBlit(nodeUseBlit);
                 if (blitDrawUseBlit != null)
                 {
-                    blitsPath.Add(blitDrawUseBlit);
+                    blitDraws.Add(blitDrawUseBlit);
                 }
             }
             return new Blit(this.ExtractStringAttribute(blitExtractNode, "name")
                             , this.ExtractStringAttribute(blitExtractNode, "backgroundcolour")
-                            , blitsPath
-                            , this.ExtractStringAttribute2(blitExtractNode, "cache_for_all_destination_regions")=="yes");
+                            , blitDraws
+                            , this.ExtractOptionalStringAttribute(blitExtractNode, "cache_for_all_destination_regions")=="yes");
         }
         private void AddBlit(Blit blit)
         {
@@ -439,23 +439,23 @@ namespace TilePatternsFromData
             try
             {
                 this.BlitProfiles = new BlitProfiles(this.m_szBlitDataPath);
-                foreach (string xmlSourceImageFile in System.IO.Directory.EnumerateFiles(this.m_szBlitDataPath, "*.xml", SearchOption.AllDirectories))
+                foreach (string xmlProfileFile in System.IO.Directory.EnumerateFiles(this.m_szBlitDataPath, "*.xml", SearchOption.AllDirectories))
                 {
                     XmlDocument doc = new XmlDocument();
-                    doc.Load(xmlSourceImageFile);
+                    doc.Load(xmlProfileFile);
 
                     // extract the blits
                     XmlNodeList blitNodes=doc.SelectNodes("blits/blit");
-                    foreach(XmlNode spPathNode in blitNodes)
+                    foreach(XmlNode blitNode in blitNodes)
                     {
                         try
                         {
-                            Blit spPath = this.ExtractBlit(spPathNode);
-                            this.AddBlit(spPath);
+                            Blit blit = this.ExtractBlit(blitNode);
+                            this.AddBlit(blit);
                         }
                         catch (System.Exception)
                         {
-                            MessageBox.Show("Error Loading Blit Profile: " + spPathNode.ToString());
+                            MessageBox.Show("Error Loading Blit Profile: " + blitNode.ToString());
 
                         }
                     }

@@ -266,8 +266,7 @@ namespace TilePatternsFromData
 
         public Bitmap CreateTemporaryBitmap(int nWidth, int nHeight)
         {
-            Bitmap bitmap = new Bitmap(nWidth, nHeight);
-            return bitmap;
+            return new Bitmap(nWidth, nHeight);
         }
 
         public Bitmap CreateBitmap(string path)
@@ -532,26 +531,26 @@ namespace TilePatternsFromData
         {
             Expression expr = new Expression(szExpression);
             SetUpArguments(expr);
-            object js = expr.Evaluate();
-            if (js == null)
+            object result = expr.Evaluate();
+            if (result == null)
             {
                 return 0;
             }
-            string ss = expr.Evaluate() as string;
-            if (ss == null)
+            string text = expr.Evaluate() as string;
+            if (text == null)
             {
-                if (js is double)
+                if (result is double)
                 {
-                    return (int)Math.Round((double)js);
+                    return (int)Math.Round((double)result);
                 }
-                else if (js is int)
+                else if (result is int)
                 {
-                    return (int)js;
+                    return (int)result;
                 }
             }
 
             int number = 0;
-            int.TryParse(ss, out number);
+            int.TryParse(text, out number);
             return number;
         }
 

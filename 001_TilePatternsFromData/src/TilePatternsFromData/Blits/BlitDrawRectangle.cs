@@ -6,15 +6,13 @@ namespace TilePatternsFromData.Blits
 {
     class BlitDrawRectangle : BlitDraw
     {
-        ExpressionEvalRegion m_nDestRect;
+        ExpressionEvalRegion mDestRect;
         ExpressionEvalColour mBackgroundColour = null;
-        public BlitDrawRectangle(string szBlitName, string szBackgroundColour, BlitSourceMap sourceMap, ExpressionEvalRegion nDestRect, string rotateAtDestination, string m_zTagMatch)
-            : base(szBlitName, m_zTagMatch)
+        public BlitDrawRectangle(string szBlitName, string szBackgroundColour, BlitSourceMap sourceMap, ExpressionEvalRegion destRect, string rotateAtDestination, string szTagMatch)
+            : base(szBlitName, szTagMatch)
         {
-            this.RotationAtDestination = "";
-
             // destination region
-            m_nDestRect = nDestRect;
+            mDestRect = destRect;
 
             // mapping from region to a source
             this.SourceMap = sourceMap;
@@ -30,14 +28,14 @@ namespace TilePatternsFromData.Blits
         {
             get
             {
-                return m_nDestRect.Width;
+                return mDestRect.Width;
             }
         }
         public int DestHeight
         {
             get
             {
-                return m_nDestRect.Height;
+                return mDestRect.Height;
             }
         }
         public BlitSourceMap SourceMap { get; set; }
@@ -62,7 +60,7 @@ namespace TilePatternsFromData.Blits
             mBackgroundColour.EvaluateExpression(userParameterSet);
             if (SourceMap != null)
                 SourceMap.EvaluateExpression(userParameterSet);
-            m_nDestRect.EvaluateExpression(userParameterSet);
+            mDestRect.EvaluateExpression(userParameterSet);
             AddBlitVariableExpressions(userParameterSet);
         }
         public override void EvaluateExpressionIsDirty(UserParameterSet userParameterSet)
@@ -70,7 +68,7 @@ namespace TilePatternsFromData.Blits
             mBackgroundColour.EvaluateExpressionIsDirty(userParameterSet);
             if (SourceMap != null)
                 SourceMap.EvaluateExpressionIsDirty(userParameterSet);
-            m_nDestRect.EvaluateExpressionIsDirty(userParameterSet);
+            mDestRect.EvaluateExpressionIsDirty(userParameterSet);
         }
         public override void DoBlit(Graphics parentGraphics, UserParameterSet userParameterSet, int nWidth, int nHeight)
         {
@@ -85,7 +83,7 @@ namespace TilePatternsFromData.Blits
                 AddBlitSourceVariableExpressions(userParameterSet);
                 
                 if (SourceMap != null)
-                    SourceMap.DoBlit(graphics, CreateRectangle(m_nDestRect), userParameterSet);
+                    SourceMap.DoBlit(graphics, CreateRectangle(mDestRect), userParameterSet);
 
                 parentGraphics.DrawImage(bitmap, new Rectangle(0,0, nWidth, nHeight));
             }

@@ -4,20 +4,20 @@ using System.Drawing.Imaging;
 
 using TilePatternsFromData.ExpressionEvaluator;
 
-namespace TilePatternsFromData.SourceMap.ImageMaps
+namespace TilePatternsFromData.ImageMaps
 {
     /// <summary>
     /// A BlitSourceBlit uses another Blit! Allows for deep horizontal level of indirection. Incredibly useful to group together patterns of bitmaps before inserting them into the source map(s).
     /// </summary>
-    class BlitSourceBlit : TilePatternsFromData.ImageMaps.BlitSource
+    class BlitSourceBlit : BlitSource
     {
 
-        public BlitSourceBlit(string szName, string targetname, string szRotation, int nWeighting, ExpressionEvalRegion srcRect, string szSourceImageX, string szSourceImageY) :
+        public BlitSourceBlit(string szName, string szTargetName, string szRotation, int nWeighting, ExpressionEvalRegion srcRect, string szSourceImageX, string szSourceImageY) :
             base(szName, nWeighting)
         {
             SourceBlit = null;
             Rotation = szRotation;
-            TargetName = targetname;
+            TargetName = szTargetName;
             SourceRegion = srcRect;
             SourceImageSizeExpression = new ExpressionEvalPoint(szSourceImageX, szSourceImageY, true);
         }

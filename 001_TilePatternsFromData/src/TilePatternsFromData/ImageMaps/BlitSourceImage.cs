@@ -119,8 +119,8 @@ namespace TilePatternsFromData.ImageMaps
             else if (sourceRotation == "fit-destrect-aspect-ratio")
             {
                 // If the image is oriented the reverse direction ie. Width is higher than height vs Height is higher than width, then rotate on blit
-                float srcAspectRatio = (float)destinationRect.Height / (float)destinationRect.Width;
-                float destAspectRatio = (float)sourceRect.Height / (float)sourceRect.Width;
+                float destAspectRatio = (float)destinationRect.Height / destinationRect.Width;
+                float srcAspectRatio = (float)sourceRect.Height / sourceRect.Width;
                 if ((srcAspectRatio < 1f && destAspectRatio > 1f) ||
                     (srcAspectRatio > 1f && destAspectRatio < 1f))
                     nRotationAngle = 90;

@@ -11,9 +11,9 @@ using TilePatternsFromData.ExpressionEvaluator;
 
 namespace TilePatternsFromData.Tile_Arrangements
 {
-    public class CalibratedModularArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement   
+    public class CalibratedModularArrangement : TileArrangement   
 	{
-		public CalibratedModularArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+		public CalibratedModularArrangement(UserParameterSet tileArrangementParameterSet):
             base(tileArrangementParameterSet)
 		{
 		}
@@ -45,8 +45,6 @@ namespace TilePatternsFromData.Tile_Arrangements
 			Blit chosenBlit = this.DefaultArrangementBlit;
 
 			// rows.
-			offsetX = 0;
-			offsetY = 0;
 			DestinationRegion row1a = new DestinationRegion(new ExpressionEvalRegion(offsetX, offsetY + mUserParameters.m_nStaggerOffset, halfX, halfY),"row1a");
 			row1a.AddBlit(chosenBlit);
 			DestinationRegions.Add(row1a);
@@ -76,16 +74,15 @@ namespace TilePatternsFromData.Tile_Arrangements
         }
 
         // snap the distance to the size of grids
-        public int SnapToGrid(int nAcross, int nGridSize, int Offset)
+        public int SnapToGrid(int nAcross, int nGridSize, int nOffset)
         {
-            int nFraction = (nAcross + Offset) % nGridSize;
+            int nFraction = (nAcross + nOffset) % nGridSize;
             if (nFraction < 0)
             {
                 nFraction += nGridSize;
             }
 
-            int nBorderA = nAcross - nFraction;
-            return nBorderA;
+            return nAcross - nFraction;
         }
         // nDistanceAcrossX and nDistanceAcrossY are in pixels
         public override BrickBounds GetPositionAndSize(int nDistanceAcrossX, int nDistanceAcrossY, int nTextureTranslateX, int nTextureTranslateY)
@@ -118,8 +115,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 
         private int GetGroutLeftSide(int nGroutThickness)
         {
-            int nGroutLeftSide = (nGroutThickness - (nGroutThickness % 2)) / 2; ;
-            return nGroutLeftSide;
+            return (nGroutThickness - (nGroutThickness % 2)) / 2;
         }
 
     }

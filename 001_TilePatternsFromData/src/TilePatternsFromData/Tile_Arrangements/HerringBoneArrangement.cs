@@ -5,10 +5,10 @@ using TilePatternsFromData.ExpressionEvaluator;
 
 namespace TilePatternsFromData.Tile_Arrangements
 {
-    public class HerringBoneArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    public class HerringBoneArrangement : TileArrangement
     {
 
-        public HerringBoneArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+        public HerringBoneArrangement(UserParameterSet tileArrangementParameterSet):
             base(tileArrangementParameterSet)
 		{
 		}
@@ -20,8 +20,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 
         private int GetGroutLeftSide(int nGroutThickness)
         {
-            int nGroutLeftSide = ((nGroutThickness - (nGroutThickness % 2)) / 2); ;
-            return nGroutLeftSide;
+            return (nGroutThickness - (nGroutThickness % 2)) / 2;
         }
 
         protected override void DefineDestinationBitmapSize()
@@ -38,10 +37,10 @@ namespace TilePatternsFromData.Tile_Arrangements
 
             int nBrickSizeX = mUserParameters.m_nWorldBrickSizeX;
             int nBrickSizeY = mUserParameters.m_nWorldBrickSizeY;
-            int nPatternMultiple = System.Math.Max(nBrickSizeX, nBrickSizeY) * 2;
+            int nPatternMultiple = Math.Max(nBrickSizeX, nBrickSizeY) * 2;
 
-            float nCeiling = mUserParameters.m_nDestinationImagePixelsSizeX / (float)nPatternMultiple;
-            mUserParameters.m_nDestinationImagePixelsSizeX = mUserParameters.m_nDestinationImagePixelsSizeY = (int)(Math.Ceiling(nCeiling) * nPatternMultiple);
+            float fCeiling = mUserParameters.m_nDestinationImagePixelsSizeX / (float)nPatternMultiple;
+            mUserParameters.m_nDestinationImagePixelsSizeX = mUserParameters.m_nDestinationImagePixelsSizeY = (int)(Math.Ceiling(fCeiling) * nPatternMultiple);
         }
 
         protected override void DefineDestinationMMSize()
@@ -55,21 +54,21 @@ namespace TilePatternsFromData.Tile_Arrangements
             mUserParameters.ClearCachedBitmaps();      
             int nBrickSizeX = mUserParameters.m_nWorldBrickSizeX;
             int nBrickSizeY = mUserParameters.m_nWorldBrickSizeY;
-            int nCountWholeBricksX = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeX / (double)nBrickSizeX));
-            int nCountWholeBricksY = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeY / (double)nBrickSizeY));
+            int nCountWholeBricksX = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeX / nBrickSizeX));
+            int nCountWholeBricksY = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeY / nBrickSizeY));
 
             Blit defaultHerringboneBlit = this.DefaultArrangementBlit;
 
             int offsetX = 0;
             int offsetY = 0;
             // First pass, the 'horizontal' bricks
-            for (int nBrickRow = 0; nBrickRow < nCountWholeBricksY - 0; nBrickRow += 1)
+            for (int nBrickRow = 0; nBrickRow < nCountWholeBricksY; nBrickRow += 1)
             {
-                for (int nBrickCol = 0; nBrickCol < nCountWholeBricksX - 0; nBrickCol += 1)
+                for (int nBrickCol = 0; nBrickCol < nCountWholeBricksX; nBrickCol += 1)
                 {
-                    bool nBrickColIsOdd = System.Convert.ToBoolean(nBrickCol % 2);
+                    bool bBrickColIsOdd = System.Convert.ToBoolean(nBrickCol % 2);
 
-                    if (!nBrickColIsOdd)
+                    if (!bBrickColIsOdd)
                     {
                         int nPosX = nBrickCol * nBrickSizeX + offsetX;
                         int nPosY = nBrickRow * nBrickSizeY;
@@ -88,24 +87,24 @@ namespace TilePatternsFromData.Tile_Arrangements
             offsetX = nBrickSizeX;
 
             // Second pass, the 'vertical' bricks.
-            for (int nBrickRow = 0; nBrickRow < nCountWholeBricksY - 0; nBrickRow += 1)
+            for (int nBrickRow = 0; nBrickRow < nCountWholeBricksY; nBrickRow += 1)
             {
-                for (int nBrickCol = 0; nBrickCol < nCountWholeBricksX - 0; nBrickCol += 1)
+                for (int nBrickCol = 0; nBrickCol < nCountWholeBricksX; nBrickCol += 1)
                 {
-                    bool nBrickColIsOdd = System.Convert.ToBoolean(nBrickCol % 2);
+                    bool bBrickColIsOdd = System.Convert.ToBoolean(nBrickCol % 2);
 
-                        if (nBrickColIsOdd)
+                        if (bBrickColIsOdd)
                         {
                             int nPosX = nBrickRow * nBrickSizeY + offsetX;
                             int nPosY = nBrickCol * nBrickSizeX + offsetY;
                         if (nPosY >= 0)
                         {
-                            DestinationRegion nVerticalRegion = new DestinationRegion(new ExpressionEvalRegion(
+                            DestinationRegion verticalRegion = new DestinationRegion(new ExpressionEvalRegion(
                                 nPosY % mUserParameters.m_nDestinationImageMMSizeY,
                                 nPosX % mUserParameters.m_nDestinationImageMMSizeX,
                                 nBrickSizeY, nBrickSizeX), "vertical");
-                            nVerticalRegion.AddBlit(defaultHerringboneBlit);
-                            this.DestinationRegions.Add(nVerticalRegion);
+                            verticalRegion.AddBlit(defaultHerringboneBlit);
+                            this.DestinationRegions.Add(verticalRegion);
                         }
                     }
                 }

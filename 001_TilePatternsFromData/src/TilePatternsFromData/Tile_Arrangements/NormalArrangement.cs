@@ -5,10 +5,10 @@ using TilePatternsFromData.ExpressionEvaluator;
  */
 namespace TilePatternsFromData.Tile_Arrangements
 {
-    public class NormalArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    public class NormalArrangement : TileArrangement
     {
 
-        public NormalArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+        public NormalArrangement(UserParameterSet tileArrangementParameterSet):
             base(tileArrangementParameterSet)
 		{
 		}

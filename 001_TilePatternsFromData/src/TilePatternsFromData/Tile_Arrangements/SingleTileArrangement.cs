@@ -2,13 +2,13 @@ using TilePatternsFromData.ExpressionEvaluator;
 
 namespace TilePatternsFromData.Tile_Arrangements
 {
-    public class SingleTileArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    public class SingleTileArrangement : TileArrangement
     {
 
         private int m_nDestinationRegionX = 0; // The desired location to generate the output
         private int m_nDestinationRegionY = 0; // The desired location to generate the output
 
-        public SingleTileArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet,  int nPositionX, int nPositionY):
+        public SingleTileArrangement(UserParameterSet tileArrangementParameterSet,  int nPositionX, int nPositionY):
             base(tileArrangementParameterSet)
 		{
             m_nDestinationRegionX = nPositionX;

@@ -1,15 +1,13 @@
 using System;
 
 using TilePatternsFromData.ExpressionEvaluator;
-using TilePatternsFromData;
-using TilePatternsFromData.Tile_Arrangements;
 
 namespace TilePatternsFromData.Tile_Arrangements
 {
-    public class StaggeredCutTileArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    public class StaggeredCutTileArrangement : TileArrangement
     {
 
-        public StaggeredCutTileArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+        public StaggeredCutTileArrangement(UserParameterSet tileArrangementParameterSet):
             base(tileArrangementParameterSet)
 		{
 		}
@@ -20,21 +18,19 @@ namespace TilePatternsFromData.Tile_Arrangements
         }
         private int GetGroutLeftSide(int nGroutThickness)
         {
-            int nGroutLeftSide = ((nGroutThickness - (nGroutThickness % 2)) / 2); ;
-            return nGroutLeftSide;
+            return (nGroutThickness - (nGroutThickness % 2)) / 2;
         }
 
         // snap the distance to the size of pieces
-        public int SnapToGrid(int nAcross, int nGridSize, int Offset)
+        public int SnapToGrid(int nAcross, int nGridSize, int nOffset)
         {
-            int nFraction = (nAcross + Offset) % nGridSize;
+            int nFraction = (nAcross + nOffset) % nGridSize;
             if (nFraction < 0)
             {
                 nFraction += nGridSize;
             }
 
-            int nBorderA = nAcross - nFraction;
-            return nBorderA;
+            return nAcross - nFraction;
         }
         // nDistanceAcrossX and nDistanceAcrossY are in pixels
         public override BrickBounds GetPositionAndSize(int nDistanceAcrossX, int nDistanceAcrossY, int nTextureTranslateX, int nTextureTranslateY)
@@ -81,9 +77,6 @@ namespace TilePatternsFromData.Tile_Arrangements
 
 			if (this.RoundMainTileDimensions)
 			{
-			    nImageX = mUserParameters.m_nDestinationImagePixelsSizeX;
-			    nImageY = mUserParameters.m_nDestinationImagePixelsSizeY;
-
 			    int nOverlapX = mUserParameters.m_nDestinationImagePixelsSizeX % ((mUserParameters.m_nWorldBrickSizeX + mUserParameters.m_nGroutThickness) * 2);
 			    int nOverlapY = mUserParameters.m_nDestinationImagePixelsSizeY % ((mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness) * 2);
 			
@@ -117,19 +110,19 @@ namespace TilePatternsFromData.Tile_Arrangements
             // Setup the image.. CUE THE FRIGGIN MUSIC!
             int nBrickSizeX = mUserParameters.m_nGroutThickness + mUserParameters.m_nWorldBrickSizeX;
             int nBrickSizeY = mUserParameters.m_nGroutThickness + mUserParameters.m_nWorldBrickSizeY;
-            int nCountWholeBricksX = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeX / (double)nBrickSizeX));
-            int nCountWholeBricksY = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeY / (double)nBrickSizeY));
+            int nCountWholeBricksX = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeX / nBrickSizeX));
+            int nCountWholeBricksY = System.Convert.ToInt32(Math.Ceiling((double)mUserParameters.m_nDestinationImageMMSizeY / nBrickSizeY));
 
             Blit chosenBlit = this.DefaultArrangementBlit;
             // Is this a staggered row? (shift it to the right a bit)
             // Strait rows! Straight rows!
             for (int nBrickRow = 0; nBrickRow < nCountWholeBricksY; nBrickRow += 1)
             {
-                bool nBrickRowIsOdd = System.Convert.ToBoolean((nBrickRow % 2));
+                bool bBrickRowIsOdd = System.Convert.ToBoolean((nBrickRow % 2));
 
-                for (long nBrickCol = 0; nBrickCol < nCountWholeBricksX; nBrickCol += 1)
+                for (int nBrickCol = 0; nBrickCol < nCountWholeBricksX; nBrickCol += 1)
                 {
-                    int nPosX = (int)(nBrickCol * nBrickSizeX + (nBrickRowIsOdd ? mUserParameters.m_nStaggerOffset : 0));
+                    int nPosX = nBrickCol * nBrickSizeX + (bBrickRowIsOdd ? mUserParameters.m_nStaggerOffset : 0);
 
                     DestinationRegion dr1 = new DestinationRegion(new ExpressionEvalRegion((nBrickRow * nBrickSizeY), nPosX, nBrickSizeX, nBrickSizeY));
                     dr1.AddBlit(chosenBlit);

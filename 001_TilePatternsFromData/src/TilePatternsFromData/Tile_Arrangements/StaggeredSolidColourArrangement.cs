@@ -2,10 +2,10 @@ using TilePatternsFromData.ExpressionEvaluator;
 
 namespace TilePatternsFromData.Tile_Arrangements
 {
-    public class StaggeredSolidColourArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    public class StaggeredSolidColourArrangement : TileArrangement
     {
 
-        public StaggeredSolidColourArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+        public StaggeredSolidColourArrangement(UserParameterSet tileArrangementParameterSet):
             base(tileArrangementParameterSet)
 		{
         }

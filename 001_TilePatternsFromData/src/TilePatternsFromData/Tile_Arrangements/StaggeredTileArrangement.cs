@@ -2,10 +2,10 @@ using TilePatternsFromData.ExpressionEvaluator;
 
 namespace TilePatternsFromData.Tile_Arrangements
 {
-    public class StaggeredTileArrangement : TilePatternsFromData.Tile_Arrangements.TileArrangement
+    public class StaggeredTileArrangement : TileArrangement
     {
 
-        public StaggeredTileArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet):
+        public StaggeredTileArrangement(UserParameterSet tileArrangementParameterSet):
             base(tileArrangementParameterSet)
 		{
 		}

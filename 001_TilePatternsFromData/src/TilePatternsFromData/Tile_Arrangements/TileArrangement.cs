@@ -33,7 +33,7 @@ namespace TilePatternsFromData.Tile_Arrangements
         /// A destination image that repeats the definition suppleid by the tileArrangementParameterSet.
         /// </summary>
         /// <param name="tileArrangementParameterSet"></param>
-        public TileArrangement(TilePatternsFromData.UserParameterSet tileArrangementParameterSet)
+        public TileArrangement(UserParameterSet tileArrangementParameterSet)
         {
             mUserParameters = tileArrangementParameterSet;
             mDestinationRegions = new List<DestinationRegion>();
@@ -180,9 +180,9 @@ namespace TilePatternsFromData.Tile_Arrangements
                     {
 						destinationImage.Save(szOutputPath);
                     }
-                    catch (Exception exc2)
+                    catch (Exception exc)
                     {
-                        System.Windows.MessageBox.Show("2 Could not save " + szOutputPath + ", exception:" + exc2.Message + " Stack:" + exc2.StackTrace );
+                        System.Windows.MessageBox.Show("2 Could not save " + szOutputPath + ", exception:" + exc.Message + " Stack:" + exc.StackTrace );
                     }
             } // dispose of image management object.
 
