@@ -27,8 +27,8 @@ namespace JalneLia
         bool bOmitFromShadow;
         string materialName;
 
-        string _BUMPTextureShader;
-        string _PRReflective_Shader;
+        string _bumpTexturePath;
+        string _reflectionShader;
                 
         float _transparencyRed;
         float _transparencyGreen;
@@ -39,7 +39,7 @@ namespace JalneLia
 
         public ZenberelMaterialBlock(string name)
         {
-            _PRReflective_Shader = null;
+            _reflectionShader = null;
             materialName = name;
             texture = null;
             colour = null;
@@ -62,13 +62,13 @@ namespace JalneLia
         }
         public string BumpTexturePath
         {
-            get { return _BUMPTextureShader; }
-            set { _BUMPTextureShader = value; }
+            get { return _bumpTexturePath; }
+            set { _bumpTexturePath = value; }
         }
         public string ReflectionShader
         {
-            get { return _PRReflective_Shader; }
-            set { _PRReflective_Shader = value; }
+            get { return _reflectionShader; }
+            set { _reflectionShader = value; }
         }
         public float TransparencyRed
         {
@@ -101,7 +101,7 @@ namespace JalneLia
                     texture = new Texture();
                     texture.NumRepeats = value;                    
                 }
-                else if (texture != null)
+                else
                 {
                     // already assigned
                     texture.NumRepeats = value;
@@ -125,7 +125,7 @@ namespace JalneLia
                     texture = new Texture();
                     texture.TextureSize = value;                    
                 }
-                else if (texture != null)
+                else
                 {
                     // already assigned
                     texture.TextureSize = value;
@@ -148,7 +148,7 @@ namespace JalneLia
                     texture = new Texture();
                     texture.TextureSizeV = value;
                 }
-                else if (texture != null)
+                else
                 {
                     // already assigned
                     texture.TextureSizeV = value;

@@ -24,81 +24,81 @@ namespace JalneLia
                 while (bMoreTextures) {
                     try
                     {
-                        string s2 = textReader.ReadLine();
-                        s2 = s2.Trim();
+                        string blockName = textReader.ReadLine();
+                        blockName = blockName.Trim();
                         
-                        if (s2 == null || s2.Length==0 )  {
+                        if (blockName == null || blockName.Length==0 )  {
                             bMoreTextures = false;
                             return;
                         }
 
 				        // name of block
-                        ZenberelMaterialBlock block = new ZenberelMaterialBlock(s2.Trim());
+                        ZenberelMaterialBlock block = new ZenberelMaterialBlock(blockName.Trim());
                         bool bmore = true;
                         while (bmore)
                         {
-                            string s = textReader.ReadLine();                            
-                            string s1 = s.Trim();
-                            string[] array = s1.Split(new char[] { '=' });
+                            string line = textReader.ReadLine();                            
+                            string trimmedLine = line.Trim();
+                            string[] keyValue = trimmedLine.Split(new char[] { '=' });
 
-                            for (int i = 0; i < array.Length; i++)
+                            for (int i = 0; i < keyValue.Length; i++)
                             {
-                                array[i] = array[i].Trim();
+                                keyValue[i] = keyValue[i].Trim();
                             }
 
-                            if (array[0].CompareTo("PR_reflectance") == 0)
+                            if (keyValue[0].CompareTo("PR_reflectance") == 0)
                             {
-                                block.ReflectionShader = array[1];
+                                block.ReflectionShader = keyValue[1];
                             }
-                            else if (array[0].CompareTo("PR_transparency") == 0)
+                            else if (keyValue[0].CompareTo("PR_transparency") == 0)
                             {
-                                string[] aX3 = array[1].Split(new char[] { ',' });
-                                float nR = System.Convert.ToSingle(aX3[0]);
-                                float nG = System.Convert.ToSingle(aX3[1]);
-                                float nB = System.Convert.ToSingle(aX3[2]);
+                                string[] transparency = keyValue[1].Split(new char[] { ',' });
+                                float nR = System.Convert.ToSingle(transparency[0]);
+                                float nG = System.Convert.ToSingle(transparency[1]);
+                                float nB = System.Convert.ToSingle(transparency[2]);
                                 block.TransparencyRed = nR;
                                 block.TransparencyGreen = nG;
                                 block.TransparencyBlue = nB;
                             }
-                            else if (array[0].CompareTo("texture") == 0)
+                            else if (keyValue[0].CompareTo("texture") == 0)
                             {
-                                block.TextureName = array[1];                                                          
+                                block.TextureName = keyValue[1];                                                          
                             }                                                        
-                            else if (array[0].CompareTo("BumpMapTexture") == 0)
+                            else if (keyValue[0].CompareTo("BumpMapTexture") == 0)
                             {
-                                block.BumpTexturePath = array[1];
+                                block.BumpTexturePath = keyValue[1];
                             }
-                            else if (array[0].CompareTo("colour") == 0)
+                            else if (keyValue[0].CompareTo("colour") == 0)
                             {
-                                string[] aX2 = array[1].Split(new char[] { ',' });
+                                string[] rgb = keyValue[1].Split(new char[] { ',' });
 
-                                int nR = System.Convert.ToInt32(aX2[0]);
-                                int nG = System.Convert.ToInt32(aX2[1]);
-                                int nB = System.Convert.ToInt32(aX2[2]);
+                                int nR = System.Convert.ToInt32(rgb[0]);
+                                int nG = System.Convert.ToInt32(rgb[1]);
+                                int nB = System.Convert.ToInt32(rgb[2]);
                                 
                                 block.Colour = System.Drawing.Color.FromArgb(255,nR,nG,nB);
                             }
-                            else if (array[0].CompareTo("size") == 0)
+                            else if (keyValue[0].CompareTo("size") == 0)
                             {
-                                block.TextureSize = System.Convert.ToInt32(array[1]);
+                                block.TextureSize = System.Convert.ToInt32(keyValue[1]);
                             }
-                            else if (array[0].CompareTo("sizev") == 0)
+                            else if (keyValue[0].CompareTo("sizev") == 0)
                             {
-                                block.TextureSizeV = System.Convert.ToInt32(array[1]);
+                                block.TextureSizeV = System.Convert.ToInt32(keyValue[1]);
                             }                            
-                            else if (array[0].CompareTo("repeats") == 0)
+                            else if (keyValue[0].CompareTo("repeats") == 0)
                             {
-                                block.NumRepeats = System.Convert.ToInt32(array[1]);
+                                block.NumRepeats = System.Convert.ToInt32(keyValue[1]);
                             }                            
-                            else if (array[0].CompareTo("PR_colour") == 0)
+                            else if (keyValue[0].CompareTo("PR_colour") == 0)
                             {
-                                block.PredefinedColour = array[1];                                                      
+                                block.PredefinedColour = keyValue[1];                                                      
                             }
-                            else if (array[0].CompareTo("OmitFromShadow") == 0)
+                            else if (keyValue[0].CompareTo("OmitFromShadow") == 0)
                             {
-                                block.OmitFromShadow = array[1].CompareTo("yes")==0;
+                                block.OmitFromShadow = keyValue[1].CompareTo("yes")==0;
                             }
-                            else if (s1.CompareTo("*") == 0)
+                            else if (trimmedLine.CompareTo("*") == 0)
                             {
                                 bmore = false;                                
                             }
