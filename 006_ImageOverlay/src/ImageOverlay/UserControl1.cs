@@ -61,12 +61,10 @@ namespace ImageOverlay
 		}
 
         public void ReplaceOverlay(String bitmapName, System.Drawing.Bitmap bitmap, bool bInvalidate) {
-            for (int i = bitmapOverlays.Count, k = 0; k < i; k++) {
+            for (int k = 0; k < bitmapOverlays.Count; k++) {
                 CLayer bo = (CLayer)bitmapOverlays[k];
                 if (bo._Name != null && bo._Name.CompareTo(bitmapName) == 0) {
-                    bitmapOverlays.Remove(bo);
                     bo.layerBitmap = bitmap;
-                    bitmapOverlays.Insert(k, bo);
                     break;
                 }
             }
@@ -126,8 +124,8 @@ namespace ImageOverlay
 			//draw the base layer
 			CLayer bo = (CLayer)bitmapOverlays[0];
 			Bitmap bitmap = bo.layerBitmap;
-			Bitmap a = new Bitmap(bitmap.Width, bitmap.Height);
-			Graphics backgroundLayer = Graphics.FromImage(a); 
+			Bitmap sceneBitmap = new Bitmap(bitmap.Width, bitmap.Height);
+			Graphics backgroundLayer = Graphics.FromImage(sceneBitmap); 
             backgroundLayer.SmoothingMode = SmoothingMode.AntiAlias;
 			backgroundLayer.DrawImage(bitmap, 0, 0, bitmap.Width, bitmap.Height);
 
@@ -135,7 +133,7 @@ namespace ImageOverlay
 			//...unless there is no overlay bitmap
 			if( bitmapOverlays.Count == 0 ) 
 			{
-				graphics.DrawImage( a, 0, 0, this.ClientSize.Width, this.ClientSize.Height ); 
+				graphics.DrawImage( sceneBitmap, 0, 0, this.ClientSize.Width, this.ClientSize.Height ); 
 				return;
 			}
 
@@ -160,9 +158,9 @@ namespace ImageOverlay
 
 			//finally, resize to the image to fit the client graphics
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
-			graphics.DrawImage( a, 0, 0, width, height);
+			graphics.DrawImage( sceneBitmap, 0, 0, width, height);
 			backgroundLayer.Dispose();
-			a.Dispose();
+			sceneBitmap.Dispose();
 		}
 
 		private void UserControl1_Paint(object sender, System.Windows.Forms.PaintEventArgs e) {
