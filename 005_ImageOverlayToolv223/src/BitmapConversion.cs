@@ -24,12 +24,10 @@ namespace ChromaKeyTool
 
 		public static Bitmap Create32bitAlphaImage(Bitmap bitmapToConvert)
 		{
-			Bitmap bm = bitmapToConvert;
-
-			Bitmap colouredBitmap = new Bitmap(bm.Width, bm.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);				
+			Bitmap colouredBitmap = new Bitmap(bitmapToConvert.Width, bitmapToConvert.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);				
 			Graphics g = Graphics.FromImage(colouredBitmap);	
 
-			g.DrawImage(bm, new Point(0, 0));
+			g.DrawImage(bitmapToConvert, new Point(0, 0));
 			return colouredBitmap;
 		}
 
@@ -46,13 +44,13 @@ namespace ChromaKeyTool
 
 		public static Bitmap ResizeBitmap( Bitmap bitmapToResize, int newWidth, int newHeight)
 		{
-			Bitmap originalBitmap = new Bitmap(newWidth, newHeight);
+			Bitmap resizedBitmap = new Bitmap(newWidth, newHeight);
 					
-			Graphics g = Graphics.FromImage(originalBitmap);	
+			Graphics g = Graphics.FromImage(resizedBitmap);	
 
 			g.DrawImage(bitmapToResize,0,0,newWidth, newHeight);
 
-			return originalBitmap;
+			return resizedBitmap;
 		}
 
 		public static Bitmap ResizeBitmap( string bitmapToResize, int newWidth, int newHeight)

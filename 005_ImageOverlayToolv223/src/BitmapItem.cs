@@ -8,17 +8,17 @@ namespace ChromaKeyTool
 	/// 
 	internal class BitmapItem
 	{
-		private Bitmap _Bitmap;
+		private Bitmap _bitmap;
 		private string _bitmapName;
-		public BitmapItem(Bitmap bitmap, string str)
+		public BitmapItem(Bitmap bitmap, string bitmapName)
 		{
 			Bitmap = bitmap;
-			BitmapName = str;			
+			BitmapName = bitmapName;			
 		}
 		public Bitmap Bitmap
 		{
-			get{return _Bitmap;}
-			set{_Bitmap = value;}
+			get{return _bitmap;}
+			set{_bitmap = value;}
 		}		
 		public string BitmapName
 		{

@@ -77,10 +77,10 @@ namespace ChromaKeyTool
 			_bitmapName = bitmapToAdd.GetHashCode().ToString();
 		}
 
-		public BitmapWrapper(string bitmap)
+		public BitmapWrapper(string bitmapFullPath)
 		{
-			Bitmap = BitmapConversion.Create32bitAlphaImage(bitmap);
-			_bitmapName = bitmap;
+			Bitmap = BitmapConversion.Create32bitAlphaImage(bitmapFullPath);
+			_bitmapName = bitmapFullPath;
 		}
 
 		public BitmapWrapper(BitmapWrapper copy)

@@ -89,9 +89,9 @@ namespace ChromaKeyTool
 
             //Iterate through the children looking for the ChromaColour node
             nav.MoveToChild("ChromaColour", "");
-            Boolean firstTTPermutation = true;
+            Boolean moreChromaColours = true;
 
-            while (firstTTPermutation)
+            while (moreChromaColours)
             {
                 String roomElement = nav.GetAttribute("RoomElement", "");
                 String colRedString = nav.GetAttribute("ChromaKeyRed", "");
@@ -106,7 +106,7 @@ namespace ChromaKeyTool
 
                 ChromaKeyColour thisChromaColour = new ChromaKeyColour(roomElement,colour);
                 chromaColours.Add(thisChromaColour);
-                firstTTPermutation = nav.MoveToNext("ChromaColour", "");
+                moreChromaColours = nav.MoveToNext("ChromaColour", "");
 
             }        
 

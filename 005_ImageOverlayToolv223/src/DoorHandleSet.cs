@@ -23,9 +23,9 @@ namespace ChromaKeyTool
 
 		public void AddTexturePermutation(TexturePermutation texturePermutation)
 		{
-			if ( texturePermutation.Helpername.Length == 0 )
+			if ( texturePermutation.HelperName.Length == 0 )
 			{
-				texturePermutation.Helpername = "None";
+				texturePermutation.HelperName = "None";
 			}
 			
 			_texturePermutations.Add(texturePermutation);			

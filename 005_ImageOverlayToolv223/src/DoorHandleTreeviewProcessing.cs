@@ -1,4 +1,3 @@
-using ChromaKeyTool;
 using ImageOverlay;
 using System.Collections;
 using System.Drawing;
@@ -18,7 +17,7 @@ namespace ChromaKeyTool
 		private DoorHandlesCategory _doorHandlesCategory;
 		private TreeView _treeviewControl;
 
-		private TexturePermutation _currentlyselectedPermutation;	
+		private TexturePermutation _currentlySelectedPermutation;	
 		private DoorHandleSet _currentlySelectedDoorHandleSet;
 
 		public DoorHandleTreeviewProcessing(UserControl1 imageOverlayTool, TreeView treeviewControl, DoorHandlesCategory doorHandleCategory)
@@ -52,13 +51,13 @@ namespace ChromaKeyTool
 			images.ImageSize = new Size(25,25);
 		
 			// Determine what the initial permutation colour is
-			DoorHandleSet firstDoorRange = (DoorHandleSet)_doorHandlesCategory.DoorHandleSet[0];
-			_currentlyselectedPermutation = (TexturePermutation)firstDoorRange.TexturePermutations[0];
-			_currentlySelectedDoorHandleSet = firstDoorRange;
+			DoorHandleSet firstDoorHandleSet = (DoorHandleSet)_doorHandlesCategory.DoorHandleSet[0];
+			_currentlySelectedPermutation = (TexturePermutation)firstDoorHandleSet.TexturePermutations[0];
+			_currentlySelectedDoorHandleSet = firstDoorHandleSet;
 
-			foreach (TexturePermutation permutation in firstDoorRange.TexturePermutations)
+			foreach (TexturePermutation permutation in firstDoorHandleSet.TexturePermutations)
 			{
-				TreeNode colourNode = new TreeNode(permutation.Helpername);
+				TreeNode colourNode = new TreeNode(permutation.HelperName);
 				
 				int index = _doorHandlesCategory.ThumbNailList.GetThumbnailIndex(permutation.ThumbnailImageName);
 				if ( index != -1)
@@ -73,17 +72,17 @@ namespace ChromaKeyTool
 			_titleNode.Nodes.Add(_coloursNode);
 
 			// include the first image in the overlays.
-			imageOverlayControl.ReplaceOverlay( "Door Handles", _currentlyselectedPermutation.Bitmap, true );			
+			imageOverlayControl.ReplaceOverlay( "Door Handles", _currentlySelectedPermutation.Bitmap, true );			
 		}
 
 		public void InsertDoorHandlesNode()
 		{			
 			ArrayList doorSetList = _doorHandlesCategory.DoorHandleSet;
 
-			foreach (DoorHandleSet doorRange in doorSetList)
+			foreach (DoorHandleSet doorHandleSet in doorSetList)
 			{				
-				TreeNode doorNode = new TreeNode(doorRange.DoorHandleSetName);
-				doorNode.Tag = doorRange;
+				TreeNode doorNode = new TreeNode(doorHandleSet.DoorHandleSetName);
+				doorNode.Tag = doorHandleSet;
 				
 				doorNode.ImageIndex = 3;
 				doorNode.SelectedImageIndex = 3;
@@ -91,7 +90,7 @@ namespace ChromaKeyTool
 			}
 		}
 
-		public void PopulateTreeView(DoorHandlesCategory doorRangeCategory)
+		public void PopulateTreeView(DoorHandlesCategory doorHandlesCategory)
 		{
 			InsertTitleNode();			
 			InsertColoursNode();	
@@ -108,7 +107,7 @@ namespace ChromaKeyTool
 
 		public void ClickedOnColourNode(DoorHandleColour texturePermutation)
 		{
-			_currentlyselectedPermutation = texturePermutation.TexturePermutation;
+			_currentlySelectedPermutation = texturePermutation.TexturePermutation;
 
 			// This will cause the doors to render the same colour.
 			ClickedOnDoorHandleNode(_currentlySelectedDoorHandleSet);
@@ -123,7 +122,7 @@ namespace ChromaKeyTool
 			TexturePermutation found = null;
 			foreach (TexturePermutation texturePermutation in clickedOnDoorHandleSet.TexturePermutations)
 			{
-				if (texturePermutation.IsCorrespondentTo( _currentlyselectedPermutation ))
+				if (texturePermutation.IsCorrespondentTo( _currentlySelectedPermutation ))
 				{
 					found = texturePermutation;
 					break;
@@ -137,7 +136,7 @@ namespace ChromaKeyTool
 			}
 
 			// Store the permutation.
-			_currentlyselectedPermutation = found;
+			_currentlySelectedPermutation = found;
 
 			// We will use the currently selected colour as the helper name to find the door range permutation.
 			imageOverlayControl.ReplaceOverlay( "Door Handles", found.Bitmap, true );			

@@ -58,14 +58,14 @@ namespace ChromaKeyTool
 				return false;
 			}
 
-			BitmapWrapper chrome = _bitmapLoader.FindBitmap(chromaMap);
-			BitmapWrapper door = _bitmapLoader.AddBitmap(bitmapName);
+			BitmapWrapper chromaWrapper = _bitmapLoader.FindBitmap(chromaMap);
+			BitmapWrapper handle = _bitmapLoader.AddBitmap(bitmapName);
 		
-			if (door != null && chrome != null)
+			if (handle != null && chromaWrapper != null)
 			{
-				BitmapWrapper doorWrapper = new BitmapWrapper(door);
-				TexturePermutation texturePerm = new TexturePermutation(doorWrapper, userName, thumbNail);
-				texturePerm.Generate(chrome.Bitmap, chromaMatchHandleColour.ChromaColour, null);
+				BitmapWrapper handleWrapper = new BitmapWrapper(handle);
+				TexturePermutation texturePerm = new TexturePermutation(handleWrapper, userName, thumbNail);
+				texturePerm.Generate(chromaWrapper.Bitmap, chromaMatchHandleColour.ChromaColour, null);
 
 				doorHandleSet.AddTexturePermutation(texturePerm);				
 			}
@@ -105,9 +105,9 @@ namespace ChromaKeyTool
 			nav.MoveToFirstChild();	
 			nav.MoveToChild("DoorHandleMaterialPermutations", "");
 
-			bool done = true;
+			bool moreHandleSets = true;
 			int i = 0;
-			while (done)
+			while (moreHandleSets)
 			{
 				string bitmapName =  nav.GetAttribute("BitmapName","");
 				string matchingMap =  nav.GetAttribute("MatchingChroma","");
@@ -129,8 +129,8 @@ namespace ChromaKeyTool
 				AddTexturePermutationToDoorHandleSet(doorSet, bitmapName, name, matchingMap, null);
 
 
-				bool done2 = nav.MoveToChild("Bitmap","");
-				while (done2)
+				bool moreBitmaps = nav.MoveToChild("Bitmap","");
+				while (moreBitmaps)
 				{
 		
 					bitmapName =  nav.GetAttribute("BitmapName","");
@@ -171,13 +171,13 @@ namespace ChromaKeyTool
 
 					AddTexturePermutationToDoorHandleSet(doorSet, bitmapName, name, matchingMap, thumbNail);
 
-					done2 = nav.MoveToNext();
-					if (!done2)
+					moreBitmaps = nav.MoveToNext();
+					if (!moreBitmaps)
 						nav.MoveToParent();
 				}
 				
 				i++;
-				done = nav.MoveToNext();				
+				moreHandleSets = nav.MoveToNext();				
 			}
 		return true;
 		}

@@ -3,7 +3,7 @@ using System.Collections;
 namespace ChromaKeyTool
 {
 	/// <summary>
-	/// Summary description for DoorDescription.
+	/// Summary description for DoorRange.
 	/// </summary>
 	internal class DoorRange
 	{
@@ -52,9 +52,9 @@ namespace ChromaKeyTool
 
 		public void AddTexturePermutation(TexturePermutation texturePermutation)
 		{
-			if ( texturePermutation.Helpername.Length == 0 )
+			if ( texturePermutation.HelperName.Length == 0 )
 			{
-				texturePermutation.Helpername = "None";
+				texturePermutation.HelperName = "None";
 			}
 			
 			_texturePermutations.Add(texturePermutation);
@@ -62,9 +62,9 @@ namespace ChromaKeyTool
 		}
 		public void AddDoorsOnlyTexturePermutation(TexturePermutation texturePermutation)
 		{
-			if ( texturePermutation.Helpername.Length == 0 )
+			if ( texturePermutation.HelperName.Length == 0 )
 			{
-				texturePermutation.Helpername = "None";
+				texturePermutation.HelperName = "None";
 			}
 			
 			_doorsOnlyTexturePermutations.Add(texturePermutation);

@@ -44,14 +44,14 @@ namespace ChromaKeyTool
 			get{return doorRangeList;}
 		}		
 
-		public DoorRangeCategory(string layerName, ThumbnailList thumbnailList, BitmapLoader bitmapLoader, RoomElementTreeviewProcessing roomElementsCategory, string workingDirectory)
+		public DoorRangeCategory(string layerName, ThumbnailList thumbnailList, BitmapLoader bitmapLoader, RoomElementTreeviewProcessing roomElementsProcessing, string workingDirectory)
 		{
 			// Store the working directory.
 			_workingDirectory = workingDirectory;
 			_thumbnailList = thumbnailList;
 			_bitmapLoader = bitmapLoader;
 			_layerName = layerName;
-			_roomElementsProcessing = roomElementsCategory;
+			_roomElementsProcessing = roomElementsProcessing;
 		}
 		
 		public DoorRange AddDoorRange(string manufacturerName, string rangeName, string chromaMapPath, string helperName)
@@ -63,9 +63,9 @@ namespace ChromaKeyTool
 			return range;
 		}
 		
-		public Thumbnail AddThumbnail(string str)
+		public Thumbnail AddThumbnail(string bitmapFullPath)
 		{
-			return _thumbnailList.AddThumbnail(str);			
+			return _thumbnailList.AddThumbnail(bitmapFullPath);			
 		}
 		public Thumbnail AddThumbnail(Color colour)
 		{
@@ -74,14 +74,14 @@ namespace ChromaKeyTool
 
 		public void AddPermutationBitmapToDoorRange(DoorRange doorRange, string fullBitmapPath, string chromaMap, string helpername, Thumbnail thumbnailImage)
 		{
-			BitmapWrapper chrome = _bitmapLoader.FindBitmap(chromaMap);
+			BitmapWrapper chromaWrapper = _bitmapLoader.FindBitmap(chromaMap);
 			BitmapWrapper alpha = _bitmapLoader.AddBitmap(fullBitmapPath);
 		
-			if (alpha != null && chrome != null)
+			if (alpha != null && chromaWrapper != null)
 			{
 				BitmapWrapper wrapper = new BitmapWrapper(alpha);
 				TexturePermutation texturePerm = new TexturePermutation(wrapper, helpername, thumbnailImage);
-				texturePerm.Generate(chrome.Bitmap, Color.FromArgb(0, 50, 255, 50), TransparencyKeys);
+				texturePerm.Generate(chromaWrapper.Bitmap, Color.FromArgb(0, 50, 255, 50), TransparencyKeys);
 				doorRange.AddTexturePermutation(texturePerm);				
 			}
 			else
@@ -92,14 +92,14 @@ namespace ChromaKeyTool
 
 		public void AddPermutationBitmapToDoorsOnlyRange(DoorRange doorRange, string fullBitmapPath, string chromaMap, string helpername, Thumbnail thumbnailImage)
 		{
-			BitmapWrapper chrome = _bitmapLoader.FindBitmap(chromaMap);
+			BitmapWrapper chromaWrapper = _bitmapLoader.FindBitmap(chromaMap);
 			BitmapWrapper alpha = _bitmapLoader.AddBitmap(fullBitmapPath);
 		
-			if (alpha != null && chrome != null)
+			if (alpha != null && chromaWrapper != null)
 			{
 				BitmapWrapper wrapper = new BitmapWrapper(alpha);
 				TexturePermutation texturePerm = new TexturePermutation(wrapper, helpername, thumbnailImage);
-				texturePerm.Generate(chrome.Bitmap, Color.FromArgb(0, 50, 255, 50), TransparencyKeys);
+				texturePerm.Generate(chromaWrapper.Bitmap, Color.FromArgb(0, 50, 255, 50), TransparencyKeys);
 				doorRange.AddDoorsOnlyTexturePermutation(texturePerm);				
 			}
 			else
@@ -220,8 +220,8 @@ namespace ChromaKeyTool
 			if ( !inXMLDoc )
 				return false;
 
-			bool done = true;
-			while (done)
+			bool moreRanges = true;
+			while (moreRanges)
 			{
 				string manufacturerName =  nav.GetAttribute("ManufacturerName","");
 				string rangeName =  nav.GetAttribute("RangeName","");
@@ -259,8 +259,8 @@ namespace ChromaKeyTool
 
 	
 				bool haveBitmapElements = false;
-				bool done2 = nav.MoveToFirstChild();
-				while (done2)
+				bool moreBitmaps = nav.MoveToFirstChild();
+				while (moreBitmaps)
 				{
 					haveBitmapElements = true;
 					string bitmapName =  nav.GetAttribute("BitmapName","");
@@ -306,7 +306,7 @@ namespace ChromaKeyTool
 					AddPermutationBitmapToDoorsOnlyRange(currentRange, bitmapName, chromaMapDoorsOnly, helpername, thumbNailImage);
 					
 
-					done2 = nav.MoveToNext("RangeBitmap","");
+					moreBitmaps = nav.MoveToNext("RangeBitmap","");
 				}
 				// This code is because I cannot tell if we have actual bitmapElements
 				if (haveBitmapElements)
@@ -314,7 +314,7 @@ namespace ChromaKeyTool
 					nav.MoveToParent();
 				}
 
-				done = nav.MoveToNext();
+				moreRanges = nav.MoveToNext();
 			
 			}
 			return true;

@@ -24,8 +24,8 @@ namespace ChromaKeyTool
 
 		// Will represent materials and colours. Populate treeview with these.
 		// Default values for these always refer to 'None' material and white colour
-		private TexturePermutation _currentlyselectedPermutation;
-		private TexturePermutation _currentlyselectedDoorsOnlyPermutation;
+		private TexturePermutation _currentlySelectedPermutation;
+		private TexturePermutation _currentlySelectedDoorsOnlyPermutation;
 		private DoorRange _currentlySelectedDoorRange;
 		private DoorRange _currentlySelectedDoorOnly;
 		#endregion
@@ -95,15 +95,15 @@ namespace ChromaKeyTool
 
 			foreach(TexturePermutation permutation in texturePermutationList)
 			{
-				if(permutation.Helpername.CompareTo("None")==0)
+				if(permutation.HelperName.CompareTo("None")==0)
 				{
 					if(bDoorsOnly == true)
-						_currentlyselectedDoorsOnlyPermutation = permutation;
+						_currentlySelectedDoorsOnlyPermutation = permutation;
 					else
-						_currentlyselectedPermutation = permutation;
+						_currentlySelectedPermutation = permutation;
 				}
 	
-				TreeNode itemNode = new TreeNode(permutation.Helpername);
+				TreeNode itemNode = new TreeNode(permutation.HelperName);
 
 				int nImageIndex = _doorRangeCategory.ThumbNailList.GetThumbnailIndex(permutation.ThumbnailImageName);
 
@@ -196,14 +196,14 @@ namespace ChromaKeyTool
 
 		public void ClickedOnColourNode(TexturePermutation texturePermutation)
 		{
-			_currentlyselectedPermutation = texturePermutation;
+			_currentlySelectedPermutation = texturePermutation;
 			
 			ClickedOnDoorRangeNode(_currentlySelectedDoorRange);
 		}
 
 		public void ClickedOnDoorsOnlyColourNode(TexturePermutation texturePermutation)
 		{
-			_currentlyselectedDoorsOnlyPermutation = texturePermutation;
+			_currentlySelectedDoorsOnlyPermutation = texturePermutation;
 
 			ClickedOnDoorsOnlyNode(_currentlySelectedDoorRange);
 		}
@@ -219,7 +219,7 @@ namespace ChromaKeyTool
 			// Find the overlay asscociated with the currently selected colour
 			foreach(TexturePermutation potentialTexturePermutation in clickedOnDoorRange.TexturePermutations)
 			{
-				if(potentialTexturePermutation.IsCorrespondentTo(_currentlyselectedPermutation))
+				if(potentialTexturePermutation.IsCorrespondentTo(_currentlySelectedPermutation))
 				{
 					texturePermutation = potentialTexturePermutation;
 					break;
@@ -232,13 +232,13 @@ namespace ChromaKeyTool
 				return;
 			}
 
-			if(texturePermutation.Helpername.CompareTo("None")==0)
+			if(texturePermutation.HelperName.CompareTo("None")==0)
 			{
 				_doorRangeCategory.RoomElementsProcessing.SetCarcass(clickedOnDoorRange.HelperName);
 			}
 			else
 			{
-				_doorRangeCategory.RoomElementsProcessing.SetCarcass(texturePermutation.Helpername);
+				_doorRangeCategory.RoomElementsProcessing.SetCarcass(texturePermutation.HelperName);
 			}
 
 			imageOverlayControl.ReplaceOverlay("Door Ranges", texturePermutation.Bitmap, true);
@@ -283,7 +283,7 @@ namespace ChromaKeyTool
 			// Find the overlay asscociated with the currently selected colour
 			foreach(TexturePermutation potentialTexturePermutation in clickedOnDoorRange.DoorsOnlyTexturePermutations)
 			{
-				if(potentialTexturePermutation.IsCorrespondentTo(_currentlyselectedDoorsOnlyPermutation))
+				if(potentialTexturePermutation.IsCorrespondentTo(_currentlySelectedDoorsOnlyPermutation))
 				{
 					texturePermutation = potentialTexturePermutation;
 					break;

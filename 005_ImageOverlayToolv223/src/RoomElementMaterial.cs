@@ -8,22 +8,22 @@ namespace ChromaKeyTool
 	public class RoomElementMaterial
 	{
 		private string _layerName;
-		private Bitmap _texturePermutation;
+		private Bitmap _bitmap;
 
 		public string LayerName
 		{
 			get{return _layerName;}
 		}
 
-		public Bitmap TexturePermutation
+		public Bitmap Bitmap
 		{
-			get{return _texturePermutation;}
+			get{return _bitmap;}
 		}
 
 		public RoomElementMaterial(string layerName, Bitmap bitmap)
 		{
 			_layerName = layerName;
-			_texturePermutation = bitmap;
+			_bitmap = bitmap;
 		}
 
 	}

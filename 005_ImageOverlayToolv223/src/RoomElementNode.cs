@@ -35,7 +35,7 @@ namespace ChromaKeyTool
 		{
 			foreach(TexturePermutation texturePermutation in _texturePermutations)
 			{
-				if(texturePermutation.Helpername.CompareTo(bitmapName)==0)
+				if(texturePermutation.HelperName.CompareTo(bitmapName)==0)
 					return texturePermutation;
 
 			}

@@ -92,7 +92,7 @@ namespace ChromaKeyTool
 
 				foreach(TexturePermutation texturePermutation in roomElementNode.TexturePermutations)
 				{	
-					TreeNode itemNode = new TreeNode(texturePermutation.Helpername);
+					TreeNode itemNode = new TreeNode(texturePermutation.HelperName);
 
 					itemNode.Tag = new RoomElementMaterial(roomElementNode.RoomElementName, texturePermutation.Bitmap);
 
@@ -127,7 +127,7 @@ namespace ChromaKeyTool
 
 		public void ClickedOnRoomElementColour(RoomElementMaterial roomElementMaterial)
 		{
-			_imageOverlayControl.ReplaceOverlay( roomElementMaterial.LayerName, roomElementMaterial.TexturePermutation, true);
+			_imageOverlayControl.ReplaceOverlay( roomElementMaterial.LayerName, roomElementMaterial.Bitmap, true);
 		}
 
 		public void PopulateTreeview()

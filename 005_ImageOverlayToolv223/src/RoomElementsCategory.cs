@@ -162,8 +162,8 @@ namespace ChromaKeyTool
 								short sred = System.Convert.ToInt16(red);
 								short sgreen = System.Convert.ToInt16(green);
 								short sblue = System.Convert.ToInt16(blue);
-								System.Drawing.Color colorRed = System.Drawing.Color.FromArgb(sred, sgreen, sblue);
-								thumbnail = _thumbnailList.AddThumbnail(colorRed);
+								System.Drawing.Color colour = System.Drawing.Color.FromArgb(sred, sgreen, sblue);
+								thumbnail = _thumbnailList.AddThumbnail(colour);
 							}
 							else
 							{

@@ -23,7 +23,7 @@ namespace ChromaKeyTool
 			get{ if ( _thumbnailImage != null ) return _thumbnailImage.Bitmap; else return null; }
 		}
 
-		public string Helpername
+		public string HelperName
 		{
 			get{return _helperName;}
 			set{_helperName = value;}
@@ -42,11 +42,11 @@ namespace ChromaKeyTool
 		{
 			if (texturePermutation != null)
 			{
-				return (texturePermutation.Helpername.CompareTo(Helpername) == 0);					
+				return (texturePermutation.HelperName.CompareTo(HelperName) == 0);					
 			}
 			else
 			{
-				return (Helpername.CompareTo("None")==0);
+				return (HelperName.CompareTo("None")==0);
 			}
 				
 		}
@@ -61,7 +61,7 @@ namespace ChromaKeyTool
 			_thumbnailImage = thumbnailImage;
 			_bitmapWithAlphaValues = bitmapWrapper;
 
-			Helpername = helperName;
+			HelperName = helperName;
 		}
 
 		// Generate the bitmap so that it will only render the chroma colour, and treat everything else as transparent.

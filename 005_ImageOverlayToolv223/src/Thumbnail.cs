@@ -30,11 +30,11 @@ namespace ChromaKeyTool
         }
 
         //Creates a thumbnail bitmap from a given bitmap
-        public bool Generate(String bitmap)
+        public bool Generate(String bitmapPath)
         {
-            _thumbnailName = bitmap;
+            _thumbnailName = bitmapPath;
        
-            _thumbnailImage = BitmapConversion.ResizeBitmap(bitmap, 16, 16);
+            _thumbnailImage = BitmapConversion.ResizeBitmap(bitmapPath, 16, 16);
             return true;
         }
 

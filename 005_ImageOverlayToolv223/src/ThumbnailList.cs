@@ -13,7 +13,7 @@ namespace ChromaKeyTool
 	/// </summary>
 	public class ThumbnailList
 	{
-		private ArrayList _Thumbnails = new ArrayList();
+		private ArrayList _thumbnails = new ArrayList();
 
 		// Creates an ImageList
 		public ImageList CreateImageList(int width, int height)
@@ -21,7 +21,7 @@ namespace ChromaKeyTool
 			ImageList imageList = new ImageList();
 			imageList.ImageSize = new Size(width,height);
 
-			foreach(Thumbnail thumbnail in _Thumbnails)
+			foreach(Thumbnail thumbnail in _thumbnails)
 			{
 				imageList.Images.Add(new Bitmap(thumbnail.Bitmap));
 			}
@@ -35,11 +35,11 @@ namespace ChromaKeyTool
 
 		public void KillThumbnails()
 		{
-			foreach(Thumbnail thumbnail in _Thumbnails)
+			foreach(Thumbnail thumbnail in _thumbnails)
 			{
 				thumbnail.Bitmap.Dispose();
 			}
-			_Thumbnails.Clear();
+			_thumbnails.Clear();
 		}
 
 		public int GetThumbnailIndex(string thumbNailName)
@@ -56,10 +56,10 @@ namespace ChromaKeyTool
 
 		private Thumbnail GetThumbnail(string thumbnailName)
 		{
-			int nCount = _Thumbnails.Count;
+			int nCount = _thumbnails.Count;
 			for(int i=0; i<nCount; i++)
 			{
-				Thumbnail thumbnail = (Thumbnail) _Thumbnails[i];
+				Thumbnail thumbnail = (Thumbnail) _thumbnails[i];
 				if(thumbnail.Equals(thumbnailName) == true)
 				{
 					return thumbnail;
@@ -75,10 +75,10 @@ namespace ChromaKeyTool
 
 			if(thumbnail == null)
 			{
-				Thumbnail newThumbnail = new Thumbnail(_Thumbnails.Count);
+				Thumbnail newThumbnail = new Thumbnail(_thumbnails.Count);
 				newThumbnail.Generate(colour);
 
-				_Thumbnails.Add(newThumbnail);
+				_thumbnails.Add(newThumbnail);
 				return newThumbnail;
 			}
 
@@ -92,10 +92,10 @@ namespace ChromaKeyTool
 
 			if(thumbnail == null)
 			{
-				Thumbnail newThumbnail = new Thumbnail(_Thumbnails.Count);
+				Thumbnail newThumbnail = new Thumbnail(_thumbnails.Count);
 				newThumbnail.Generate(name, bitmap);
 
-				_Thumbnails.Add(newThumbnail);
+				_thumbnails.Add(newThumbnail);
 				return newThumbnail;
 			}
 
@@ -108,10 +108,10 @@ namespace ChromaKeyTool
 
 			if(thumbnail == null)
 			{
-				Thumbnail newThumbnail = new Thumbnail(_Thumbnails.Count);
+				Thumbnail newThumbnail = new Thumbnail(_thumbnails.Count);
 				newThumbnail.Generate(bitmapFullFileName);
 
-				_Thumbnails.Add(newThumbnail);
+				_thumbnails.Add(newThumbnail);
 				return newThumbnail;
 			}
 

@@ -13,7 +13,7 @@ using System.Drawing.Imaging;
 namespace ChromaKeyTool
 {
 	/// <summary>
-	/// Summary description for SDKGUI.
+	/// Summary description for Form1.
 	/// </summary>
 	public class Form1 : System.Windows.Forms.Form
 	{
@@ -303,7 +303,7 @@ namespace ChromaKeyTool
        
             _bitmapLoader.AddBitmap(chromaMapsPath);
 
-            _roomElementsCategory = new RoomElementsCategory(_numOfRoomElements.ToString(),  chromaMapsPath, _thumbnailList, _bitmapLoader, _colourChromaSet, @workingDirectory);
+            _roomElementsCategory = new RoomElementsCategory(_numOfRoomElements.ToString(),  chromaMapsPath, _thumbnailList, _bitmapLoader, _colourChromaSet, workingDirectory);
             _roomElementsCategory.LoadRoomElementsXML(Path.Combine(workingDirectory, @"Renderings\Room Elements\RoomElementPermutations.xml"));
             _roomElementsCategory.LoadRoomElementsXML(Path.Combine(workingDirectory, @"Renderings\Door Ranges\ExtraRoomElementsPermutations.xml"));
 
@@ -321,7 +321,7 @@ namespace ChromaKeyTool
         public bool LoadDoorHandles()
         {
             this.userControl11.AddOverlay("Door Handles", null, 3);
-            DoorHandlesCategory category = new DoorHandlesCategory(_thumbnailList, _bitmapLoader, _colourChromaSet, @workingDirectory);
+            DoorHandlesCategory category = new DoorHandlesCategory(_thumbnailList, _bitmapLoader, _colourChromaSet, workingDirectory);
 
             String doorHandleMaterialsPermutationFile = Path.Combine(workingDirectory, @"Renderings\Door Handles\DoorHandleMaterialPermutations.xml");
             category.LoadDoorHandles(doorHandleMaterialsPermutationFile);
@@ -449,7 +449,7 @@ namespace ChromaKeyTool
             this.Width = 785;
             this.Height = 533;
 
-            this.fAspectRatio = (float)this.Height / (float)this.Width;
+            this.fAspectRatio = (float)this.Height / this.Width;
             if (!LoadIni())
             {
                 Close();
