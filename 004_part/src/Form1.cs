@@ -403,16 +403,16 @@ namespace Material_Editor
                 _workingDirectory = iniNavigator.GetAttribute("Path", "");
                 iniNavigator.MoveToParent();
             }
-            string[] contextLocations = System.Environment.GetCommandLineArgs();
+            string[] commandLineArgs = System.Environment.GetCommandLineArgs();
             string executablePath = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
             if (_workingDirectory == null)
             {
                 // if no working directory specified, move to "..",
                 string path = "";
-                string[] numberingDirs = executablePath.Split(new string[] { "\\" }, StringSplitOptions.None);
-                for (int i = 0; i < numberingDirs.Length - 1; i++)
+                string[] executablePathParts = executablePath.Split(new string[] { "\\" }, StringSplitOptions.None);
+                for (int i = 0; i < executablePathParts.Length - 1; i++)
                 {
-                    path =  System.IO.Path.Combine(path, numberingDirs[i]);
+                    path =  System.IO.Path.Combine(path, executablePathParts[i]);
                     if(i == 0)
                     {
                         path += "\\";
@@ -422,14 +422,14 @@ namespace Material_Editor
             }
             if (_defaultTextureDirectory == null)
             {
-                _defaultTextureDirectory = System.IO.Path.Combine(contextLocations[0], "..\\Textures");
+                _defaultTextureDirectory = System.IO.Path.Combine(commandLineArgs[0], "..\\Textures");
             }
             if (_matOutputDirectory == null)
             {
                
                     try
                     {
-                        _matOutputDirectory = System.IO.Path.Combine(contextLocations[1], "Material Files");
+                        _matOutputDirectory = System.IO.Path.Combine(commandLineArgs[1], "Material Files");
                     }
                     catch
                     {
@@ -444,11 +444,11 @@ namespace Material_Editor
                
                     try
                     {
-                        _doorsXMLInputDirectory = System.IO.Path.Combine(contextLocations[0], "Material Override Settings");
+                        _doorsXMLInputDirectory = System.IO.Path.Combine(commandLineArgs[0], "Material Override Settings");
                     }
                     catch
                     {
-                        _doorsXMLInputDirectory = System.IO.Path.Combine(contextLocations[0], "Material Override Settings");
+                        _doorsXMLInputDirectory = System.IO.Path.Combine(commandLineArgs[0], "Material Override Settings");
 
                     }
                 
@@ -457,7 +457,7 @@ namespace Material_Editor
             
             if(_materialsFileDefaults == null)
             {
-                    _materialsFileDefaults = Path.Combine(contextLocations[0], "..\\Materials.mat");
+                    _materialsFileDefaults = Path.Combine(commandLineArgs[0], "..\\Materials.mat");
                     if (!File.Exists(_materialsFileDefaults))
                     {
                         MessageBox.Show("The material file that specifies default surface properties cannot be found");
@@ -514,10 +514,10 @@ namespace Material_Editor
                         bool nextmaterialname = iniNavigator.MoveToChild("MaterialName", "");
                         while(nextmaterialname)
                         {
-                            string matin = iniNavigator.GetAttribute("Name", "");
-                            if (materialName.Length == 0) materialName = matin;
-                            if (matin != null)
-                                materialsnamelist.Add(matin);
+                            string materialNameEntry = iniNavigator.GetAttribute("Name", "");
+                            if (materialName.Length == 0) materialName = materialNameEntry;
+                            if (materialNameEntry != null)
+                                materialsnamelist.Add(materialNameEntry);
                             nextmaterialname = iniNavigator.MoveToNext();
                             
                         }
@@ -674,7 +674,7 @@ namespace Material_Editor
 			try
 			{
                 
-				Stream stream = File.Open(@filename, FileMode.Create);
+				Stream stream = File.Open(filename, FileMode.Create);
 				BinaryFormatter bin = new BinaryFormatter();
 				bin.Serialize(stream, _roomElementList);
 				stream.Close();
@@ -706,7 +706,7 @@ namespace Material_Editor
         void LoadSetupFile(string file)
         {
             _modifiedexport = true;
-            Stream stream = File.Open(@file, FileMode.Open);
+            Stream stream = File.Open(file, FileMode.Open);
             BinaryFormatter bin = new BinaryFormatter();
             bin.Binder = new SetupFileBinder();
             _roomElementList = (ArrayList)bin.Deserialize(stream);
@@ -788,17 +788,17 @@ namespace Material_Editor
 			string materialPath = Path.Combine(materialDirectory.FullName, collectionToOutput.MaterialName);
 
 
-			for (int arr = 0; arr < lengthCollection; arr++)
+			for (int materialIndex = 0; materialIndex < lengthCollection; materialIndex++)
 			{
-                Material currentMaterial = collectionToOutput[arr];
-				string matfilename = Path.Combine( materialPath, collectionToOutput.MaterialName + arr.ToString());
+                Material currentMaterial = collectionToOutput[materialIndex];
+				string matfilename = Path.Combine( materialPath, collectionToOutput.MaterialName + materialIndex.ToString());
 
 				matfilename = System.IO.Path.ChangeExtension(matfilename, ".mat");
 
-                string lightmaskMaterialFileName = Path.Combine(materialPath, "lightmasked-" + collectionToOutput.MaterialName + arr.ToString());
+                string lightmaskMaterialFileName = Path.Combine(materialPath, "lightmasked-" + collectionToOutput.MaterialName + materialIndex.ToString());
                 lightmaskMaterialFileName = System.IO.Path.ChangeExtension(lightmaskMaterialFileName, ".mat");
 
-                string constantMaterialFileName = Path.Combine(materialPath, "constant-" + collectionToOutput.MaterialName + arr.ToString());
+                string constantMaterialFileName = Path.Combine(materialPath, "constant-" + collectionToOutput.MaterialName + materialIndex.ToString());
                 constantMaterialFileName = System.IO.Path.ChangeExtension(constantMaterialFileName, ".mat");
 
                 currentMaterial._constantmaterialFile = constantMaterialFileName;
@@ -815,11 +815,11 @@ namespace Material_Editor
                         if (collectionToOutput.Shader != null)
                         {
                             // transmit reflectance...it doesn't need to write an interpolant each time
-                            sw.WriteLine("  PR_reflectance = " + collectionToOutput[arr].SurfaceReflectivity);
+                            sw.WriteLine("  PR_reflectance = " + collectionToOutput[materialIndex].SurfaceReflectivity);
                         }
 
-						bool isBitmap = (collectionToOutput[arr].MyBitmap != null);
-						bool bumpMap = (collectionToOutput[arr].BumpPath != null && collectionToOutput[arr].BumpPath.Length > 0);
+						bool isBitmap = (collectionToOutput[materialIndex].MyBitmap != null);
+						bool bumpMap = (collectionToOutput[materialIndex].BumpPath != null && collectionToOutput[materialIndex].BumpPath.Length > 0);
 
 						int textureSize = -1;
 						int textureSizeV = -1;
@@ -827,42 +827,42 @@ namespace Material_Editor
                         
 							if ((textureSize == -1 && bumpMap) || isBitmap)
 							{
-								textureSize = collectionToOutput[arr].TextureSize;
+								textureSize = collectionToOutput[materialIndex].TextureSize;
 								if (textureSize == -1)
 									textureSize = collectionToOutput.TextureSize;
 							}
 							if ((textureSizeV == -1 && bumpMap) || isBitmap)
 							{
-								textureSizeV = collectionToOutput[arr].TextureSizeV;
+								textureSizeV = collectionToOutput[materialIndex].TextureSizeV;
 								if (textureSizeV == -1)
 									textureSizeV = collectionToOutput.TextureSizeV;
 							}
 
-						if (collectionToOutput[arr].MyBitmap != null)
+						if (collectionToOutput[materialIndex].MyBitmap != null)
 						{
-							string fileNameNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[arr].FullPath, "");
+							string fileNameNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[materialIndex].FullPath, "");
 							fileNameNoBrackets = fileNameNoBrackets.Remove(fileNameNoBrackets.Length - 1, 1);
 							sw.WriteLine("  texture = " + fileNameNoBrackets);
 
-							int numberOfRepeats = collectionToOutput[arr].NumRepeats;
+							int numberOfRepeats = collectionToOutput[materialIndex].NumRepeats;
 							if (numberOfRepeats == -1)
 								numberOfRepeats = collectionToOutput.NumRepeats;
 							sw.WriteLine("  repeats = " + numberOfRepeats);
 						}
 						else
 						{
-							sw.WriteLine("  colour = " + collectionToOutput[arr].MyColor.R + " " + collectionToOutput[arr].MyColor.G + " " + collectionToOutput[arr].MyColor.B);
+							sw.WriteLine("  colour = " + collectionToOutput[materialIndex].MyColor.R + " " + collectionToOutput[materialIndex].MyColor.G + " " + collectionToOutput[materialIndex].MyColor.B);
 						}
 
-						float Transparency = collectionToOutput[arr].Transparency;
-						if (Transparency == -1)
-							Transparency = collectionToOutput.Transparency;
+						float transparency = collectionToOutput[materialIndex].Transparency;
+						if (transparency == -1)
+							transparency = collectionToOutput.Transparency;
 
 
 						string fileNameBumpNoBrackets = null;
-						if (collectionToOutput[arr].bumpfullpath != null && collectionToOutput[arr].bumpfullpath.Length > 0)
+						if (collectionToOutput[materialIndex].bumpfullpath != null && collectionToOutput[materialIndex].bumpfullpath.Length > 0)
 						{
-							fileNameBumpNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[arr].bumpfullpath, "");
+							fileNameBumpNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[materialIndex].bumpfullpath, "");
 							fileNameBumpNoBrackets = fileNameBumpNoBrackets.Remove(fileNameBumpNoBrackets.Length - 1, 1);
 
 							sw.WriteLine("  BumpMapTexture = " + fileNameBumpNoBrackets);
@@ -875,10 +875,10 @@ namespace Material_Editor
 							sw.WriteLine("  sizev = " + textureSizeV);
 
 
-						if (collectionToOutput[arr].AllowLightThrough)
-                            sw.WriteLine("  OmitFromShadow = " + collectionToOutput[arr].AllowLightThrough);
-						if (Transparency != 1.0f)
-                            sw.WriteLine("  PR_Transparency = " + Transparency + ", " + Transparency + ", " + Transparency);
+						if (collectionToOutput[materialIndex].AllowLightThrough)
+                            sw.WriteLine("  OmitFromShadow = " + collectionToOutput[materialIndex].AllowLightThrough);
+						if (transparency != 1.0f)
+                            sw.WriteLine("  PR_Transparency = " + transparency + ", " + transparency + ", " + transparency);
                         
                         sw.WriteLine("  *");
 					}
@@ -903,8 +903,8 @@ namespace Material_Editor
                             swCC.WriteLine("  PR_reflectance = constant");
                         }
 
-                        bool isBitmap = (collectionToOutput[arr].MyBitmap != null);
-                        bool bumpMap = (collectionToOutput[arr].BumpPath != null && collectionToOutput[arr].BumpPath.Length > 0);
+                        bool isBitmap = (collectionToOutput[materialIndex].MyBitmap != null);
+                        bool bumpMap = (collectionToOutput[materialIndex].BumpPath != null && collectionToOutput[materialIndex].BumpPath.Length > 0);
 
                         int textureSize = -1;
                         int textureSizeV = -1;
@@ -912,20 +912,20 @@ namespace Material_Editor
 
                         if ((textureSize == -1 && bumpMap) || isBitmap)
                         {
-                            textureSize = collectionToOutput[arr].TextureSize;
+                            textureSize = collectionToOutput[materialIndex].TextureSize;
                             if (textureSize == -1)
                                 textureSize = collectionToOutput.TextureSize;
                         }
                         if ((textureSizeV == -1 && bumpMap) || isBitmap)
                         {
-                            textureSizeV = collectionToOutput[arr].TextureSizeV;
+                            textureSizeV = collectionToOutput[materialIndex].TextureSizeV;
                             if (textureSizeV == -1)
                                 textureSizeV = collectionToOutput.TextureSizeV;
                         }
 
-                        if (collectionToOutput[arr].MyBitmap != null)
+                        if (collectionToOutput[materialIndex].MyBitmap != null)
                         {
-                            string fileNameNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[arr].FullPath, "");
+                            string fileNameNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[materialIndex].FullPath, "");
                             fileNameNoBrackets = fileNameNoBrackets.Remove(fileNameNoBrackets.Length - 1, 1);
                             swCC.WriteLine("  texture = " + fileNameNoBrackets);
 
@@ -934,25 +934,25 @@ namespace Material_Editor
                             if (textureSizeV == -1)
                                 textureSizeV = collectionToOutput.TextureSizeV;
 
-                            int numberOfRepeats = collectionToOutput[arr].NumRepeats;
+                            int numberOfRepeats = collectionToOutput[materialIndex].NumRepeats;
                             if (numberOfRepeats == -1)
                                 numberOfRepeats = collectionToOutput.NumRepeats;
                             swCC.WriteLine("  repeats = " + numberOfRepeats);
                         }
                         else
                         {
-                            swCC.WriteLine("  colour = " + collectionToOutput[arr].MyColor.R + " " + collectionToOutput[arr].MyColor.G + " " + collectionToOutput[arr].MyColor.B);
+                            swCC.WriteLine("  colour = " + collectionToOutput[materialIndex].MyColor.R + " " + collectionToOutput[materialIndex].MyColor.G + " " + collectionToOutput[materialIndex].MyColor.B);
                         }
 
-                        float Transparency = collectionToOutput[arr].Transparency;
-                        if (Transparency == -1)
-                            Transparency = collectionToOutput.Transparency;
+                        float transparency = collectionToOutput[materialIndex].Transparency;
+                        if (transparency == -1)
+                            transparency = collectionToOutput.Transparency;
 
 
                         string fileNameBumpNoBrackets = null;
-                        if (collectionToOutput[arr].bumpfullpath != null && collectionToOutput[arr].bumpfullpath.Length > 0)
+                        if (collectionToOutput[materialIndex].bumpfullpath != null && collectionToOutput[materialIndex].bumpfullpath.Length > 0)
                         {
-                            fileNameBumpNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[arr].bumpfullpath, "");
+                            fileNameBumpNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[materialIndex].bumpfullpath, "");
                             fileNameBumpNoBrackets = fileNameBumpNoBrackets.Remove(fileNameBumpNoBrackets.Length - 1, 1);
 
                             swCC.WriteLine("  BumpMapTexture = " + fileNameBumpNoBrackets);
@@ -963,10 +963,10 @@ namespace Material_Editor
                         if (textureSizeV != -1)
                             swCC.WriteLine("  sizev = " + textureSizeV);
 
-                        if (collectionToOutput[arr].AllowLightThrough)
-                            swCC.WriteLine("  OmitFromShadow = " + collectionToOutput[arr].AllowLightThrough);
-                        if (Transparency != 1.0f)
-                        swCC.WriteLine("  PR_Transparency = " + Transparency + ", " + Transparency + ", " + Transparency);
+                        if (collectionToOutput[materialIndex].AllowLightThrough)
+                            swCC.WriteLine("  OmitFromShadow = " + collectionToOutput[materialIndex].AllowLightThrough);
+                        if (transparency != 1.0f)
+                        swCC.WriteLine("  PR_Transparency = " + transparency + ", " + transparency + ", " + transparency);
 
                         swCC.WriteLine("  *");
                     }
@@ -986,10 +986,10 @@ namespace Material_Editor
                         string matName = (string)collectionToOutput.MaterialNameList[iterMatName];
                         swLM.WriteLine(matName);
                         if (collectionToOutput.Shader != null)
-                            swLM.WriteLine("  PR_reflectance = " + collectionToOutput[arr].SurfaceReflectivity);
+                            swLM.WriteLine("  PR_reflectance = " + collectionToOutput[materialIndex].SurfaceReflectivity);
 
                         // No image rendered
-                        bool bumpMap = (collectionToOutput[arr].BumpPath != null && collectionToOutput[arr].BumpPath.Length > 0);
+                        bool bumpMap = (collectionToOutput[materialIndex].BumpPath != null && collectionToOutput[materialIndex].BumpPath.Length > 0);
 
                         int textureSize = -1;
                         int textureSizeV = -1;
@@ -997,28 +997,28 @@ namespace Material_Editor
 
                         if (textureSize == -1 && bumpMap)
                         {
-                            textureSize = collectionToOutput[arr].TextureSize;
+                            textureSize = collectionToOutput[materialIndex].TextureSize;
                             if (textureSize == -1)
                                 textureSize = collectionToOutput.TextureSize;
                         }
                         if (textureSizeV == -1 && bumpMap)
                         {
-                            textureSizeV = collectionToOutput[arr].TextureSize;
+                            textureSizeV = collectionToOutput[materialIndex].TextureSize;
                             if (textureSizeV == -1)
                                 textureSizeV = collectionToOutput.TextureSizeV;
                         }
 
                         swLM.WriteLine("  colour = " + "255 255 255");
 
-                        float Transparency = collectionToOutput[arr].Transparency;
-                        if (Transparency == -1)
-                            Transparency = collectionToOutput.Transparency;
+                        float transparency = collectionToOutput[materialIndex].Transparency;
+                        if (transparency == -1)
+                            transparency = collectionToOutput.Transparency;
 
 
                         string fileNameBumpNoBrackets = null;
-                        if (collectionToOutput[arr].bumpfullpath != null && collectionToOutput[arr].bumpfullpath.Length > 0)
+                        if (collectionToOutput[materialIndex].bumpfullpath != null && collectionToOutput[materialIndex].bumpfullpath.Length > 0)
                         {
-                            fileNameBumpNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[arr].bumpfullpath, "");
+                            fileNameBumpNoBrackets = System.IO.Path.ChangeExtension(collectionToOutput[materialIndex].bumpfullpath, "");
                             fileNameBumpNoBrackets = fileNameBumpNoBrackets.Remove(fileNameBumpNoBrackets.Length - 1, 1);
 
                             swLM.WriteLine("  BumpMapTexture = " + fileNameBumpNoBrackets);
@@ -1026,11 +1026,11 @@ namespace Material_Editor
                         if (textureSize != -1)
                             swLM.WriteLine("  size = " + textureSize);
 
-                        if (collectionToOutput[arr].AllowLightThrough)
-                            swLM.WriteLine("  OmitFromShadow = " + collectionToOutput[arr].AllowLightThrough);
+                        if (collectionToOutput[materialIndex].AllowLightThrough)
+                            swLM.WriteLine("  OmitFromShadow = " + collectionToOutput[materialIndex].AllowLightThrough);
 
-                        if (Transparency != 1.0f)
-                        swLM.WriteLine("  PR_Transparency = " + Transparency + ", " + Transparency + ", " + Transparency);
+                        if (transparency != 1.0f)
+                        swLM.WriteLine("  PR_Transparency = " + transparency + ", " + transparency + ", " + transparency);
 
                         swLM.WriteLine("  *");
                     }
@@ -1363,7 +1363,7 @@ namespace Material_Editor
                     return i;
 
             }
-            return -1; ;
+            return -1;
         }
         private int FindLightMaskMaterial(Material mat, ArrayList lightmaskMaterials)
         {
@@ -1377,14 +1377,14 @@ namespace Material_Editor
                     return i;
 
             }
-            return -1; ;
+            return -1;
         }
-        private bool IsMaterialReflective(string mat)
+        private bool IsMaterialReflective(string shader)
         {
-            if (mat.CompareTo("high gloss") == 0 ||
-                mat.CompareTo("mirror") == 0 ||
-                mat.CompareTo("medium gloss") == 0 ||
-                mat.CompareTo("low gloss") == 0)
+            if (shader.CompareTo("high gloss") == 0 ||
+                shader.CompareTo("mirror") == 0 ||
+                shader.CompareTo("medium gloss") == 0 ||
+                shader.CompareTo("low gloss") == 0)
             {
                 return true;
             }
@@ -1453,9 +1453,9 @@ namespace Material_Editor
 
             if (result == DialogResult.OK)
             {
-                int indices = dataGridView1.SelectedRows.Count;
+                int numSelectedRows = dataGridView1.SelectedRows.Count;
 
-                for (int i = 0; i < indices; i++)
+                for (int i = 0; i < numSelectedRows; i++)
                 {
                     MaterialsCollection collection = (MaterialsCollection)dataGridView1.SelectedRows[i].Tag;
 
