@@ -18,9 +18,9 @@ namespace briteLix
         private DataGridViewTextBoxColumn localDeploymentsColumn;
         private DataGridViewTextBoxColumn lastmodifiedColumn;
         private DataGridView remoteDataGridView;
-        private DataGridViewImageColumn dataGridViewTextBoxColumn1;
+        private DataGridViewImageColumn remoteFolderImageColumn;
         private DataGridViewTextBoxColumn remoteDeploymentsColumn;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
+        private DataGridViewTextBoxColumn remoteLastModifiedColumn;
         private Panel panel1;
         private ToolStrip toolStrip1;
         private ToolStripButton publishButton;
@@ -81,7 +81,7 @@ namespace briteLix
                     MessageBox.Show("Could not create directory " + remotefolder + "(" + exception.Message + ")");
                 }));
             }
-            foreach (string str in Directory.GetFiles(localfolder))
+            foreach (string localFile in Directory.GetFiles(localfolder))
             {
                 if (level == 0)
                 {
@@ -89,18 +89,18 @@ namespace briteLix
                         this.progressBar1.PerformStep();
                     }));
                 }
-                this.WriteStreamToFTP(conn, str, Path.Combine(remotefolder, Path.GetFileName(str)));
+                this.WriteStreamToFTP(conn, localFile, Path.Combine(remotefolder, Path.GetFileName(localFile)));
             }
-            foreach (string str2 in Directory.GetDirectories(localfolder))
+            foreach (string localSubfolder in Directory.GetDirectories(localfolder))
             {
-                string remotefilePath = remotefolder + "/" + Path.GetFileName(str2);
+                string remotefilePath = remotefolder + "/" + Path.GetFileName(localSubfolder);
                 if (level == 2)
                 {
                     this.Invoke(new Action(() => {
                         this.progressBar1.PerformStep();
                     }));
                 }
-                this.FTPFolder(conn, str2, remotefilePath, ++level);
+                this.FTPFolder(conn, localSubfolder, remotefilePath, ++level);
             }
         }
 
@@ -120,9 +120,9 @@ namespace briteLix
             this.localDeploymentsColumn = new DataGridViewTextBoxColumn();
             this.lastmodifiedColumn = new DataGridViewTextBoxColumn();
             this.remoteDataGridView = new DataGridView();
-            this.dataGridViewTextBoxColumn1 = new DataGridViewImageColumn();
+            this.remoteFolderImageColumn = new DataGridViewImageColumn();
             this.remoteDeploymentsColumn = new DataGridViewTextBoxColumn();
-            this.dataGridViewTextBoxColumn2 = new DataGridViewTextBoxColumn();
+            this.remoteLastModifiedColumn = new DataGridViewTextBoxColumn();
             this.toolStrip1 = new ToolStrip();
             this.publishButton = new ToolStripButton();
             this.toolStripSeparator2 = new ToolStripSeparator();
@@ -149,15 +149,15 @@ namespace briteLix
             this.panel1.Dock = DockStyle.Fill;
             this.panel1.Location = new Point(0, 0);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(0x364, 0x1a6);
+            this.panel1.Size = new Size(868, 422);
             this.panel1.TabIndex = 1;
             this.splitContainer1.Dock = DockStyle.Fill;
             this.splitContainer1.Location = new Point(0, 40);
             this.splitContainer1.Name = "splitContainer1";
             this.splitContainer1.Panel1.Controls.Add(this.localDataGridView);
             this.splitContainer1.Panel2.Controls.Add(this.remoteDataGridView);
-            this.splitContainer1.Size = new Size(0x364, 0x17e);
-            this.splitContainer1.SplitterDistance = 0x1b7;
+            this.splitContainer1.Size = new Size(868, 382);
+            this.splitContainer1.SplitterDistance = 439;
             this.splitContainer1.TabIndex = 1;
             this.localDataGridView.AllowUserToAddRows = false;
             this.localDataGridView.AllowUserToDeleteRows = false;
@@ -191,10 +191,10 @@ namespace briteLix
             style3.WrapMode = DataGridViewTriState.True;
             this.localDataGridView.RowHeadersDefaultCellStyle = style3;
             this.localDataGridView.RowHeadersVisible = false;
-            this.localDataGridView.RowTemplate.Height = 0x23;
+            this.localDataGridView.RowTemplate.Height = 35;
             this.localDataGridView.ScrollBars = ScrollBars.Vertical;
             this.localDataGridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            this.localDataGridView.Size = new Size(0x1b7, 0x17e);
+            this.localDataGridView.Size = new Size(439, 382);
             this.localDataGridView.TabIndex = 0;
             this.localDataGridView.SelectionChanged += new EventHandler(this.localDataGridView_SelectionChanged);
             this.folderImageColumn.HeaderText = "";
@@ -202,7 +202,7 @@ namespace briteLix
             this.folderImageColumn.ReadOnly = true;
             this.folderImageColumn.Resizable = DataGridViewTriState.True;
             this.folderImageColumn.SortMode = DataGridViewColumnSortMode.Automatic;
-            this.folderImageColumn.Width = 0x2d;
+            this.folderImageColumn.Width = 45;
             this.localDeploymentsColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             this.localDeploymentsColumn.FillWeight = 60f;
             this.localDeploymentsColumn.HeaderText = "Local Deployments";
@@ -224,7 +224,7 @@ namespace briteLix
             style2.WrapMode = DataGridViewTriState.True;
             this.remoteDataGridView.ColumnHeadersDefaultCellStyle = style2;
             this.remoteDataGridView.ColumnHeadersHeight = 30;
-            this.remoteDataGridView.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn1, this.remoteDeploymentsColumn, this.dataGridViewTextBoxColumn2 });
+            this.remoteDataGridView.Columns.AddRange(new DataGridViewColumn[] { this.remoteFolderImageColumn, this.remoteDeploymentsColumn, this.remoteLastModifiedColumn });
             style5.Alignment = DataGridViewContentAlignment.MiddleLeft;
             style5.BackColor = SystemColors.Window;
             style5.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -246,54 +246,54 @@ namespace briteLix
             style3.WrapMode = DataGridViewTriState.True;
             this.remoteDataGridView.RowHeadersDefaultCellStyle = style3;
             this.remoteDataGridView.RowHeadersVisible = false;
-            this.remoteDataGridView.RowTemplate.Height = 0x23;
+            this.remoteDataGridView.RowTemplate.Height = 35;
             this.remoteDataGridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            this.remoteDataGridView.Size = new Size(0x1a9, 0x17e);
+            this.remoteDataGridView.Size = new Size(425, 382);
             this.remoteDataGridView.TabIndex = 0;
             this.remoteDataGridView.SelectionChanged += new EventHandler(this.remoteDataGridView_SelectionChanged);
             this.remoteDataGridView.UserDeletingRow += new DataGridViewRowCancelEventHandler(this.remoteDataGridView_UserDeletingRow);
             this.remoteDataGridView.KeyDown += new KeyEventHandler(this.remoteDataGridView_KeyDown);
-            this.dataGridViewTextBoxColumn1.HeaderText = "";
-            this.dataGridViewTextBoxColumn1.Name = "dataGridViewTextBoxColumn1";
-            this.dataGridViewTextBoxColumn1.ReadOnly = true;
-            this.dataGridViewTextBoxColumn1.Resizable = DataGridViewTriState.True;
-            this.dataGridViewTextBoxColumn1.SortMode = DataGridViewColumnSortMode.Automatic;
-            this.dataGridViewTextBoxColumn1.Width = 0x2d;
+            this.remoteFolderImageColumn.HeaderText = "";
+            this.remoteFolderImageColumn.Name = "remoteFolderImageColumn";
+            this.remoteFolderImageColumn.ReadOnly = true;
+            this.remoteFolderImageColumn.Resizable = DataGridViewTriState.True;
+            this.remoteFolderImageColumn.SortMode = DataGridViewColumnSortMode.Automatic;
+            this.remoteFolderImageColumn.Width = 45;
             this.remoteDeploymentsColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             this.remoteDeploymentsColumn.FillWeight = 101.269f;
             this.remoteDeploymentsColumn.HeaderText = "Remote Deployments";
             this.remoteDeploymentsColumn.Name = "remoteDeploymentsColumn";
-            this.dataGridViewTextBoxColumn2.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            this.dataGridViewTextBoxColumn2.FillWeight = 101.269f;
-            this.dataGridViewTextBoxColumn2.HeaderText = "Last Modified";
-            this.dataGridViewTextBoxColumn2.Name = "dataGridViewTextBoxColumn2";
+            this.remoteLastModifiedColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            this.remoteLastModifiedColumn.FillWeight = 101.269f;
+            this.remoteLastModifiedColumn.HeaderText = "Last Modified";
+            this.remoteLastModifiedColumn.Name = "remoteLastModifiedColumn";
             this.toolStrip1.AutoSize = false;
-            this.toolStrip1.ImageScalingSize = new Size(0x20, 0x20);
+            this.toolStrip1.ImageScalingSize = new Size(32, 32);
             this.toolStrip1.Items.AddRange(new ToolStripItem[] { this.publishButton, this.toolStripSeparator2, this.updateButton, this.toolStripSeparator3, this.toolStripLabel1, this.copyurlTextBox, this.clipboardButton, this.buttonLaunch, this.toolStripSeparator4, this.progressBar1, this.toolStripSeparator5 });
             this.toolStrip1.Location = new Point(0, 0);
             this.toolStrip1.Name = "toolStrip1";
-            this.toolStrip1.Size = new Size(0x364, 40);
+            this.toolStrip1.Size = new Size(868, 40);
             this.toolStrip1.TabIndex = 0;
             this.toolStrip1.Text = "toolStrip1";
             this.publishButton.AutoSize = false;
             this.publishButton.Image = briteLix.Properties.Resources.view_web_browser_dom_tree;
             this.publishButton.ImageTransparentColor = Color.Magenta;
             this.publishButton.Name = "publishButton";
-            this.publishButton.Size = new Size(90, 0x25);
+            this.publishButton.Size = new Size(90, 37);
             this.publishButton.Text = "Publish";
-            this.publishButton.Click += new EventHandler(this.toolStripButton1_Click);
+            this.publishButton.Click += new EventHandler(this.publishButton_Click);
             this.toolStripSeparator2.Name = "toolStripSeparator2";
             this.toolStripSeparator2.Size = new Size(6, 40);
             this.updateButton.Image = briteLix.Properties.Resources.walllookdown;
             this.updateButton.ImageTransparentColor = Color.Magenta;
             this.updateButton.Name = "updateButton";
-            this.updateButton.Size = new Size(0x51, 0x25);
+            this.updateButton.Size = new Size(81, 37);
             this.updateButton.Text = "Update";
             this.updateButton.Click += new EventHandler(this.updateButton_Click);
             this.toolStripSeparator3.Name = "toolStripSeparator3";
             this.toolStripSeparator3.Size = new Size(6, 40);
             this.toolStripLabel1.Name = "toolStripLabel1";
-            this.toolStripLabel1.Size = new Size(0x4b, 0x25);
+            this.toolStripLabel1.Size = new Size(75, 37);
             this.toolStripLabel1.Text = "Remote URL:";
             this.copyurlTextBox.Name = "copyurlTextBox";
             this.copyurlTextBox.Size = new Size(200, 40);
@@ -301,16 +301,16 @@ namespace briteLix
             this.clipboardButton.Image = briteLix.Properties.Resources.edit_copy_4;
             this.clipboardButton.ImageTransparentColor = Color.Magenta;
             this.clipboardButton.Name = "clipboardButton";
-            this.clipboardButton.Size = new Size(0x24, 0x25);
+            this.clipboardButton.Size = new Size(36, 37);
             this.clipboardButton.Text = "Copy to Clipboard";
             this.clipboardButton.Click += new EventHandler(this.clipboardButton_Click);
             this.buttonLaunch.Image = briteLix.Properties.Resources.document_open_4;
             this.buttonLaunch.ImageTransparentColor = Color.Magenta;
             this.buttonLaunch.Name = "buttonLaunch";
-            this.buttonLaunch.Size = new Size(0x44, 0x25);
+            this.buttonLaunch.Size = new Size(68, 37);
             this.buttonLaunch.Text = "View";
             this.buttonLaunch.ToolTipText = "View this package";
-            this.buttonLaunch.Click += new EventHandler(this.toolStripButton3_Click);
+            this.buttonLaunch.Click += new EventHandler(this.buttonLaunch_Click);
             this.toolStripSeparator4.Name = "toolStripSeparator4";
             this.toolStripSeparator4.Size = new Size(6, 40);
             this.progressBar1.AutoSize = false;
@@ -321,7 +321,7 @@ namespace briteLix
             this.toolStripSeparator5.Size = new Size(6, 40);
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(0x364, 0x1a6);
+            base.ClientSize = new Size(868, 422);
             base.Controls.Add(this.panel1);
             base.Name = "ManageDeployments";
             this.ShowIcon = false;
@@ -364,25 +364,25 @@ namespace briteLix
         {
             this.localDataGridView.Rows.Clear();
             string mDeploymentsPath = this.m_mrfdata.m_deploymentsPath;
-            foreach (string str2 in new List<string>(Directory.EnumerateDirectories(mDeploymentsPath)))
+            foreach (string deploymentFolder in new List<string>(Directory.EnumerateDirectories(mDeploymentsPath)))
             {
-                string path = Path.Combine(mDeploymentsPath, str2);
-                bool flag = true;
-                string[] strArray = new string[] { "mrf.css", "mrf.html", "mrf.js" };
-                foreach (string str4 in strArray)
+                string path = Path.Combine(mDeploymentsPath, deploymentFolder);
+                bool hasViewerFiles = true;
+                string[] viewerFiles = new string[] { "mrf.css", "mrf.html", "mrf.js" };
+                foreach (string viewerFile in viewerFiles)
                 {
-                    string fileName = Path.Combine(path, str4);
+                    string fileName = Path.Combine(path, viewerFile);
                     if (!File.Exists(fileName))
                     {
-                        flag = false;
+                        hasViewerFiles = false;
                         break;
                     }
                 }
-                if (flag)
+                if (hasViewerFiles)
                 {
-                    DateTime lastWriteTime = File.GetLastWriteTime(str2);
-                    this.LocalNames.Add(new LocalName(Path.GetFileName(str2), lastWriteTime));
-                    object[] values = new object[] { new Bitmap(briteLix.Properties.Resources.document_open_folder), Path.GetFileName(str2), lastWriteTime.ToShortDateString() };
+                    DateTime lastWriteTime = File.GetLastWriteTime(deploymentFolder);
+                    this.LocalNames.Add(new LocalName(Path.GetFileName(deploymentFolder), lastWriteTime));
+                    object[] values = new object[] { new Bitmap(briteLix.Properties.Resources.document_open_folder), Path.GetFileName(deploymentFolder), lastWriteTime.ToShortDateString() };
                     this.localDataGridView.Rows.Add(values);
                 }
             }
@@ -434,8 +434,8 @@ namespace briteLix
                     this.localDataGridView.ClearSelection();
                     this.buttonLaunch.Enabled = true;
                     string mWwwrootdirectory = this.m_mrfdata.m_wwwrootdirectory;
-                    string str2 = mWwwrootdirectory + "/" + row.Cells[1].Value + "/mrf.html";
-                    this.copyurlTextBox.Text = "http://" + str2;
+                    string url = mWwwrootdirectory + "/" + row.Cells[1].Value + "/mrf.html";
+                    this.copyurlTextBox.Text = "http://" + url;
                     this.publishButton.Enabled = false;
                 }
             }
@@ -484,9 +484,9 @@ namespace briteLix
                         client.Host = mServername;
                         client.Credentials = new NetworkCredential(mUsername, mPassword);
                         client.Port = int.Parse(mPortnumber);
-                        foreach (RemoteName name2 in list)
+                        foreach (RemoteName remoteName in list)
                         {
-                            string dir = mInitdirectory + "/" + name2.Name;
+                            string dir = mInitdirectory + "/" + remoteName.Name;
                             try
                             {
                                 client.DeleteDirectory(dir, true);
@@ -501,7 +501,7 @@ namespace briteLix
             }
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void publishButton_Click(object sender, EventArgs e)
         {
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
@@ -511,7 +511,7 @@ namespace briteLix
             worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.CompleteWork);
         }
 
-        private void toolStripButton3_Click(object sender, EventArgs e)
+        private void buttonLaunch_Click(object sender, EventArgs e)
         {
             string fileName = null;
             if (this.remoteDataGridView.SelectedRows.Count > 0)
@@ -525,8 +525,8 @@ namespace briteLix
             }
             else if (this.localDataGridView.SelectedRows.Count > 0)
             {
-                DataGridViewRow row2 = this.localDataGridView.SelectedRows[0];
-                fileName = Path.Combine(this.m_mrfdata.m_deploymentsPath, row2.Cells[1].Value.ToString());
+                DataGridViewRow localRow = this.localDataGridView.SelectedRows[0];
+                fileName = Path.Combine(this.m_mrfdata.m_deploymentsPath, localRow.Cells[1].Value.ToString());
             }
             try
             {
@@ -539,9 +539,9 @@ namespace briteLix
                     MessageBox.Show(exception.Message);
                 }
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                MessageBox.Show(exception2.Message);
+                MessageBox.Show(exception.Message);
             }
         }
 
@@ -601,12 +601,10 @@ namespace briteLix
                 conn.Host = mServername;
                 conn.Credentials = new NetworkCredential(mUsername, mPassword);
                 conn.Port = int.Parse(mPortnumber);
-                int num = (int) (((float) 100) / ((float) list.Count));
-                int num2 = (int) (((float) num) / 8f);
-                foreach (LocalName name2 in list)
+                foreach (LocalName localName in list)
                 {
-                    string path = Path.Combine(mDeploymentsPath + "/" + name2.Name);
-                    String remoteFile = mInitdirectory + "/" + name2.Name;
+                    string path = Path.Combine(mDeploymentsPath + "/" + localName.Name);
+                    String remoteFile = mInitdirectory + "/" + localName.Name;
                     try
                     {
                         if (conn.DirectoryExists(remoteFile))
@@ -620,7 +618,7 @@ namespace briteLix
                     catch { this.Invoke(new Action(delegate {
                          MessageBox.Show("Error: The directory listing permission needs to be enabled on the FTP server for publishing to work.");
                         })); return; }
-                    string localfolder = Path.Combine(mDeploymentsPath, name2.Name);
+                    string localfolder = Path.Combine(mDeploymentsPath, localName.Name);
                     string[] mrfdatacount = Directory.GetFiles(Path.Combine(localfolder, "mrfdata"));
                     this.Invoke(new Action(() => {
                         this.progressBar1.Maximum = (mrfdatacount.Length * 2) + 3;
@@ -634,7 +632,7 @@ namespace briteLix
             {
                 if (conn != null)
                 {
-                    ((IDisposable) conn).Dispose();
+                    conn.Dispose();
                 }
             }
             this.Invoke(new Action(delegate {
