@@ -54,7 +54,7 @@ public class BriteLixTests
                 fill(permutationForm);
             Private.Click(permutationForm, "button5_Click");
         }))
-            Private.Click(form, "button1_Click");
+            Private.Click(form, "buttonAddPerm_Click");
     }
 
     [Fact]
@@ -127,7 +127,7 @@ public class BriteLixTests
             Private.Click(dialog, tries++ == 0 ? "button5_Click" : "button4_Click");
         }))
         {
-            Private.Click(form, "button1_Click");
+            Private.Click(form, "buttonAddPerm_Click");
             Assert.Contains(dialogs.Messages, m => m.StartsWith("There is already a permutation with this name"));
         }
         Assert.Equal(3, wall.permutations.Count);
@@ -155,7 +155,7 @@ public class BriteLixTests
         permutations.ClearSelection();
         permutations.Rows[0].Selected = true;
         using (Dialogs dialogs = new Dialogs())
-            Private.Click(form, "button2_Click");
+            Private.Click(form, "buttonRemovePermutation_Click");
         Assert.Equal(new[] { "Default", "Navy" }, wall.permutations.Select(p => p.Name));
         Close(form);
     }
@@ -196,7 +196,7 @@ public class BriteLixTests
         SelectLayer(form, 3);
         using (Dialogs dialogs = new Dialogs(dialog => FileDialogs.Choose(dialog, Path.Combine(folder, "single.xml"))))
         {
-            Private.Click(form, "button1_Click_1");
+            Private.Click(form, "button1_Click");
             Assert.Contains("Could not find layer Nowhere (ignoring)", dialogs.Messages);
         }
         Permutation top = form._appdata.GetLayer("Worktop").permutations.Single();

@@ -81,7 +81,7 @@ public class ManageDeploymentsTests
                 Assert.Equal(0, remote.Rows.Count);
 
                 local.Rows[0].Selected = true;
-                Private.Click(manage, "toolStripButton1_Click");
+                Private.Click(manage, "publishButton_Click");
                 WaitFor(() => remote.Rows.Count == 1);
                 Assert.Equal("show", remote.Rows[0].Cells[1].Value);
                 Assert.Equal("content of mrfdata/1/0/perm_0.png", File.ReadAllText(Path.Combine(server.Root, "styler/show/mrfdata/1/0/perm_0.png")));
@@ -93,7 +93,7 @@ public class ManageDeploymentsTests
 
                 local.ClearSelection();
                 local.Rows[0].Selected = true;
-                Private.Click(manage, "toolStripButton1_Click");
+                Private.Click(manage, "publishButton_Click");
                 WaitFor(() => dialogs.Messages.Count > 0);
                 Assert.StartsWith("The folder already exists on the server", dialogs.Messages.Single());
 

@@ -44,8 +44,8 @@ namespace briteLix
             this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.loadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-            this.saveToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveAsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.createDeploymentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.openlocaldeploymentsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -119,8 +119,8 @@ namespace briteLix
             this.newToolStripMenuItem,
             this.loadToolStripMenuItem,
             this.toolStripSeparator2,
-            this.saveToolStripMenuItem1,
             this.saveToolStripMenuItem,
+            this.saveAsToolStripMenuItem,
             this.toolStripSeparator1,
             this.createDeploymentToolStripMenuItem,
             this.openlocaldeploymentsToolStripMenuItem,
@@ -150,19 +150,19 @@ namespace briteLix
             this.toolStripSeparator2.Name = "toolStripSeparator2";
             this.toolStripSeparator2.Size = new System.Drawing.Size(228, 6);
             // 
-            // saveToolStripMenuItem1
-            // 
-            this.saveToolStripMenuItem1.Name = "saveToolStripMenuItem1";
-            this.saveToolStripMenuItem1.Size = new System.Drawing.Size(231, 22);
-            this.saveToolStripMenuItem1.Text = "Save";
-            this.saveToolStripMenuItem1.Click += new System.EventHandler(this.saveToolStripMenuItem1_Click);
-            // 
             // saveToolStripMenuItem
             // 
             this.saveToolStripMenuItem.Name = "saveToolStripMenuItem";
             this.saveToolStripMenuItem.Size = new System.Drawing.Size(231, 22);
-            this.saveToolStripMenuItem.Text = "Save As...";
+            this.saveToolStripMenuItem.Text = "Save";
             this.saveToolStripMenuItem.Click += new System.EventHandler(this.saveToolStripMenuItem_Click);
+            // 
+            // saveAsToolStripMenuItem
+            // 
+            this.saveAsToolStripMenuItem.Name = "saveAsToolStripMenuItem";
+            this.saveAsToolStripMenuItem.Size = new System.Drawing.Size(231, 22);
+            this.saveAsToolStripMenuItem.Text = "Save As...";
+            this.saveAsToolStripMenuItem.Click += new System.EventHandler(this.saveAsToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 
@@ -253,7 +253,7 @@ namespace briteLix
             this.ftpSettings.Name = "ftpSettings";
             this.ftpSettings.Size = new System.Drawing.Size(263, 22);
             this.ftpSettings.Text = "FTP Configuration...";
-            this.ftpSettings.Click += new System.EventHandler(this.ftpSettings_Click_1);
+            this.ftpSettings.Click += new System.EventHandler(this.ftpSettings_Click);
             // 
             // smallDeploymentToolStripMenuItem
             // 
@@ -572,7 +572,7 @@ namespace briteLix
             this.button1.Text = "Import Permutation...";
             this.button1.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // buttonRemovePermutation
             // 
@@ -586,7 +586,7 @@ namespace briteLix
             this.buttonRemovePermutation.Text = "Remove Permutation";
             this.buttonRemovePermutation.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.buttonRemovePermutation.UseVisualStyleBackColor = true;
-            this.buttonRemovePermutation.Click += new System.EventHandler(this.button2_Click);
+            this.buttonRemovePermutation.Click += new System.EventHandler(this.buttonRemovePermutation_Click);
             // 
             // buttonAddPerm
             // 
@@ -600,7 +600,7 @@ namespace briteLix
             this.buttonAddPerm.Text = "Add Permutation...";
             this.buttonAddPerm.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.buttonAddPerm.UseVisualStyleBackColor = true;
-            this.buttonAddPerm.Click += new System.EventHandler(this.button1_Click);
+            this.buttonAddPerm.Click += new System.EventHandler(this.buttonAddPerm_Click);
             // 
             // toolStripButton1
             // 
@@ -681,10 +681,10 @@ namespace briteLix
         private System.Windows.Forms.OpenFileDialog chromakeysFileDialog;
         private System.Windows.Forms.ToolStripMenuItem createDeploymentToolStripMenuItem;
         private System.Windows.Forms.SaveFileDialog savedialogSaveDeployment;
-        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveAsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem loadToolStripMenuItem;
         private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem openlocaldeploymentsToolStripMenuItem;
         private System.Windows.Forms.Button moveDownButton;
         private System.Windows.Forms.Button moveUpButton;
@@ -815,7 +815,7 @@ namespace briteLix
 
                     ConstantEntry newConstant = new ConstantEntry();
                     int renderedConstant = -1;
-                    RenderedConstant renderConstant = new RenderedConstant(@handle);
+                    RenderedConstant renderConstant = new RenderedConstant(handle);
                     if (renderConstant.LoadImage())
                     {
                         renderedConstant = AddRenderedConstant(renderConstant);
@@ -823,7 +823,7 @@ namespace briteLix
 
                     string chroma = DeploymentRootFolder + "\\html_deployment\\" + FileCameraName + "\\" + iter.Current.GetAttribute("MatchingChroma", "").Replace('/', '\\');
                     int renderedChroma = -1;
-                    RenderedConstant renderChroma = new RenderedConstant(@chroma);
+                    RenderedConstant renderChroma = new RenderedConstant(chroma);
                     if (renderChroma.LoadImage())
                     {
                         renderedChroma = AddRenderedChroma(renderChroma);

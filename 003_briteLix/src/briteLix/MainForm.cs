@@ -47,10 +47,10 @@ namespace briteLix
 
         public void InsertPackagesIntoMenu()
         {
-            string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-            string path2 = System.IO.Path.GetDirectoryName(new Uri(path).LocalPath);
-            string path3 = System.IO.Path.Combine(path2, "ZenbeRelRoomStyler/LayerPackages.xml");
-            System.Xml.XPath.XPathDocument mrfDataDoc = new System.Xml.XPath.XPathDocument(path3);
+            string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
+            string exeFolder = System.IO.Path.GetDirectoryName(new Uri(codeBase).LocalPath);
+            string packagesFile = System.IO.Path.Combine(exeFolder, "ZenbeRelRoomStyler/LayerPackages.xml");
+            System.Xml.XPath.XPathDocument mrfDataDoc = new System.Xml.XPath.XPathDocument(packagesFile);
 
             //Create a browser            
             System.Xml.XPath.XPathNavigator nav = mrfDataDoc.CreateNavigator();
@@ -60,11 +60,11 @@ namespace briteLix
             {
                 string pkg = iter.Current.GetAttribute("Name", "");
                 string id = iter.Current.GetAttribute("ID", "");
-                ToolStripMenuItem ticm1 = new ToolStripMenuItem(pkg);
-                ticm1.Tag = id;
-                ticm1.Text = pkg;
-                ticm1.Click += new System.EventHandler(basicLayersToolStripMenuItem_Click);
-                newToolStripMenuItem.DropDownItems.Add(ticm1);
+                ToolStripMenuItem packageMenuItem = new ToolStripMenuItem(pkg);
+                packageMenuItem.Tag = id;
+                packageMenuItem.Text = pkg;
+                packageMenuItem.Click += new System.EventHandler(basicLayersToolStripMenuItem_Click);
+                newToolStripMenuItem.DropDownItems.Add(packageMenuItem);
             }
         }
         public MainForm(string[] args)
@@ -75,8 +75,8 @@ namespace briteLix
             InsertPackagesIntoMenu();
             if (args.Length > 0)
             {
-                string ars = args[0];
-                _appdata.m_deploymentsPath = Path.Combine(ars, "deployments");
+                string workFolder = args[0];
+                _appdata.m_deploymentsPath = Path.Combine(workFolder, "deployments");
                 try
                 {
                     System.IO.Directory.CreateDirectory(_appdata.m_deploymentsPath);
@@ -114,7 +114,6 @@ namespace briteLix
         private void buttonRemove_Click(object sender, EventArgs e)
         {
             DataGridViewRow selectedRow = layerViews.SelectedRows[0];
-            object tmp = selectedRow.Cells[1].Value;
 
             _appdata.layers.RemoveAt(selectedRow.Index);
             layerViews.Rows.RemoveAt(selectedRow.Index);
@@ -126,7 +125,7 @@ namespace briteLix
             d.ShowDialog();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonAddPerm_Click(object sender, EventArgs e)
         {
             PermutationForm d = new PermutationForm(this, _appdata, GetLayer(_appdata, currentLayer), null);
             DialogResult result = d.ShowDialog();
@@ -134,10 +133,10 @@ namespace briteLix
                 return;
 
             //assign permutations after the form has been closed as the index will potentially have changed
-            Layer tmp = GetLayer(_appdata, currentLayer);
-            if (tmp != null)
+            Layer layer = GetLayer(_appdata, currentLayer);
+            if (layer != null)
             {
-                PopulatePermutations(tmp._layerName);
+                PopulatePermutations(layer._layerName);
             }
 
             //select the new permutation
@@ -157,7 +156,7 @@ namespace briteLix
             layerViews_SelectionChanged(layerViews, EventArgs.Empty);
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonRemovePermutation_Click(object sender, EventArgs e)
         {
             DialogResult result = MessageBox.Show("Are you sure you want to delete these permutation(s)?", "Delete", MessageBoxButtons.YesNo);
             if (result != DialogResult.Yes)
@@ -201,10 +200,10 @@ namespace briteLix
                 if (tmpLayerName == l._layerName)
                 {
                     //get the count, decrement it and update grid
-                    string countTemp = count.Value as string;
-                    int ictemp = int.Parse(countTemp);
-                    ictemp--;
-                    count.Value = ictemp.ToString();
+                    string countText = count.Value as string;
+                    int permutationCount = int.Parse(countText);
+                    permutationCount--;
+                    count.Value = permutationCount.ToString();
                 }
             }
             mainForm.PopulatePermutations(l._layerName);
@@ -469,13 +468,13 @@ namespace briteLix
 
             while (iterHandles.MoveNext())
             {
-                string snippet = iterHandles.Current.GetAttribute("BitmapName", "");
+                string bitmapName = iterHandles.Current.GetAttribute("BitmapName", "");
                 string chroma = iterHandles.Current.GetAttribute("MatchingChroma", "");
                 string permutationName = iterHandles.Current.GetAttribute("Name", "");
 
                 Permutation newPermutation = new Permutation(newLayer, permutationName);
                 newPermutation.ThumbnailPath = "Handle";
-                newPermutation.PermPath = path + "\\" + snippet;
+                newPermutation.PermPath = path + "\\" + bitmapName;
                 newPermutation.ChromaPath = path + "\\" + chroma;
                 newPermutation.ChromaColourIndex = FindChromaColour(mrfData, "Handles");
                 newLayer.AddPermutation(newPermutation);
@@ -561,7 +560,7 @@ namespace briteLix
             XPathNavigator nav = mrfDataDoc.CreateNavigator();
             XPathNodeIterator iterFirstLineChroma = nav.Select("/ChromaMaterialsExport/MaterialsExport");
             iterFirstLineChroma.MoveNext();
-            string globalChromaChromaColourIndex = iterFirstLineChroma.Current.GetAttribute("Chroma", "");
+            string globalChromaPath = iterFirstLineChroma.Current.GetAttribute("Chroma", "");
             XPathNodeIterator iterElements = nav.Select("/ChromaMaterialsExport/MaterialsExport/*"); //get elements
             List<string> renderedConstantList = new List<string>();
             List<string> renderedChromaList = new List<string>();
@@ -592,7 +591,7 @@ namespace briteLix
             while (iterRC.MoveNext())
             {
                 path = iterRC.Current.GetAttribute("RenderedImagePath", "");
-                renderedConstantList.Add(@dirPath + "\\" + path);
+                renderedConstantList.Add(dirPath + "\\" + path);
             }
 
             //rendered chromas
@@ -601,7 +600,7 @@ namespace briteLix
             while (iterRChroma.MoveNext())
             {
                 path = iterRChroma.Current.GetAttribute("RenderedImagePath", "");
-                renderedChromaList.Add(@dirPath + "\\" + path);
+                renderedChromaList.Add(dirPath + "\\" + path);
             }
 
             //add background layer
@@ -631,7 +630,7 @@ namespace briteLix
                 DoorElement de;
                 de._chromaPath = renderedChromaList[chromaIndex];
                 de._permPath = renderedConstantList[constantIndex];
-                de._thumbnailPath = @returnDirPath + "\\" + thumbnailPath;
+                de._thumbnailPath = returnDirPath + "\\" + thumbnailPath;
                 de._thumbnailPath = de._thumbnailPath.Replace('/', '\\');
                 de._name = manufacturerName + " - " + rangeName + '-' + ctr;
 
@@ -669,11 +668,11 @@ namespace briteLix
 
                 string elementName = iterElements.Current.Name;
                 // the layer keeps the project's colour; a colour new to the project takes its place in the imported keys
-                int ci = _appdata.GetChromaColourIndexByName(elementName);
-                if (ci == -1)
-                    ci = mrfData.GetChromaColourIndexByName(elementName);
+                int layerChromaIndex = _appdata.GetChromaColourIndexByName(elementName);
+                if (layerChromaIndex == -1)
+                    layerChromaIndex = mrfData.GetChromaColourIndexByName(elementName);
 
-                Layer newLayer = new Layer(elementName, ci == -1 ? 0 : ci, layerZ);
+                Layer newLayer = new Layer(elementName, layerChromaIndex == -1 ? 0 : layerChromaIndex, layerZ);
 
                 //get rendered constants/chromas
                 XPathNodeIterator iterRenderedConstant = iterElements.Clone();
@@ -709,14 +708,14 @@ namespace briteLix
                     }
                     else
                     {
-                        c._chromaPath = dirPath + "\\" + globalChromaChromaColourIndex;
+                        c._chromaPath = dirPath + "\\" + globalChromaPath;
                     }
                     constantElements.Add(c);
                 }
                 while (iterRenderedConstant.Current.MoveToNext());
 
-                ci = FindChromaColour(mrfData, elementName);
-                if (ci == -1)
+                layerChromaIndex = FindChromaColour(mrfData, elementName);
+                if (layerChromaIndex == -1)
                 {
                     MessageBox.Show("Could not find a chroma colour to match the " + elementName + " element.");
                     continue;
@@ -745,32 +744,31 @@ namespace briteLix
                         genericIndex = System.Convert.ToInt32(genericIDIndex);
                     }
 
-                    string path2 = constantElements[constantIndex]._thumbnailPath;
-                    if (path2 == "")
+                    string permThumbnailPath = constantElements[constantIndex]._thumbnailPath;
+                    if (permThumbnailPath == "")
                     {
-                        string doorRangeIndex2 = iterPermutations.Current.GetAttribute("DoorRangeIndex", "");
-                        if (doorRangeIndex2 != "")
+                        if (doorRangeIndex != "")
                         {
-                            int drIndex = System.Convert.ToInt32(doorRangeIndex2);
-                            path2 = doorLayerList[drIndex]._thumbnailPath;
+                            int drIndex = System.Convert.ToInt32(doorRangeIndex);
+                            permThumbnailPath = doorLayerList[drIndex]._thumbnailPath;
                         }
                         else
                         {
-                            path2 = dirPath + "//missing.jpg";
+                            permThumbnailPath = dirPath + "//missing.jpg";
                         }
 
                         //use the thumbnail from the corresponding door
                     }
                     else
                     {
-                        path2 = returnDirPath + "\\" + path2;
-                        path2 = path2.Replace('/', '\\');
+                        permThumbnailPath = returnDirPath + "\\" + permThumbnailPath;
+                        permThumbnailPath = permThumbnailPath.Replace('/', '\\');
                     }
 
                     Permutation newPermutation = new Permutation(newLayer, doorName);
-                    newPermutation.ThumbnailPath = path2;
+                    newPermutation.ThumbnailPath = permThumbnailPath;
                     newPermutation.PermPath = constantElements[constantIndex]._permPath;
-                    newPermutation.ChromaColourIndex = ci;
+                    newPermutation.ChromaColourIndex = layerChromaIndex;
                     newPermutation.ChromaPath = constantElements[constantIndex]._chromaPath;
                     newPermutation.GenericID = genericIndex;
                     newPermutation._preload = true;
@@ -780,8 +778,8 @@ namespace briteLix
                     //check for paired doors
                     if (doorIndex != -1)
                     {
-                        Layer tmp = GetLayer(mrfData, "Doors");
-                        Permutation permDoor = tmp.GetPermutation(doorIndex);
+                        Layer doorsLayer = GetLayer(mrfData, "Doors");
+                        Permutation permDoor = doorsLayer.GetPermutation(doorIndex);
                         if (permDoor == null)
                         {
                             MessageBox.Show("Could not find door permutation");
@@ -1304,7 +1302,7 @@ namespace briteLix
             progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Maximum = _appdata.layers.Count; }));
             try
             {
-                int layerCount2 = 0;                
+                int layerIndex = 0;                
                 {
                     foreach (Layer l in _appdata.layers)
                     {
@@ -1318,8 +1316,8 @@ namespace briteLix
                                 permCounter++;
                                 continue;
                             }
-                            string permPath = path + "\\" + layerCount2 + "\\" + permCounter;
-                            string maskOutput = layerCount2 + "\\" + permCounter;
+                            string permPath = path + "\\" + layerIndex + "\\" + permCounter;
+                            string maskOutput = layerIndex + "\\" + permCounter;
                             if (!System.IO.Directory.Exists(permPath))
                             {
                                 System.IO.Directory.CreateDirectory(permPath);
@@ -1330,7 +1328,7 @@ namespace briteLix
                             if (p.ChromaPath != "")
                             {
                                 string outputDataImageName = (permPath + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar);
-                                if (!System.IO.File.Exists(@p.PermPath))
+                                if (!System.IO.File.Exists(p.PermPath))
                                 {
                                     MessageBox.Show("In layer " + l._layerName + ", " + p.PermPath + " does not exist");
                                     return false;
@@ -1350,7 +1348,7 @@ namespace briteLix
                                 bool success = ExtractChroma(p, outputDataImageName);
                                 if (!success) return false;
 
-                                System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(@outputDataImageName) as System.Drawing.Bitmap;
+                                System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(outputDataImageName) as System.Drawing.Bitmap;
                                 if (jpegImage.Width != width || jpegImage.Height != height)
                                 {
                                     System.Drawing.Bitmap tempPNG = Scale(jpegImage, width, height);
@@ -1369,16 +1367,16 @@ namespace briteLix
                             {
                                 try
                                 {
-                                    System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(@p.PermPath) as System.Drawing.Bitmap;
+                                    System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(p.PermPath) as System.Drawing.Bitmap;
                                     if (jpegImage.Width != width || jpegImage.Height != height)
                                     {
                                         System.Drawing.Bitmap tempPNG = Scale(jpegImage, width, height);
-                                        tempPNG.Save((@path + "\\" + layerCount2 + "\\" + permCounter + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
+                                        tempPNG.Save((path + "\\" + layerIndex + "\\" + permCounter + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
                                         tempPNG.Dispose();
                                     }
                                     else
                                     {
-                                        jpegImage.Save((@path + "\\" + layerCount2 + "\\" + permCounter + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
+                                        jpegImage.Save((path + "\\" + layerIndex + "\\" + permCounter + "\\perm_" + permCounter + ".png").Replace('\\', Path.DirectorySeparatorChar), System.Drawing.Imaging.ImageFormat.Png);
                                     }
                                     jpegImage.Dispose();
                                 }
@@ -1393,11 +1391,11 @@ namespace briteLix
                             //some keys that aren't present (like OG data) will crash this thumbnail bit, so need to either check them all in advance or condition all of them.
 
                             p.ThumbnailPath = p.ThumbnailPath.Replace('/', '\\');
-                            if (System.IO.File.Exists(@p.ThumbnailPath))
+                            if (System.IO.File.Exists(p.ThumbnailPath))
                             {
-                                string oldPath = @p.ThumbnailPath;
-                                string newPath = @permPath + "\\" + System.IO.Path.GetFileName(@p.ThumbnailPath);
-                                System.IO.File.Copy(@oldPath, @newPath);
+                                string oldPath = p.ThumbnailPath;
+                                string newPath = permPath + "\\" + System.IO.Path.GetFileName(p.ThumbnailPath);
+                                System.IO.File.Copy(oldPath, newPath);
                             }
 
                             permCounter++;
@@ -1409,12 +1407,12 @@ namespace briteLix
                             maskText = maskText.Substring(0, maskLength - 1);
                         }
 
-                        GlobalOutputBuffer += GetLayerJSON(layerCount2, l, maskText, width, height);
+                        GlobalOutputBuffer += GetLayerJSON(layerIndex, l, maskText, width, height);
 
                         GlobalOutputBuffer += ",";
 
-                        progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = layerCount2; }));
-                        layerCount2++;
+                        progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = layerIndex; }));
+                        layerIndex++;
                     }
                 }
 
@@ -1485,7 +1483,7 @@ namespace briteLix
             {
                 if (l.permutations.Count > 0 && System.IO.File.Exists(l.permutations[0].ChromaPath))
                 {
-                    System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(@l.permutations[0].ChromaPath) as System.Drawing.Bitmap;
+                    System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(l.permutations[0].ChromaPath) as System.Drawing.Bitmap;
                     width = jpegImage.Width;
                     height = jpegImage.Height;
                     jpegImage.Dispose();
@@ -1536,7 +1534,7 @@ namespace briteLix
                     if (p.ChromaPath.Length > 0 && File.Exists(p.ChromaPath) == false)
                     {
 
-                        System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(@p.ChromaPath) as System.Drawing.Bitmap;
+                        System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(p.ChromaPath) as System.Drawing.Bitmap;
                         if (jpegImage.Width != width || jpegImage.Height != height)
                         {
                             MessageBox.Show("Warning: Layer " + l._layerName + " has a permutation (" + p.Name + ") with image dimensions " + jpegImage.Width + "X" + jpegImage.Height + ", but we are working with the dimensions " + width + "X" + height);
@@ -1548,7 +1546,7 @@ namespace briteLix
 
                     if (File.Exists(p.PermPath) == false)
                     {
-                        System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(@p.PermPath) as System.Drawing.Bitmap;
+                        System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(p.PermPath) as System.Drawing.Bitmap;
                         if (jpegImage.Width != width || jpegImage.Height != height)
                         {
                             MessageBox.Show("Warning: Layer " + l._layerName + " has a permutation (" + p.Name + ") with image dimensions " + jpegImage.Width + "X" + jpegImage.Height + ", but we are working with the dimensions " + width + "X" + height);
@@ -1621,20 +1619,19 @@ namespace briteLix
             string suffix = "_small";
             CreateDeployment((int)swidth, iheight, destPath, suffix);
 
-            string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase; //prefixed with file:\\\
-            string dir = Path.GetDirectoryName(path);
-            string rmdir = Path.GetDirectoryName(new Uri(path).LocalPath);
-            string path2 = Path.Combine(rmdir, Path.Combine("ZenbeRelRoomStyler", "html"));
-            bool folderexists = System.IO.Directory.Exists(path2);
+            string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase; //prefixed with file:\\\
+            string exeFolder = Path.GetDirectoryName(new Uri(codeBase).LocalPath);
+            string htmlFolder = Path.Combine(exeFolder, Path.Combine("ZenbeRelRoomStyler", "html"));
+            bool folderexists = System.IO.Directory.Exists(htmlFolder);
             if (folderexists == false)
             {
-                MessageBox.Show("The folder " + rmdir + " does not exist therefore no html will be copied over");
+                MessageBox.Show("The folder " + exeFolder + " does not exist therefore no html will be copied over");
                 return;
             }
 
             {
                 //Now copy over the .html files
-                System.IO.DirectoryInfo dinfo = new System.IO.DirectoryInfo(path2);
+                System.IO.DirectoryInfo dinfo = new System.IO.DirectoryInfo(htmlFolder);
                 System.IO.FileInfo[] fileArray = dinfo.GetFiles();
                 foreach (System.IO.FileInfo f in fileArray)
                 {
@@ -1741,7 +1738,7 @@ namespace briteLix
             ClearChanged();
         }
 
-        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             SaveFileDialog dlg = new SaveFileDialog();
             try
@@ -1774,8 +1771,7 @@ namespace briteLix
                 Stream openFileStream = System.IO.File.Open(filename, FileMode.Open);
                 BinaryFormatter deserializer = new BinaryFormatter();
                 deserializer.Binder = new ArsFileBinder();
-                MRFData tmp = (MRFData)deserializer.Deserialize(openFileStream);
-                _appdata = tmp;
+                _appdata = (MRFData)deserializer.Deserialize(openFileStream);
 
                 openFileStream.Close();
                 UpdateLayerBox();
@@ -1834,7 +1830,7 @@ namespace briteLix
         {
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
@@ -1856,9 +1852,8 @@ namespace briteLix
             {
                 return;
             }
-            foreach (string ss in dlg.FileNames)
+            foreach (string filename in dlg.FileNames)
             {
-                string filename = ss;
                 string path = Path.GetDirectoryName(filename);
 
                 XPathDocument mrfDataDoc = new XPathDocument(filename);
@@ -1879,11 +1874,11 @@ namespace briteLix
                     if (internalIter.Count == 0)
                     {
                         //apply legacy behaviour, just render this into the existing layers
-                        SinglePermutationImport dlgL = new SinglePermutationImport(_appdata);
-                        dlgL.ShowDialog();
-                        if (dlgL.m_layerList != null)
+                        SinglePermutationImport layerDialog = new SinglePermutationImport(_appdata);
+                        layerDialog.ShowDialog();
+                        if (layerDialog.m_layerList != null)
                         {
-                            foreach (Layer l in dlgL.m_layerList)
+                            foreach (Layer l in layerDialog.m_layerList)
                             {
                                 Layer tempLayer = GetLayer(_appdata, l._layerName);
                                 if (tempLayer != null)
@@ -1973,18 +1968,9 @@ namespace briteLix
             }
         }
 
-        private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            Save();
-        }
         //prompt on file exit
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-
-            if (_args.Length > 0)
-            {
-                string ars = _args[0] + "\\data.mrf";
-            }
 
             if (_appdata.m_bChanged)
             {
@@ -1998,7 +1984,7 @@ namespace briteLix
             }
         }
 
-        private void saveToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Save();
         }
@@ -2057,10 +2043,10 @@ namespace briteLix
                     MessageBox.Show("Cannot find corresponding layer");
                     return;
                 }
-                string enabledSte = Convert.ToString(dg.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
-                if (enabledSte != null)
+                string enabledText = Convert.ToString(dg.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+                if (enabledText != null)
                 {
-                    l.bEnabled = bool.Parse(enabledSte);
+                    l.bEnabled = bool.Parse(enabledText);
                 }
             }
         }
@@ -2242,10 +2228,10 @@ namespace briteLix
         private void smallDeploymentToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string emailAddress = _appdata.m_EmailAddress == null ? "" : _appdata.m_EmailAddress;
-            string depl = _appdata.m_deploymentsPath == null ? "" : _appdata.m_deploymentsPath;
+            string deploymentsPath = _appdata.m_deploymentsPath == null ? "" : _appdata.m_deploymentsPath;
             string guid = _appdata.m_EmailNotificationsGUID == null ? "" : _appdata.m_EmailNotificationsGUID;
             string redirect = _appdata.m_RedirectURL == null ? "" : _appdata.m_RedirectURL;
-            settings s = new settings(depl, guid, redirect, emailAddress, (int)_smallwidth);
+            settings s = new settings(deploymentsPath, guid, redirect, emailAddress, (int)_smallwidth);
             s.ShowDialog();
             _smallwidth = s._widthValue;
 
@@ -2268,10 +2254,10 @@ namespace briteLix
                 return;
             }
 
-            string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-            string path2 = System.IO.Path.GetDirectoryName(new Uri(path).LocalPath);
-            string path3 = System.IO.Path.Combine(path2, "ZenbeRelRoomStyler/LayerPackages.xml");
-            System.Xml.XPath.XPathDocument mrfDataDoc = new System.Xml.XPath.XPathDocument(path3);
+            string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
+            string exeFolder = System.IO.Path.GetDirectoryName(new Uri(codeBase).LocalPath);
+            string packagesFile = System.IO.Path.Combine(exeFolder, "ZenbeRelRoomStyler/LayerPackages.xml");
+            System.Xml.XPath.XPathDocument mrfDataDoc = new System.Xml.XPath.XPathDocument(packagesFile);
 
             //Create a browser            
             System.Xml.XPath.XPathNavigator nav = mrfDataDoc.CreateNavigator();
@@ -2352,7 +2338,7 @@ namespace briteLix
             }
         }
 
-        private void ftpSettings_Click_1(object sender, EventArgs e)
+        private void ftpSettings_Click(object sender, EventArgs e)
         {
             FTPSettings fs = new FTPSettings(_appdata.m_FTPConfigurationName, _appdata.m_servername, _appdata.m_username, _appdata.m_password, _appdata.m_portnumber, _appdata.m_initdirectory, _appdata.m_wwwrootdirectory);
             fs.ShowDialog();
