@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using briteLix;
 using System.Net;           // network
 using System.IO;            //file
 using System.Xml.Serialization; //xml
