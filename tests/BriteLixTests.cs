@@ -303,7 +303,7 @@ public class BriteLixTests
         {
             Private.Get<ComboBox>(f, "layerBox").SelectedItem = "Wall";
             Private.Get<ComboBox>(f, "permSelectBox").SelectedItem = "Cream";
-            Private.Click(f, "button1_Click");
+            Private.Click(f, "addPartnerButton_Click");
         });
         using (new Dialogs(dialog =>
         {

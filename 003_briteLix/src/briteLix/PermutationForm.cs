@@ -150,11 +150,11 @@ namespace briteLix
                         return;
                     }
 
-                    PartnerPermutation _partner = new PartnerPermutation();
-                    _partner._layer = layerToFind;
-                    _partner._permutation = permToAdd;
+                    PartnerPermutation partner = new PartnerPermutation();
+                    partner._layer = layerToFind;
+                    partner._permutation = permToAdd;
 
-                    _partners.Add(_partner);
+                    _partners.Add(partner);
                 }
                     
             }
@@ -190,11 +190,11 @@ namespace briteLix
                         return;
                     }
 
-                    PartnerPermutation _partner = new PartnerPermutation();
-                    _partner._layer = layerToFind;
-                    _partner._permutation = permToAdd;
+                    PartnerPermutation partner = new PartnerPermutation();
+                    partner._layer = layerToFind;
+                    partner._permutation = permToAdd;
 
-                    _partners.Add(_partner);
+                    _partners.Add(partner);
                 }
 
                 if (defaultPermCheckbox.Checked)
@@ -267,7 +267,7 @@ namespace briteLix
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void addPartnerButton_Click(object sender, EventArgs e)
         {
             string layerName = layerBox.SelectedItem as string;
             if (layerName == null)
@@ -290,7 +290,7 @@ namespace briteLix
             this.datagridviewPartners.Rows.Add(row);
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void removePartnerButton_Click(object sender, EventArgs e)
         {
             foreach (System.Windows.Forms.DataGridViewRow row in datagridviewPartners.SelectedRows)
             {
@@ -488,7 +488,7 @@ namespace briteLix
             this.addPartnerButton.TabIndex = 24;
             this.addPartnerButton.Text = "Add";
             this.addPartnerButton.UseVisualStyleBackColor = true;
-            this.addPartnerButton.Click += new System.EventHandler(this.button1_Click);
+            this.addPartnerButton.Click += new System.EventHandler(this.addPartnerButton_Click);
             // 
             // datagridviewPartners
             // 
@@ -575,7 +575,7 @@ namespace briteLix
             this.removePartnerButton.TabIndex = 31;
             this.removePartnerButton.Text = "Remove";
             this.removePartnerButton.UseVisualStyleBackColor = true;
-            this.removePartnerButton.Click += new System.EventHandler(this.button2_Click);
+            this.removePartnerButton.Click += new System.EventHandler(this.removePartnerButton_Click);
             // 
             // preloadCheckBox
             // 
