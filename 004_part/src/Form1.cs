@@ -674,10 +674,11 @@ namespace Material_Editor
 			try
 			{
                 
-				Stream stream = File.Open(filename, FileMode.Create);
-				BinaryFormatter bin = new BinaryFormatter();
-				bin.Serialize(stream, _roomElementList);
-				stream.Close();
+				using (Stream stream = File.Open(filename, FileMode.Create))
+				{
+					BinaryFormatter bin = new BinaryFormatter();
+					bin.Serialize(stream, _roomElementList);
+				}
 
 				this.ClearModified();
 			}
@@ -706,11 +707,12 @@ namespace Material_Editor
         void LoadSetupFile(string file)
         {
             _modifiedexport = true;
-            Stream stream = File.Open(file, FileMode.Open);
-            BinaryFormatter bin = new BinaryFormatter();
-            bin.Binder = new SetupFileBinder();
-            _roomElementList = (ArrayList)bin.Deserialize(stream);
-            stream.Close();
+            using (Stream stream = File.Open(file, FileMode.Open))
+            {
+                BinaryFormatter bin = new BinaryFormatter();
+                bin.Binder = new SetupFileBinder();
+                _roomElementList = (ArrayList)bin.Deserialize(stream);
+            }
             _modified = false;
             this.Text = "melreFen Materials: Designed to help you sell";
             if (_savedPath != null)
