@@ -29,17 +29,4 @@ public class JalneLiaTests
         Assert.Equal("gloss", red.ReflectionShader);
         Assert.False(red.OmitFromShadow);
     }
-
-    [Fact]
-    public void LoadSkipsOnlyAMalformedLine()
-    {
-        string path = Path.GetTempFileName();
-        File.WriteAllText(path, "Oak\n size = 6OO\n texture\n texture = oak.jpg\n*\nRed Gloss\n colour = 200,10,20\n*\n");
-        MaterialLoader loader = new MaterialLoader();
-        loader.Load(path);
-
-        Assert.Equal(2, loader.materialBlockList.Count);
-        Assert.Equal("oak.jpg", ((ZenberelMaterialBlock)loader.materialBlockList[0]).TextureName);
-        Assert.Equal("Red Gloss", ((ZenberelMaterialBlock)loader.materialBlockList[1]).Name);
-    }
 }

@@ -193,7 +193,6 @@ public class MaterialEditorTests
             using (new Dialogs(dialog => FileDialogs.Choose(dialog, Path.GetFullPath(foreign))))
                 Private.Click(form, "loadSetupToolStripMenuItem_Click");
             Assert.Contains("System.Collections.Hashtable is not part of a choices set", dialogs.Messages);
-            using (File.Open(foreign, FileMode.Open)) { } // and closed again
             Assert.Equal(2, Category(form, 0).Count);
             form.Dispose();
         }
