@@ -154,7 +154,7 @@ public class TilePatternsTests
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             File.WriteAllText(Path.Combine(folder, "p.xml"), "<blits><blit name='normal'><rectangle><dest_rect><width>DestinationRegionWidth - (</width></dest_rect></rectangle></blit></blits>");
             NormalArrangement arrangement = new NormalArrangement(Load(folder));
-            Assert.True(arrangement.Generate(Path.GetTempFileName() + ".png"));
+            Assert.False(arrangement.Generate(Path.GetTempFileName() + ".png"));
             Assert.Contains("EvaluateDestinationRegionExpressions", messages.ToString());
             Assert.NotNull(arrangement.ErrorMessage);
 

@@ -14,6 +14,10 @@ namespace TilePatternsFromData
         public BlitDrawUseBlit(string szBlitName, string szTopExpression, string szLeftExpression, string szWidthExpression, string szHeightExpression) : base(szBlitName, "")
         {
             Name = szBlitName;
+            TopExpression = szTopExpression;
+            LeftExpression = szLeftExpression;
+            WidthExpression = szWidthExpression;
+            HeightExpression = szHeightExpression;
         }
 
         public string RotateAtDestination{get;set;}
@@ -34,20 +38,25 @@ namespace TilePatternsFromData
 
         public override void DoBlit(Graphics parentGraphics, UserParameterSet userParameterSet, int nWidth, int nHeight)
         {
-            Bitmap bitmap = userParameterSet.CreateTemporaryBitmap(nWidth, nHeight);
-            if(bitmap == null) 
+            using (Bitmap bitmap = userParameterSet.CreateTemporaryBitmap(nWidth, nHeight))
             {
-                return;
-            }
+                if(bitmap == null) 
+                {
+                    return;
+                }
 
-            Blit blit = userParameterSet.GetBlitByName(Name);
-            if(blit == null) 
-            {
-                return;
-            }
+                Blit blit = userParameterSet.GetBlitByName(Name);
+                if(blit == null) 
+                {
+                    return;
+                }
 
-            blit.DoBlit(parentGraphics, userParameterSet, nWidth, nHeight);
-            parentGraphics.DrawImageUnscaled(bitmap, new Rectangle(0, 0, nWidth, nHeight));
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    blit.DoBlit(graphics, userParameterSet, nWidth, nHeight);
+                }
+                parentGraphics.DrawImageUnscaled(bitmap, new Rectangle(0, 0, nWidth, nHeight));
+            }
         }
     }
 }

@@ -107,7 +107,7 @@ namespace TilePatternsFromData
 
                     Rectangle overlappingSourceRect = new Rectangle(0, 0, region.Width, region.Height);
                     Rectangle overlappingDestinationRect = new Rectangle(nLeft, nTop, nWidth, nHeight);
-                    bool overlapping = false;
+                    bool overlapping = false, overlappingX = false, overlappingY = false;
 
                     if (nRegionLeft >= 0 && nRegionLeft <= userParameters.m_nDestinationImagePixelsSizeX && nRegionRight > userParameters.m_nDestinationImagePixelsSizeX) // Horizontal overlap
                     {
@@ -116,7 +116,7 @@ namespace TilePatternsFromData
                         floorDestinationRect.Width -= nOverlap;
                         if (bWrapDestinationRegionX == true)
                         {
-                            overlapping = true;
+                            overlapping = overlappingX = true;
                             overlappingSourceRect.X = this.mRegion.Width - nOverlap;
                             overlappingSourceRect.Width = nOverlap;
                             overlappingDestinationRect.X = 0;
@@ -141,7 +141,7 @@ namespace TilePatternsFromData
                         nRegionLeft = nRegionLeft % userParameters.m_nDestinationImagePixelsSizeX;
                         if (bWrapDestinationRegionX == true)
                         {
-                            overlapping = true;
+                            overlapping = overlappingX = true;
                             overlappingSourceRect.X = 0;
                             overlappingSourceRect.Width = this.mRegion.Width;
                             overlappingDestinationRect.X = nRegionLeft;
@@ -157,7 +157,7 @@ namespace TilePatternsFromData
                         floorDestinationRect.Height -= nOverlap;
                         if (bWrapDestinationRegionY == true)
                         {
-                            overlapping = true;
+                            overlapping = overlappingY = true;
                             overlappingSourceRect.Y = this.mRegion.Height - nOverlap;
                             overlappingSourceRect.Height = nOverlap;
                             overlappingDestinationRect.Y = 0;
@@ -181,7 +181,7 @@ namespace TilePatternsFromData
                         nRegionTop = nRegionTop % userParameters.m_nDestinationImagePixelsSizeY;
                         if (bWrapDestinationRegionY == true)
                         {
-                            overlapping = true;
+                            overlapping = overlappingY = true;
                             overlappingSourceRect.Y = 0;
                             overlappingSourceRect.Height = this.mRegion.Height;
                             overlappingDestinationRect.Y = nRegionTop;
@@ -194,6 +194,12 @@ namespace TilePatternsFromData
                     if (overlapping == true)
                     {
                         graphics.DrawImage(region, overlappingDestinationRect, overlappingSourceRect, GraphicsUnit.Pixel);
+                    }
+                    if (overlappingX && overlappingY)
+                    {
+                        // the overlapping rectangle is then the corner: draw the pieces wrapped across one edge only
+                        graphics.DrawImage(region, new Rectangle(overlappingDestinationRect.X, floorDestinationRect.Y, overlappingDestinationRect.Width, floorDestinationRect.Height), new Rectangle(overlappingSourceRect.X, floorSourceRect.Y, overlappingSourceRect.Width, floorSourceRect.Height), GraphicsUnit.Pixel);
+                        graphics.DrawImage(region, new Rectangle(floorDestinationRect.X, overlappingDestinationRect.Y, floorDestinationRect.Width, overlappingDestinationRect.Height), new Rectangle(floorSourceRect.X, overlappingSourceRect.Y, floorSourceRect.Width, overlappingSourceRect.Height), GraphicsUnit.Pixel);
                     }
                 }
             }

@@ -48,7 +48,7 @@ namespace TilePatternsFromData
         }
         public BlitSourceMap GetPreviouslyExtractedSourceMapByName(string name)
         {
-            if (this.SourceMaps.Count == 0)
+            if (this.SourceMaps.ContainsKey(name) == false)
             {
                 return null;
             }
@@ -418,7 +418,7 @@ namespace TilePatternsFromData
                 }
             }
             return new Blit(this.ExtractStringAttribute(blitExtractNode, "name")
-                            , this.ExtractStringAttribute(blitExtractNode, "backgroundcolour")
+                            , this.ExtractOptionalStringAttribute(blitExtractNode, "backgroundcolour")
                             , blitDraws
                             , this.ExtractOptionalStringAttribute(blitExtractNode, "cache_for_all_destination_regions")=="yes");
         }

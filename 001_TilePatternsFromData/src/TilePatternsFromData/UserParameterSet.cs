@@ -256,6 +256,10 @@ namespace TilePatternsFromData
 
         public void ClearCachedBitmaps()
         {
+            foreach (KeyValuePair<string, Bitmap> kvp in CachedSourceBitmaps)
+            {
+                kvp.Value.Dispose();
+            }
             CachedSourceBitmaps.Clear();
         }
 
@@ -547,6 +551,10 @@ namespace TilePatternsFromData
                 {
                     return (int)result;
                 }
+                else if (result is long || result is decimal || result is float)
+                {
+                    return (int)Math.Round(Convert.ToDouble(result));
+                }
             }
 
             int number = 0;
@@ -699,13 +707,13 @@ namespace TilePatternsFromData
         }
 
         /// <summary>
-        /// Try to find image in image maps list. If no image maps are found return null.
+        /// Try to find image in image maps list. If no image map of that name is found return null.
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
         public BlitSourceImage GetImageMapByName(string name) 
         {
-            if(ImageMaps.Count== 0)
+            if(!ImageMaps.ContainsKey(name))
             {
                 return null;
             }

@@ -72,12 +72,13 @@ namespace TilePatternsFromData.Blits
         }
         public override void DoBlit(Graphics parentGraphics, UserParameterSet userParameterSet, int nWidth, int nHeight)
         {
-            Bitmap bitmap = userParameterSet.CreateTemporaryBitmap(nWidth, nHeight);
+            using (Bitmap bitmap = userParameterSet.CreateTemporaryBitmap(nWidth, nHeight))
             using (Graphics graphics = Graphics.FromImage(bitmap) )
             {
                 Color backgroundColour = mBackgroundColour.ColourValue;
                 if (backgroundColour != Color.Transparent)
-                    graphics.FillRectangle(new SolidBrush(backgroundColour), new Rectangle(0, 0, nWidth, nHeight));
+                    using (SolidBrush brush = new SolidBrush(backgroundColour))
+                        graphics.FillRectangle(brush, new Rectangle(0, 0, nWidth, nHeight));
                 if (SourceMap != null)
                     SourceMap.DetermineBlitSource(userParameterSet);
                 AddBlitSourceVariableExpressions(userParameterSet);

@@ -10,6 +10,8 @@ namespace TilePatternsFromData.ExpressionEvaluator
         }
         public override void EvaluateExpression(UserParameterSet userParameterSet)
         {
+            if (OnlyEvaluateOnce && Completed)
+                return;
             if (userParameterSet == null)
             {
                 NCalc.Expression e = new NCalc.Expression(Expression);

@@ -32,7 +32,8 @@ namespace TilePatternsFromData.ImageMaps
         }
         public override void DoBlit(Graphics graphics, Rectangle destinationRect, UserParameterSet userParameterSet)
         {
-            graphics.FillRectangle(new SolidBrush(mTileColour.ColourValue), destinationRect);
+            using (SolidBrush brush = new SolidBrush(mTileColour.ColourValue))
+                graphics.FillRectangle(brush, destinationRect);
         }
 
         public override int SourceImageSizeX

@@ -94,6 +94,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 
         protected bool EvaluateDestinationRegionExpressions()
         {
+            bool evaluated = true;
             foreach (DestinationRegion dr in DestinationRegions)
             {
                 // blow away stale expression variables.
@@ -112,9 +113,10 @@ namespace TilePatternsFromData.Tile_Arrangements
                 {
                     System.Windows.MessageBox.Show("EvaluateDestinationRegionExpressions: " + exc.Message);
                     this.ErrorMessage = exc.Message;
+                    evaluated = false;
                 }
             }
-            return true;
+            return evaluated;
         } 
 
         protected bool BlitDestinationRegions(Graphics graphics)
@@ -162,17 +164,20 @@ namespace TilePatternsFromData.Tile_Arrangements
                 // Set up/build the destination regiions.
 					if(!this.SetupDestinationRegions())
 					{
+						mUserParameters.DestroyResources();
 						return false;
 					}
                 // Evaluate all of the expressions in the source regions, with respect to the current parameters.
 				if(!this.EvaluateDestinationRegionExpressions())
 				{
+					mUserParameters.DestroyResources();
 					return false;
 				}
                 using (Graphics destinationGraphics = Graphics.FromImage(destinationImage))
                 {
 					if(!this.BlitDestinationRegions(destinationGraphics))
 					{
+						mUserParameters.DestroyResources();
 						return false;
 					}
                 }
@@ -183,6 +188,8 @@ namespace TilePatternsFromData.Tile_Arrangements
                     catch (Exception exc)
                     {
                         System.Windows.MessageBox.Show("2 Could not save " + szOutputPath + ", exception:" + exc.Message + " Stack:" + exc.StackTrace );
+                        mUserParameters.DestroyResources();
+                        return false;
                     }
             } // dispose of image management object.
 
