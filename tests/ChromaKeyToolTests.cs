@@ -105,11 +105,11 @@ public class ChromaKeyToolTests
             Assert.Equal(new[] { "None", "Red", "Blue" }, Node(tree, "Door Ranges", "Full Range", "Materials").Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { "Materials", "Bar" }, Node(tree, "Door Handles").Nodes.Cast<TreeNode>().Select(n => n.Text));
 
-            // defaults: first material of each room element, the plain door only, the first handle
+            // defaults: first material of each room element, the plain door only and full range, the first handle
             Assert.Equal(Oak.ToArgb(), Pixel(form, 5));
             Assert.Equal(Tile.ToArgb(), Pixel(form, 15));
             Assert.Equal(Color.White.ToArgb(), Pixel(form, 22));
-            Assert.Equal(Grey.ToArgb(), Pixel(form, 27));
+            Assert.Equal(Color.White.ToArgb(), Pixel(form, 27));
             Assert.Equal(Silver.ToArgb(), Pixel(form, 32));
             Assert.Equal(Grey.ToArgb(), Pixel(form, 37));
 

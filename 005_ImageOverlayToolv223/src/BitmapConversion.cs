@@ -16,28 +16,26 @@ namespace ChromaKeyTool
 
 			Bitmap colouredBitmap = new Bitmap(bm.Width, bm.Height,
 				System.Drawing.Imaging.PixelFormat.Format32bppArgb);				
-			Graphics g = Graphics.FromImage(colouredBitmap);	
-
-			g.DrawImage(bm, new Point(0, 0));
+			using (Graphics g = Graphics.FromImage(colouredBitmap))
+				g.DrawImage(bm, new Point(0, 0));
+			bm.Dispose();
 			return colouredBitmap;
 		}
 
 		public static Bitmap Create32bitAlphaImage(Bitmap bitmapToConvert)
 		{
 			Bitmap colouredBitmap = new Bitmap(bitmapToConvert.Width, bitmapToConvert.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);				
-			Graphics g = Graphics.FromImage(colouredBitmap);	
-
-			g.DrawImage(bitmapToConvert, new Point(0, 0));
+			using (Graphics g = Graphics.FromImage(colouredBitmap))
+				g.DrawImage(bitmapToConvert, new Point(0, 0));
 			return colouredBitmap;
 		}
 
 		public static Bitmap CreateColourThumbnail( Color colourToThumbnail, int width, int height)
 		{
-			SolidBrush symbolColour = new SolidBrush(colourToThumbnail);
 			Bitmap newBitmap = new Bitmap(width, height);
-			Graphics g = Graphics.FromImage(newBitmap);
-						
-			g.FillRectangle(symbolColour,0,0,width,height);
+			using (SolidBrush symbolColour = new SolidBrush(colourToThumbnail))
+			using (Graphics g = Graphics.FromImage(newBitmap))
+				g.FillRectangle(symbolColour,0,0,width,height);
 
 			return newBitmap;
 		}
@@ -46,18 +44,16 @@ namespace ChromaKeyTool
 		{
 			Bitmap resizedBitmap = new Bitmap(newWidth, newHeight);
 					
-			Graphics g = Graphics.FromImage(resizedBitmap);	
-
-			g.DrawImage(bitmapToResize,0,0,newWidth, newHeight);
+			using (Graphics g = Graphics.FromImage(resizedBitmap))
+				g.DrawImage(bitmapToResize,0,0,newWidth, newHeight);
 
 			return resizedBitmap;
 		}
 
 		public static Bitmap ResizeBitmap( string bitmapToResize, int newWidth, int newHeight)
 		{
-			Bitmap originalBitmap = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(bitmapToResize)));
-
-			return ResizeBitmap(originalBitmap, newWidth, newHeight);
+			using (Bitmap originalBitmap = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(bitmapToResize))))
+				return ResizeBitmap(originalBitmap, newWidth, newHeight);
 		}
 
 		public static void MergeChromaTransparency(Bitmap chromaMap,Bitmap alphaMap, Color chromaColour, System.Collections.ArrayList transparencyChroma)
@@ -65,7 +61,7 @@ namespace ChromaKeyTool
 
 			Rectangle rect = new Rectangle(0, 0, chromaMap.Width, chromaMap.Height);
 			System.Drawing.Imaging.BitmapData bmpDataChroma = chromaMap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadOnly, chromaMap.PixelFormat);			
-			System.Drawing.Imaging.BitmapData bmpDataAlpha = alphaMap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.WriteOnly, alphaMap.PixelFormat);			
+			System.Drawing.Imaging.BitmapData bmpDataAlpha = alphaMap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, alphaMap.PixelFormat);			
 
 			IntPtr chromaPtr = bmpDataChroma.Scan0;
 			IntPtr alphaPtr = bmpDataAlpha.Scan0;

@@ -171,11 +171,11 @@ namespace ChromaKeyTool
 			if(_fullRangeNode.Nodes.Count == 0)
 			{
 				_fullRangeNode.Remove();
+			}
 
-				if(_currentlySelectedDoorRange != null)
-				{
-					ClickedOnDoorRangeNode(_currentlySelectedDoorRange);
-				}
+			if(_currentlySelectedDoorRange != null)
+			{
+				ClickedOnDoorRangeNode(_currentlySelectedDoorRange);
 			}
 
 			InsertDoorRangeNodes(_doorsOnlyNode);

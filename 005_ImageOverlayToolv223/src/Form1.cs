@@ -387,8 +387,7 @@ namespace ChromaKeyTool
 
         public bool PopulateTreeView()
         {
-            Thread workerThread = new Thread(DoSplash);  //Thread for splash screen
-            workerThread.Start();
+            Thread workerThread = this.splashThread = new Thread(DoSplash);  //Thread for splash screen
 
             _thumbnailList.AddThumbnail(@"pallette", BitmapConversion.ResizeBitmap(ChromaKeyTool.Properties.Resources.pallette,25,25));
             _thumbnailList.AddThumbnail(@"raisedpan", BitmapConversion.ResizeBitmap(ChromaKeyTool.Properties.Resources.raisedpan_01_lancaster_dbl_arch,25,25));
@@ -397,10 +396,12 @@ namespace ChromaKeyTool
 
             if (SetupBackgroundImage())
             {
+                workerThread.Start(); // the splash shows the background image
                 this._colourChromaSet = new ChromaColourSet();
                 _colourChromaSet.LoadChromaColours(Path.Combine(workingDirectory, @"Material Override Settings\ChromaKeys.xml"));
 
-                Thread.Sleep(500);
+                while (newSplashScreen == null && workerThread.IsAlive)
+                    Thread.Sleep(10);
 
                 if (newSplashScreen == null)
                 {
@@ -578,7 +579,7 @@ namespace ChromaKeyTool
             SaveFileDialog savefile = new SaveFileDialog();
 
             // set filters - this can be done in properties as well
-            savefile.Filter = "Bitmap Files (*.bmp) | *.bmp; |Jpeg Files (*.JPEG, *JPG) | *.jpeg; *.jpg |PNG Files (*.png) | *.png; |TIFF Files (*.tiff) | .tiff; |Enhanced Metafiles (*emf) | *.emf; |Icons (*.icon) | *.icon; |EXIF (*.exif) | *.exif |All files (*.*) | *.*";
+            savefile.Filter = "Bitmap Files (*.bmp) | *.bmp; |Jpeg Files (*.JPEG, *JPG) | *.jpeg; *.jpg |PNG Files (*.png) | *.png; |TIFF Files (*.tiff) | *.tiff; |Enhanced Metafiles (*emf) | *.emf; |Icons (*.icon) | *.icon; |EXIF (*.exif) | *.exif |All files (*.*) | *.*";
             savefile.FilterIndex = 0;
             savefile.DefaultExt = "bmp";
             savefile.Title = "Save Image";
@@ -588,7 +589,7 @@ namespace ChromaKeyTool
             }
 
             
-            string extension = Path.GetExtension(savefile.FileName);
+            string extension = Path.GetExtension(savefile.FileName).ToLower();
             ImageFormat saveFormat = null;
 
             try

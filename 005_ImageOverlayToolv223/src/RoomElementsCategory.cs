@@ -128,6 +128,7 @@ namespace ChromaKeyTool
 					}
 
 					bool bBitmapSet = nav.MoveToChild("Bitmap", "");
+					bool haveBitmapElements = bBitmapSet;
 					while(bBitmapSet)
 					{
 						// Get the bitmap filenames
@@ -175,7 +176,8 @@ namespace ChromaKeyTool
 						
 						bBitmapSet = nav.MoveToNext();
 					}
-					nav.MoveToParent();
+					if (haveBitmapElements)
+						nav.MoveToParent();
 				}
 
 				bMove = nav.MoveToNext();
