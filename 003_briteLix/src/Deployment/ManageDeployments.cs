@@ -53,6 +53,8 @@ namespace briteLix
         private void CompleteWork(object sender, RunWorkerCompletedEventArgs e)
         {
             this.progressBar1.Value = 0;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
         }
 
         private void CompleteWork2(object sender, RunWorkerCompletedEventArgs e)
@@ -100,7 +102,7 @@ namespace briteLix
                         this.progressBar1.PerformStep();
                     }));
                 }
-                this.FTPFolder(conn, localSubfolder, remotefilePath, ++level);
+                this.FTPFolder(conn, localSubfolder, remotefilePath, level + 1);
             }
         }
 
@@ -416,6 +418,7 @@ namespace briteLix
                             this.remoteDataGridView.Rows.Add(values);
                         }
                     }
+                    this.remoteDataGridView.Enabled = true;
                 }
                 catch (Exception)
                 {
@@ -494,6 +497,7 @@ namespace briteLix
                             catch (Exception exception)
                             {
                                 MessageBox.Show(exception.Message);
+                                e.Cancel = true;
                             }
                         }
                     }
@@ -615,8 +619,8 @@ namespace briteLix
                             return;
                         }
                     }
-                    catch { this.Invoke(new Action(delegate {
-                         MessageBox.Show("Error: The directory listing permission needs to be enabled on the FTP server for publishing to work.");
+                    catch (Exception exception) { this.Invoke(new Action(delegate {
+                         MessageBox.Show("Error: " + exception.Message);
                         })); return; }
                     string localfolder = Path.Combine(mDeploymentsPath, localName.Name);
                     string[] mrfdatacount = Directory.GetFiles(Path.Combine(localfolder, "mrfdata"));

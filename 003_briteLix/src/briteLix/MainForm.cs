@@ -1100,12 +1100,14 @@ namespace briteLix
             }
             briteLix.ChromaColour colour = _appdata.chromaColourList[permutation.ChromaColourIndex];
 
-            System.Drawing.Bitmap outputDataImageChroma = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Bitmap outputDataImagePerm = new System.Drawing.Bitmap(1, 1);
+            System.Drawing.Bitmap outputDataImageChroma = null;
+            System.Drawing.Bitmap outputDataImagePerm = null;
             if (inputDataImageChroma.Width != inputDataImagePerm.Width || inputDataImageChroma.Height != inputDataImagePerm.Height)
             {
                 progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = 0; }));
                 MessageBox.Show("FATAL ERROR - Chroma and Constant images size mismatch. Layer: " + permutation.Layer._layerName + " and Permutation: " + permutation.Name);
+                inputDataImageChroma.Dispose();
+                inputDataImagePerm.Dispose();
                 return false;
             }
             {
@@ -1194,6 +1196,8 @@ namespace briteLix
             inputDataImagePerm.UnlockBits(inputImageInfoPerm);
             inputDataImageChroma.Dispose();
             inputDataImagePerm.Dispose();
+            outputDataImageChroma.Dispose();
+            outputDataImagePerm.Dispose();
 
             return true;
         }
@@ -1465,6 +1469,7 @@ namespace briteLix
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
+                return false;
             }
             progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = 0; }));
             return true;
@@ -1531,7 +1536,7 @@ namespace briteLix
             {
                 foreach (Permutation p in l.permutations)
                 {
-                    if (p.ChromaPath.Length > 0 && File.Exists(p.ChromaPath) == false)
+                    if (p.ChromaPath.Length > 0 && File.Exists(p.ChromaPath))
                     {
 
                         System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(p.ChromaPath) as System.Drawing.Bitmap;
@@ -1544,7 +1549,7 @@ namespace briteLix
                         jpegImage.Dispose();
                     }
 
-                    if (File.Exists(p.PermPath) == false)
+                    if (File.Exists(p.PermPath))
                     {
                         System.Drawing.Bitmap jpegImage = System.Drawing.Image.FromFile(p.PermPath) as System.Drawing.Bitmap;
                         if (jpegImage.Width != width || jpegImage.Height != height)
@@ -1768,12 +1773,12 @@ namespace briteLix
 
             try
             {
-                Stream openFileStream = System.IO.File.Open(filename, FileMode.Open);
-                BinaryFormatter deserializer = new BinaryFormatter();
-                deserializer.Binder = new ArsFileBinder();
-                _appdata = (MRFData)deserializer.Deserialize(openFileStream);
-
-                openFileStream.Close();
+                using (Stream openFileStream = System.IO.File.Open(filename, FileMode.Open))
+                {
+                    BinaryFormatter deserializer = new BinaryFormatter();
+                    deserializer.Binder = new ArsFileBinder();
+                    _appdata = (MRFData)deserializer.Deserialize(openFileStream);
+                }
                 UpdateLayerBox();
                 foreach (Layer l in _appdata.layers)
                 {

@@ -114,6 +114,26 @@ namespace briteLix
             if (_perm != null)
             {
                 // editing an existing permutation
+                _partners.Clear();
+                foreach (System.Windows.Forms.DataGridViewRow row in datagridviewPartners.Rows)
+                {
+                    string layerString = row.Cells[0].Value as string;
+                    string permString = row.Cells[1].Value as string;
+
+                    Layer layerToFind = _data.GetLayer(layerString);
+                    Permutation permToAdd = layerToFind?.GetPermutation(permString);
+                    if (permToAdd  == null)
+                    {
+                        System.Windows.Forms.MessageBox.Show("Cannot find this permutation.");
+                        return;
+                    }
+
+                    PartnerPermutation partner = new PartnerPermutation();
+                    partner._layer = layerToFind;
+                    partner._permutation = permToAdd;
+
+                    _partners.Add(partner);
+                }
                 _perm.Name = textBox2.Text;
                 _perm.ChromaColourIndex = dropdownColourList.SelectedIndex;
                 _perm.ChromaPath = textBoxChromaPath.Text;
@@ -136,26 +156,6 @@ namespace briteLix
                     _perm._bDefault = false;
                 }
 
-                _partners.Clear();
-                foreach (System.Windows.Forms.DataGridViewRow row in datagridviewPartners.Rows)
-                {
-                    string layerString = row.Cells[0].Value as string;
-                    string permString = row.Cells[1].Value as string;
-
-                    Layer layerToFind = _data.GetLayer(layerString);
-                    Permutation permToAdd = layerToFind.GetPermutation(permString);
-                    if (permToAdd  == null)
-                    {
-                        System.Windows.Forms.MessageBox.Show("Cannot find this permutation.");
-                        return;
-                    }
-
-                    PartnerPermutation partner = new PartnerPermutation();
-                    partner._layer = layerToFind;
-                    partner._permutation = permToAdd;
-
-                    _partners.Add(partner);
-                }
                     
             }
             else
@@ -183,7 +183,7 @@ namespace briteLix
                     string permString = row.Cells[1].Value as string;
 
                     Layer layerToFind = _data.GetLayer(layerString);
-                    Permutation permToAdd = layerToFind.GetPermutation(permString);
+                    Permutation permToAdd = layerToFind?.GetPermutation(permString);
                     if (permToAdd == null)
                     {
                         System.Windows.Forms.MessageBox.Show("Cannot find this permutation.");
