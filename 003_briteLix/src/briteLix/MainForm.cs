@@ -1614,7 +1614,8 @@ namespace briteLix
             }
 
             string destPath = System.IO.Path.Combine(_appdata.m_deploymentsPath, m_name);
-            CreateDeployment(width, height, destPath, "");
+            if (!CreateDeployment(width, height, destPath, ""))
+                return;
 
             //create small deployment
             float swidth = _smallwidth;
@@ -1622,7 +1623,8 @@ namespace briteLix
             int iheight = (int)Math.Round(sheight);
 
             string suffix = "_small";
-            CreateDeployment((int)swidth, iheight, destPath, suffix);
+            if (!CreateDeployment((int)swidth, iheight, destPath, suffix))
+                return;
 
             string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase; //prefixed with file:\\\
             string exeFolder = Path.GetDirectoryName(new Uri(codeBase).LocalPath);
