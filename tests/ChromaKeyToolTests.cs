@@ -99,6 +99,7 @@ public class ChromaKeyToolTests
             Form1 form = Start(Setup(), dialogs);
             TreeNodeCollection tree = Private.Get<TreeView>(form, "treeView1").Nodes;
             Assert.Empty(dialogs.Messages);
+            Assert.False(Private.Get<Splash>(form, "newSplashScreen").Visible); // closed when loading is done
             Assert.Equal(new[] { "Room Elements", "Door Ranges", "Door Handles" }, tree.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { "Oak", "Black" }, Node(tree, "Room Elements", "Worktop").Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { "Materials", "Acme-Shaker" }, Node(tree, "Door Ranges", "Door Only").Nodes.Cast<TreeNode>().Select(n => n.Text));

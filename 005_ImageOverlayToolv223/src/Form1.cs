@@ -400,7 +400,7 @@ namespace ChromaKeyTool
                 this._colourChromaSet = new ChromaColourSet();
                 _colourChromaSet.LoadChromaColours(Path.Combine(workingDirectory, @"Material Override Settings\ChromaKeys.xml"));
 
-                while (newSplashScreen == null && workerThread.IsAlive)
+                while ((newSplashScreen == null || !newSplashScreen.Visible) && workerThread.IsAlive) // until the splash is shown
                     Thread.Sleep(10);
 
                 if (newSplashScreen == null)
